@@ -1,0 +1,42 @@
+using System.Windows.Input;
+using BeltaFen.Core.Contracts.Services.General;
+using BeltaFen.Core.ViewModels.Base;
+using BeltaFen.Core.Views;
+using Xamarin.Forms;
+
+namespace BeltaFen.Core.ViewModels
+{
+    /// <summary>
+    /// The help screen's only action is opening the side menu.
+    /// </summary>
+    public class HelpViewModel : ViewModelBase
+    {
+        public HelpViewModel(IConnectionService connectionService, INavigationService navigationService, IDialogService dialogService) : base(connectionService, navigationService, dialogService)
+        {
+        }
+
+        protected Application CurrentApplication {
+            get { return Application.Current; }
+        }
+
+        #region Commands
+        public ICommand OpenMenuCommand => new Command(OnOpenMenu);
+        #endregion
+
+        #region Command Actions
+        /// <summary>
+        /// Does nothing unless the main page is a MainView, for example while some other root page
+        /// is shown.
+        /// </summary>
+        void OnOpenMenu()
+        {
+            var mainView = CurrentApplication.MainPage as MainView;
+
+            if (mainView != null)
+            {
+                mainView.IsPresented = true;
+            }
+        }
+        #endregion
+    }
+}

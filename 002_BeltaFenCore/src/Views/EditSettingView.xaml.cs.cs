@@ -1,0 +1,7 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BeltaFen.Core.Views {
+    public partial class EditSettingView : ContentPage {
+    }
+}
