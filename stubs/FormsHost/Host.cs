@@ -1,0 +1,251 @@
+// Stand-in for what a phone's Xamarin.Forms platform (Forms.Init on Android) gives the shared code:
+// platform services with RuntimePlatform "Android", system resources, a main thread with its queue
+// and timers, named font sizes and animations that finish at once. It renders nothing; it prints
+// each page that becomes the current page, so a run can be followed.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace FormsHost
+{
+	public static class Host
+	{
+		static readonly object _lock = new object();
+		static readonly Queue<Action> _queue = new Queue<Action>();
+		static readonly List<(DateTime Due, TimeSpan Interval, Func<bool> Callback)> _timers = new List<(DateTime, TimeSpan, Func<bool>)>();
+		static bool _initialized;
+		static bool _quit;
+
+		/// <summary>The page the user would see now, or null before the app sets one.</summary>
+		public static Page CurrentPage { get; private set; }
+
+		public static event EventHandler<Page> CurrentPageChanged;
+
+		public static void Init()
+		{
+			lock (_lock)
+			{
+				_quit = false;
+				_queue.Clear();
+				_timers.Clear();
+			}
+			SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
+			if (_initialized)
+				return;
+			_initialized = true;
+			Device.PlatformServices = new PlatformServices();
+			Device.Info = new PhoneDeviceInfo();
+			DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+			Ticker.SetDefault(new InstantTicker());
+		}
+
+		internal static void Post(Action action)
+		{
+			lock (_lock)
+			{
+				_queue.Enqueue(action);
+				Monitor.PulseAll(_lock);
+			}
+		}
+
+		internal static void AddTimer(TimeSpan interval, Func<bool> callback)
+		{
+			lock (_lock)
+			{
+				_timers.Add((DateTime.UtcNow + interval, interval, callback));
+				Monitor.PulseAll(_lock);
+			}
+		}
+
+		public static void Quit()
+		{
+			lock (_lock)
+			{
+				_quit = true;
+				Monitor.PulseAll(_lock);
+			}
+		}
+
+		/// <summary>Runs the main loop on the calling thread until the app quits.</summary>
+		public static void Run() => RunUntil(() => false, Timeout.InfiniteTimeSpan);
+
+		/// <summary>
+		/// Runs the main loop on the calling thread until the condition holds, the app quits or the
+		/// time is up; returns whether the condition held.
+		/// </summary>
+		public static bool RunUntil(Func<bool> condition, TimeSpan timeout)
+		{
+			SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
+			var watch = Stopwatch.StartNew();
+			while (true)
+			{
+				RunPending();
+				TrackCurrentPage();
+				if (condition())
+					return true;
+				lock (_lock)
+				{
+					if (_quit)
+						return false;
+					if (timeout != Timeout.InfiniteTimeSpan && watch.Elapsed >= timeout)
+						return false;
+					if (_queue.Count == 0)
+					{
+						var wait = TimeSpan.FromMilliseconds(50);
+						if (_timers.Count > 0)
+						{
+							var next = _timers.Min(t => t.Due) - DateTime.UtcNow;
+							if (next < wait)
+								wait = next < TimeSpan.Zero ? TimeSpan.Zero : next;
+						}
+						Monitor.Wait(_lock, wait);
+					}
+				}
+			}
+		}
+
+		static void RunPending()
+		{
+			while (true)
+			{
+				Action action = null;
+				lock (_lock)
+				{
+					if (_queue.Count > 0)
+					{
+						action = _queue.Dequeue();
+					}
+					else
+					{
+						var now = DateTime.UtcNow;
+						var index = _timers.FindIndex(t => t.Due <= now);
+						if (index < 0)
+							return;
+						var timer = _timers[index];
+						_timers.RemoveAt(index);
+						action = () =>
+						{
+							if (timer.Callback())
+								AddTimer(timer.Interval, timer.Callback);
+						};
+					}
+				}
+				action();
+			}
+		}
+
+		static void TrackCurrentPage()
+		{
+			var page = VisiblePage(Application.Current?.MainPage);
+			if (page == CurrentPage)
+				return;
+			CurrentPage = page;
+			if (page != null)
+				Console.WriteLine($"[page] {page.GetType().Name}");
+			CurrentPageChanged?.Invoke(null, page);
+		}
+
+		static Page VisiblePage(Page page)
+		{
+			if (page == null)
+				return null;
+			if (page.Navigation.ModalStack.Count > 0)
+				return VisiblePage(page.Navigation.ModalStack.Last());
+			switch (page)
+			{
+				case MasterDetailPage masterDetail:
+					return masterDetail.IsPresented ? VisiblePage(masterDetail.Master) : VisiblePage(masterDetail.Detail);
+				case NavigationPage navigation:
+					return VisiblePage(navigation.CurrentPage);
+				case TabbedPage tabbed:
+					return VisiblePage(tabbed.CurrentPage);
+				default:
+					return page;
+			}
+		}
+	}
+
+	class MainThreadContext : SynchronizationContext
+	{
+		public override void Post(SendOrPostCallback d, object state) => Host.Post(() => d(state));
+
+		public override SynchronizationContext CreateCopy() => this;
+	}
+
+	class PlatformServices : IPlatformServices
+	{
+		public bool IsInvokeRequired => false;
+
+		public string RuntimePlatform => Device.Android;
+
+		public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+		public void BeginInvokeOnMainThread(Action action) => Host.Post(action);
+
+		public void StartTimer(TimeSpan interval, Func<bool> callback) => Host.AddTimer(interval, callback);
+
+		public Ticker CreateTicker() => new InstantTicker();
+
+		public System.Reflection.Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+		public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+		{
+			switch (size)
+			{
+				case NamedSize.Micro: return 10;
+				case NamedSize.Small:
+				case NamedSize.Caption: return 12;
+				case NamedSize.Medium: return 16;
+				case NamedSize.Subtitle: return 18;
+				case NamedSize.Large: return 20;
+				case NamedSize.Title: return 22;
+				case NamedSize.Header: return 24;
+				default: return 14;
+			}
+		}
+
+		public void QuitApplication() => Host.Quit();
+
+		public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
+
+		public string GetHash(string input) => throw new NotSupportedException();
+
+		public string GetMD5Hash(string input) => throw new NotSupportedException();
+
+		public Color GetNamedColor(string name) => throw new NotSupportedException();
+
+		public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
+
+		public System.Threading.Tasks.Task<System.IO.Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
+
+		public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+	}
+
+	class SystemResources : ISystemResourcesProvider
+	{
+		public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+	}
+
+	class PhoneDeviceInfo : DeviceInfo
+	{
+		public override Size PixelScreenSize => new Size(1080, 1920);
+
+		public override Size ScaledScreenSize => new Size(360, 640);
+
+		public override double ScalingFactor => 3;
+	}
+
+	/// <summary>A ticker whose system is off: every animation jumps to its end at once.</summary>
+	class InstantTicker : Ticker
+	{
+		public override bool SystemEnabled => false;
+
+		protected override void EnableTimer() { }
+
+		protected override void DisableTimer() { }
+	}
+}
