@@ -1,0 +1,3 @@
+// Stand-in for the company's booking server and the outside web APIs the app calls.
+var app = WebApplication.CreateBuilder(args).Build();
+app.Run();
