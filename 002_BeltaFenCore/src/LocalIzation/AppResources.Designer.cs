@@ -25,7 +25,7 @@ namespace BeltaFen.Core.LocalIzation
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("TaxiHail.Core.LocalIzation.AppResources", typeof(AppResources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("BeltaFen.Core.LocalIzation.AppResources", typeof(AppResources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -5107,6 +5107,38 @@ namespace BeltaFen.Core.LocalIzation
             get
             {
                 return ResourceManager.GetString("Other", resourceCulture);
+            }
+        }
+
+        public static string OrderCreateNotificationTitle
+        {
+            get
+            {
+                return ResourceManager.GetString("OrderCreateNotificationTitle", resourceCulture);
+            }
+        }
+
+        public static string OrderCreateNotificationButton
+        {
+            get
+            {
+                return ResourceManager.GetString("OrderCreateNotificationButton", resourceCulture);
+            }
+        }
+
+        public static string OrderCreateErrorTitle
+        {
+            get
+            {
+                return ResourceManager.GetString("OrderCreateErrorTitle", resourceCulture);
+            }
+        }
+
+        public static string CreatingOrder
+        {
+            get
+            {
+                return ResourceManager.GetString("CreatingOrder", resourceCulture);
             }
         }
     }

@@ -1,4 +1,3 @@
-using BeltaFen.Core.Resources;
 using Xamarin.Forms;
 
 namespace BeltaFen.Core.Models

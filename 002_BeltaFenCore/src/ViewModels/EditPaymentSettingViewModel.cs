@@ -369,12 +369,12 @@ namespace BeltaFen.Core.ViewModels
             _accountNumber.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = "Account Number is required." });
             if (ShowCustomerNumber)
             {
-                _customerNumber.Validations.Add(new ChargeAccountCustomerRule<string> { ValidationMessage = "Account Number is invalid." });
+                _customerNumber.Validations.Add(new ChargeAccountCustomerRule<string> { ValidationMessage = "Account Number is invalid.", ChargeAccountDataService = _chargeAccountDataService });
                 _customerNumber.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = "Customer Number is required." });
             }
             else
             {
-                _accountNumber.Validations.Add(new ChargeAccountRule<string> { ValidationMessage = "Account Number is invalid." });
+                _accountNumber.Validations.Add(new ChargeAccountRule<string> { ValidationMessage = "Account Number is invalid.", ChargeAccountDataService = _chargeAccountDataService });
             }
 
             _creditCards.Validations.Add(new CountRule<ObservableCollection<CreditCard>> { ValidationMessage = "A credit card is required." });

@@ -1222,7 +1222,7 @@ namespace BeltaFen.Core.ViewModels
                         ShowMenuIcon = false;
                         ShowVehicleSelection = false;
                         ShowTripDetails = true;
-                        DisplayOrderId = Order.DisplayID;
+                        DisplayOrderId = Order.DisplayOrderId;
                         // The unpairing timer starts only for immediate rides. OnConfirmCOF stops
                         // it once the user answers the card-on-file question.
                         UnpairingTimer.Start();

@@ -61,7 +61,7 @@ namespace BeltaFen.Core.ViewModels
                 // setting; multiplying by 1000 turns kilometres into metres for the 250 check.
                 // With the miles setting the product is thousandths of a mile, so 0.3 mi becomes
                 // 300 and passes even though it is about 483 m.
-                var distance = Location.CalculateDistance(pickupLocation, dropOffLocation, distanceFormat == DistanceFormat.Kilometre ? DistanceUnits.Kilometers : DistanceUnits.Miles) * 1000;
+                var distance = Location.CalculateDistance(pickupLocation, dropOffLocation, distanceFormat == DistanceFormat.Km ? DistanceUnits.Kilometers : DistanceUnits.Miles) * 1000;
 
                 // Both checks run even after one fails, so the user can see more than one dialog
                 // per call; IsValid only ever moves from true to false after the reset above.
@@ -409,7 +409,7 @@ namespace BeltaFen.Core.ViewModels
                                     });
 
                                 DistanceFromUser = $"{distance:0.0}";
-                                OrderStatusUnit = ((_distanceUnits == DistanceFormat.Kilometre) ? "KM away" : "miles away");
+                                OrderStatusUnit = ((_distanceUnits == DistanceFormat.Km) ? "KM away" : "miles away");
                             }
                         }
                     }
@@ -517,7 +517,7 @@ namespace BeltaFen.Core.ViewModels
                         CanMessageDriver = true;
                         ShowOrderCancelButton = false;
                         OrderStatusText = "In vehicle";
-                        OrderStatusUnit = (_distanceUnits == DistanceFormat.Kilometre) ? "KM to destination" : "miles to destination";
+                        OrderStatusUnit = (_distanceUnits == DistanceFormat.Km) ? "KM to destination" : "miles to destination";
                         break;
                     case "wosUNLOAD":
                         CanUnpair = false;

@@ -185,12 +185,12 @@ namespace BeltaFen.Core.ViewModels
                                     // When both tokens are set and differ, this branch is taken
                                     // even if the new token is empty.
                                     await _userSettingsDataService.ReplaceForPushNotification(newpushDeviceToken, pushDeviceToken,
-                                    DeviceInfo.Platform == DevicePlatform.iOS ? PushNotificationServicePlatform.AppleIos : PushNotificationServicePlatform.GoogleAndroid);
+                                    DeviceInfo.Platform == DevicePlatform.iOS ? PushNotificationServicePlatform.Apple : PushNotificationServicePlatform.Android);
                                 }
                                 else if (!string.IsNullOrEmpty(newpushDeviceToken))
                                 {
                                     await _userSettingsDataService.RegisterForPushNotification(newpushDeviceToken,
-                                    DeviceInfo.Platform == DevicePlatform.iOS ? PushNotificationServicePlatform.AppleIos : PushNotificationServicePlatform.GoogleAndroid);
+                                    DeviceInfo.Platform == DevicePlatform.iOS ? PushNotificationServicePlatform.Apple : PushNotificationServicePlatform.Android);
                                 }
                                
                             }

@@ -555,7 +555,7 @@ namespace BeltaFen.Core.Views
                 return;
             }
 
-            if (service.DestinationType == AddressLocationType.Any)
+            if (service.DestinationType == AddressLocationType.Unspecified)
             {
                 // The list is filled only for airport services, so on this path it is always empty
                 // and the address drawer is shown.

@@ -30,6 +30,11 @@ namespace BeltaFen.Core.Contracts.Services.General
         void ShowToast(string message);
 
         /// <summary>
+        /// Shows a busy indicator with the given title.
+        /// </summary>
+        void ShowLoading(string title);
+
+        /// <summary>
         /// inputType is Acr.UserDialogs' InputType and is Default when omitted; the prompt result
         /// comes back as a string.
         /// </summary>

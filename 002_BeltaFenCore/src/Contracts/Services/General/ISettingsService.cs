@@ -30,13 +30,15 @@ namespace BeltaFen.Core.Contracts.Services.General
         string GetItem(string key);
 
         /// <summary>
-        /// Bools stored under a string key have no typed getter here. ScreenType keys do, and
-        /// GetItem returns false by default.
+        /// Bools stored under a string key are read with GetBoolItem, under a ScreenType key with
+        /// GetItem; both return false by default.
         /// </summary>
         void AddItem(string key, bool value);
         void AddItem(ScreenType key, bool value);
 
         bool GetItem(ScreenType key, bool @default = false);
+
+        bool GetBoolItem(string key, bool @default = false);
 
         bool WarnAboutCreditCard { get; set; }
 

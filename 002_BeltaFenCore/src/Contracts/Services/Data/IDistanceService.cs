@@ -1,0 +1,6 @@
+namespace BeltaFen.Core.Contracts.Services.Data
+{
+    public interface IDistanceService
+    {
+    }
+}

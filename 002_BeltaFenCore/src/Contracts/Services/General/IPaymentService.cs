@@ -1,0 +1,6 @@
+namespace BeltaFen.Core.Contracts.Services.General
+{
+    public interface IPaymentService
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace BeltaFen.Core.Enumerations
+{
+    /// <summary>
+    /// Server settings read by their name.
+    /// </summary>
+    public enum SettingsKey
+    {
+        ConfirmAddresses,
+        DestinationIsRequired
+    }
+}

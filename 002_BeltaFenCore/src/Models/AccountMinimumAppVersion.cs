@@ -1,0 +1,7 @@
+namespace BeltaFen.Core.Models
+{
+    public class AccountMinimumAppVersion
+    {
+        public string MinimumRequiredAppVersion { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace BeltaFen.Core.Models
+{
+    public class AccountPhoneResponse
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BeltaFen.Core.Models
+{
+    public class ChargeAccount
+    {
+        public List<AccountQuestion> Questions { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BeltaFen.Core.Models
+{
+    public class ClientPaymentSettingsResponse
+    {
+        public ClientPaymentSettings ClientPaymentSettings { get; set; }
+    }
+}

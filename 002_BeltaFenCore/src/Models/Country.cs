@@ -1,0 +1,10 @@
+namespace BeltaFen.Core.Models
+{
+    public class Country
+    {
+        /// <summary>
+        /// Two-letter ISO code, e.g. "CA".
+        /// </summary>
+        public string Code { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BeltaFen.Core.Models.FlightStats
+{
+    public class FlightStatsResponse
+    {
+        public List<FlightStatus> FlightStatuses { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BeltaFen.Core.Models
+{
+    public class RegisterResponse
+    {
+        public bool IsRegistered { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BeltaFen.Core.Models
+{
+    public class ResponseStatus
+    {
+        public string ErrorCode { get; set; }
+    }
+}
