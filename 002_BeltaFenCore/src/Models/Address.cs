@@ -58,6 +58,11 @@ namespace BeltaFen.Core.Models
 
         public string DisplayAddress => AddressLine;
 
+        /// <summary>
+        /// The line shown under FriendlyName in address lists.
+        /// </summary>
+        public string DisplayLine2 => AddressLine;
+
         public bool HasLatLng => Latitude != 0 && Longitude != 0;
 
         public bool HasValidCoordinate()
