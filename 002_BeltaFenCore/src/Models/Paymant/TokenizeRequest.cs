@@ -7,7 +7,7 @@ namespace BeltaFen.Core.Models.Paymant
     public class TokenizeRequest
     {
 		/// <summary>
-		/// Initializes a new instance of the <see cref="T:TaxiHail.Core.Models.Paymant.TokenizeRequest"/> class.
+		/// Initializes a new instance of the <see cref="T:BeltaFen.Core.Models.Paymant.TokenizeRequest"/> class.
 		/// </summary>
 		public TokenizeRequest()
 		{
