@@ -120,5 +120,14 @@ namespace BeltaFen.Core.Constants
         public const string GetChargeAccountAndCustomerNumberEndPoint = "/SyvoRio/api/admin/accountscharge/{0}/{1}/{2}";
         public const string GetChargeAccountsEndPoint = "/SyvoRio/api/admin/accountscharge";
         public const string GetChargeAccountEndPoint = "/SyvoRio/api/admin/accountscharge/{0}";
+
+        /// <summary>
+        /// The card list and DeleteCreditCardEndPoint are in CreditCardConstants; these act on the
+        /// card whose id fills the slot.
+        /// </summary>
+        public const string SetDefaultCreditCardEndPoint = "/SyvoRio/api/account/creditcards/{0}/default";
+        public const string CreditCardLabelEndPoint = "/SyvoRio/api/account/creditcards/{0}/label";
+        public const string CreditCardZipCodeEndPoint = "/SyvoRio/api/account/creditcards/{0}/zipcode";
+        public const string TokenizeCardEndPoint = "/SyvoRio/api/payments/tokenize";
     }
 }

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Maps;
 
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -23,7 +24,7 @@ namespace BeltaFen.Core.Services.Data
 	/// </summary>
 	public class AddressService : BaseService, IAddressService
 	{
-		const string BaseUrl = "https://api.ridebooking.example/";
+		const string BaseUrl = ApiConstants.BaseApiUrl;
 		const string ApiPath = "/SyvoRio/api";
 
 		private readonly IGenericRepository _genericRepository;

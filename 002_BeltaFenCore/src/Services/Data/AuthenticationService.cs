@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -14,7 +15,7 @@ namespace BeltaFen.Core.Services.Data
 	/// </summary>
 	public class AuthenticationService : IAuthenticationService
 	{
-		const string BaseUrl = "https://api.ridebooking.example/";
+		const string BaseUrl = ApiConstants.BaseApiUrl;
 		const string ApiPath = "/SyvoRio/api";
 
 		private readonly IGenericRepository _genericRepository;

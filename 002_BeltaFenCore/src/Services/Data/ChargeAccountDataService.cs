@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 
 using Akavache;
 
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -17,7 +18,7 @@ namespace BeltaFen.Core.Services.Data
     /// </summary>
     public class ChargeAccountDataService : BaseService, IChargeAccountDataService
     {
-        const string BaseUrl = "https://api.ridebooking.example/";
+        const string BaseUrl = ApiConstants.BaseApiUrl;
         const string ApiPath = "/SyvoRio/api";
 
         private readonly ISettingsService _settingsService;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -42,7 +43,7 @@ namespace BeltaFen.Core.Services.Data
         public async Task<DirectionInfo> GetFare(double originLat, double originLng, double destinationLat, double destinationLng, string pickupPostalCode, string dropoffPostalCode, string accountNumber, string customerNumber, int? tripDuration, int vehicleTypeId, DateTime? pickupDate = null)
         {
             // Create the base uri
-            var ub = new UriBuilder("https://fare-api.example/");
+            var ub = new UriBuilder(ApiConstants.BaseApiUrl);
 
             // Add the path since its constant
             ub.Path = "/SyvoRio/api/fare";

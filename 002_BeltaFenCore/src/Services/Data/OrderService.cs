@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Akavache;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -42,7 +43,7 @@ namespace BeltaFen.Core.Services.Data
         {
             try
             {
-                var url = new UriBuilder("https://api.beltafen.example/");
+                var url = new UriBuilder(ApiConstants.BaseApiUrl);
                 url.Path = "/SyvoRio/api/payments/unpair";
 
                 return await _genericRepository.PostAsync<object, UnpairResponse>(url.ToString(), new { orderId = orderId.ToString() }, _settingsService.SessionIdSetting);
@@ -72,7 +73,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<OrderPairingDetail> GetOrderPairing(Guid orderId)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{ orderId }/pairing";
 
             return await _genericRepository.GetAsync<OrderPairingDetail>(url.ToString(), _settingsService.SessionIdSetting);
@@ -80,7 +81,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task ChangeTipAmount(Guid orderId, int amount)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{ orderId.ToString() }/pairing/tip";
 
             await _genericRepository.PostAsync<object>(url.ToString(), new { orderId = orderId.ToString(), amount = amount.ToString() }, _settingsService.SessionIdSetting);
@@ -88,7 +89,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<string> SetOrderTip(UpdateAutoTipRequest updateAutoTipRequest)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{ updateAutoTipRequest.OrderId.ToString() }/pairing/tip";
 
             return await _genericRepository.PostAsync<UpdateAutoTipRequest, string>(url.ToString(), updateAutoTipRequest, _settingsService.SessionIdSetting);
@@ -96,7 +97,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<bool> CallDriver(Guid orderId)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{ orderId.ToString() }/pairing/tip";
 
             return await _genericRepository.GetAsync<bool>(url.ToString(), _settingsService.SessionIdSetting);
@@ -104,7 +105,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<bool> CancelOrder(Guid orderId)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{ orderId.ToString() }/cancel";
 
             // Only the exact string "OK" from the server counts as cancelled.
@@ -113,7 +114,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<OrderStatusDetail> CreateOrder(CreateOrderRequest orderRequest)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = "/SyvoRio/api/account/orders";
 
             return await _genericRepository.PostAsync<CreateOrderRequest, OrderStatusDetail>(url.ToString(), orderRequest, _settingsService.SessionIdSetting);
@@ -121,7 +122,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<Tuple<Order, OrderStatusDetail>> GetActiveOrder()
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = "/SyvoRio/api/account/orders/active";
 
             return await _genericRepository.GetAsync<Tuple<Order, OrderStatusDetail>>(url.ToString(), _settingsService.SessionIdSetting);
@@ -129,7 +130,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<List<OrderStatusDetail>> GetActiveOrderStatus()
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = "/SyvoRio/api/account/orders/status/active";
 
             return await _genericRepository.GetAsync<List<OrderStatusDetail>>(url.ToString(), _settingsService.SessionIdSetting);
@@ -141,7 +142,7 @@ namespace BeltaFen.Core.Services.Data
             if (orderId == Guid.Empty)
                 return null;
 
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{orderId}";
 
             return await _genericRepository.GetAsync<Order>(url.ToString(), _settingsService.SessionIdSetting);
@@ -160,7 +161,7 @@ namespace BeltaFen.Core.Services.Data
             }
 
 
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = "/SyvoRio/api/account/orders";
 
             var result = await _genericRepository.GetAsync<List<Order>>(url.ToString(), _settingsService.SessionIdSetting);
@@ -185,7 +186,7 @@ namespace BeltaFen.Core.Services.Data
             if (orderId == Guid.Empty)
                 return null;
 
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{orderId}/status";
 
             var result = await _genericRepository.GetAsync<OrderStatusDetail>(url.ToString(), _settingsService.SessionIdSetting);
@@ -195,7 +196,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<OrderValidationResult> ValidateOrder(CreateOrderRequest orderRequest, bool forError = true)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             // The flag is sent as part of the path, giving ".../validate/True" or
             // ".../validate/False".
             url.Path = $"/SyvoRio/api/account/orders/validate/{forError}";
@@ -205,7 +206,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task DeleteOrderAsync(Guid orderId)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{orderId}";
 
             await _genericRepository.DeleteAsync(url.ToString(), _settingsService.SessionIdSetting);
@@ -217,7 +218,7 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task SendCOFConfirmation(Guid orderId)
         {
-            var url = new UriBuilder("https://api.beltafen.example/");
+            var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{orderId.ToString()}/sendcofconfirmation";
 
             await _genericRepository.PostAsync<object>(url.ToString(), new { orderId }, _settingsService.SessionIdSetting);

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Akavache;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -46,7 +47,7 @@ namespace BeltaFen.Core.Services.Data
                     return cachedResult;
                 }
                 
-                UriBuilder url = new UriBuilder("https://api.beltafen.example/");
+                UriBuilder url = new UriBuilder(ApiConstants.BaseApiUrl);
                 url.Path = "/SyvoRio/api/settings/payments";
 
                 var result =  await _genericRepository.GetAsync<ClientPaymentSettingsResponse>(url.ToString(), _settingsService.SessionIdSetting);

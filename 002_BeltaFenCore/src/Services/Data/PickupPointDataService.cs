@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Akavache;
 using BeltaFen.Core;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -65,7 +66,7 @@ namespace BeltaFen.Core.Services.Data
                 return cachedResult;
             }
 
-            var url = new System.UriBuilder("https://api.beltafen.example/");
+            var url = new System.UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = "/SyvoRio/api/references/pickuppoint";
 
             var result = await _genericRepository.GetAsync<List<PickupPoint>>(url.ToString(), _settingsService.SessionIdSetting);
@@ -82,7 +83,7 @@ namespace BeltaFen.Core.Services.Data
         /// </summary>
         public async Task<FlightInformation> GetTerminal(FlightScheduleRequest request)
         {
-            var url = new System.UriBuilder("https://api.beltafen.example/");
+            var url = new System.UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = "/SyvoRio/api/flightSchedule";
 
             return await _genericRepository.PostAsync<FlightScheduleRequest, FlightInformation>(url.ToString(), request, _settingsService.SessionIdSetting);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -37,9 +38,9 @@ namespace BeltaFen.Core.Services.Data
             if (cachedPromotions != null)
                 return cachedPromotions;
 
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/promotions"
+                Path = $"/SyvoRio/api/promotions"
             };
 
             var result = await _genericRepository.GetAsync<List<Promotion>>(

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Akavache;
-using Plugin.Settings.Abstractions;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -36,9 +36,9 @@ namespace BeltaFen.Core.Services.Data
             if (cachedResult != null)
                 return cachedResult;
 
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/ratingtypes/{language}"
+                Path = $"/SyvoRio/api/ratingtypes/{language}"
             };
 
             var result = await _genericRepository.GetAsync<List<RatingTypesResponse>>(
@@ -57,12 +57,12 @@ namespace BeltaFen.Core.Services.Data
         /// </summary>
         public async Task SaveOrderRatings(OrderRatingRequest orderRatingRequest)
         {
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/ratings"
+                Path = $"/SyvoRio/api/ratings"
             };
 
-            await _genericRepository.PostAsync(
+            await _genericRepository.PostAsync<OrderRatingRequest, string>(
                 outcallUrl.ToString(), orderRatingRequest, _settingsService.SessionIdSetting);
         }
     }

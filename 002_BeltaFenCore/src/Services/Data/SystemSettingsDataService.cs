@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Akavache;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -32,9 +33,9 @@ namespace BeltaFen.Core.Services.Data
             if (policyUrl != null)
                 return policyUrl;
 
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/privacypolicyurl"
+                Path = $"/SyvoRio/api/privacypolicyurl"
             };
 
             var result = await _genericRepository.GetAsync<PrivacyPolicyUrl>(
@@ -52,9 +53,9 @@ namespace BeltaFen.Core.Services.Data
             if (cachedServerSettings != null)
                 return cachedServerSettings;
 
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/referencedata"
+                Path = $"/SyvoRio/api/referencedata"
             };
 
             var result = await _genericRepository.GetAsync<ReferenceSettingsDataResponse>(
@@ -73,9 +74,9 @@ namespace BeltaFen.Core.Services.Data
             if (cachedCompanyNotificationSettings != null)
                 return cachedCompanyNotificationSettings;
 
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/settings/notifications"
+                Path = $"/SyvoRio/api/settings/notifications"
             };
 
             var result = await _genericRepository.GetAsync<NotificationSettings>(
@@ -97,9 +98,9 @@ namespace BeltaFen.Core.Services.Data
                 if (cachedServerSettings != null)
                     return cachedServerSettings;
 
-                var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+                var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
                 {
-                    Path = $"/CityCab/api/settings"
+                    Path = $"/SyvoRio/api/settings"
                 };
 
                 var result = await _genericRepository.GetAsync<Dictionary<string, string>>(
@@ -183,9 +184,9 @@ namespace BeltaFen.Core.Services.Data
         /// </summary>
         public async Task<AccountMinimumAppVersion> GetMinimumAppVersion()
         {
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/app/info"
+                Path = $"/SyvoRio/api/app/info"
             };
 
             var versionInfo = (await _genericRepository.GetAsync<AccountMinimumAppVersion>(

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Polly;
 using Akavache;
 using Newtonsoft.Json;
-using BeltaFen.Core.Contracts.Location;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -38,9 +38,9 @@ namespace BeltaFen.Core.Services.Data
             if (cachedTariffs != null)
                 return cachedTariffs;
 
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/admin/tariffs"
+                Path = $"/SyvoRio/api/admin/tariffs"
             };
 
             var result = await _genericRepository.GetAsync<IEnumerable<Tariff>>(

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Polly;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -45,9 +46,9 @@ namespace BeltaFen.Core.Services.Data
         /// </summary>
         public async Task<TermsAndConditions> GetTerms()
         {
-            var outcallUrl = new UriBuilder("https://api.ridehail.example/")
+            var outcallUrl = new UriBuilder(ApiConstants.BaseApiUrl)
             {
-                Path = $"/CityCab/api/termsandconditions"
+                Path = $"/SyvoRio/api/termsandconditions"
             };
 
             var result = await _genericRepository.GetAsync<TermsAndConditions>(

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Akavache;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -18,7 +19,7 @@ namespace BeltaFen.Core.Services.Data
     /// </summary>
     public class UserSettingsDataService : BaseService, IUserSettingsDataService
     {
-        private const string BaseUrl = "https://api.cabservice.example/";
+        private const string BaseUrl = ApiConstants.BaseApiUrl;
 
         private readonly ISettingsService _settingsService;
         private readonly IGenericRepository _genericRepository;

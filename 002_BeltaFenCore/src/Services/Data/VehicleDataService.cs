@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BeltaFen.Core.Constants;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -19,7 +20,7 @@ namespace BeltaFen.Core.Services.Data
     /// </summary>
     public class VehicleDataService : BaseService, IVehicleDataService
     {
-        private const string BaseUrl = "https://api.cabservice.example/";
+        private const string BaseUrl = ApiConstants.BaseApiUrl;
 
         private readonly IGenericRepository _genericRepository;
         private readonly ISettingsService _settingsService;
