@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
 using Autofac;
 using BeltaFen.Core.Contracts.Repository;
 using BeltaFen.Core.Contracts.Services.Data;
@@ -57,6 +56,9 @@ namespace BeltaFen.Core.Bootstrap
             builder.RegisterType<ScheduledRideDetailViewModel>();
             builder.RegisterType<EditCreditCardViewModel>();
             builder.RegisterType<EditCreditCardUpdatedViewModel>();
+            builder.RegisterType<DevSettingsViewModel>();
+            builder.RegisterType<OrderReviewViewModel>();
+            builder.RegisterType<PaymentDefaultsViewModel>();
 
             //Services
             builder.RegisterType<ConnectionService>().As<IConnectionService>().SingleInstance();

@@ -2,5 +2,6 @@ namespace BeltaFen.Core.Models
 {
     public class PrivacyPolicyUrl
     {
+        public string Url { get; set; }
     }
 }

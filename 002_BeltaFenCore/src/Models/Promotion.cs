@@ -9,6 +9,8 @@ namespace BeltaFen.Core.Models
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        public string Code { get; set; }
+
         public string Name { get; set; }
 
         public string DescriptionExtended { get; set; }

@@ -180,13 +180,13 @@ namespace BeltaFen.Core.ViewModels
             
             // The format values are the full address, airline name, flight number and pickup point
             // name; the name is null when no point is selected.
-            sb.Append(AppResources.BookingAirportDetails, _fullAddress, Airline.Name, FlightNumber,SelectedPickupPoint?.Name);
+            sb.AppendFormat(AppResources.BookingAirportDetails, _fullAddress, Airline.Name, FlightNumber,SelectedPickupPoint?.Name);
 
             // The fee line is added only for a selected point whose AdditionalFee is not empty; a
             // null fee still passes this check.
             if (SelectedPickupPoint != null && SelectedPickupPoint.AdditionalFee != string.Empty)
             {
-                sb.Append(AppResources.BookingAirportDetailsFee, SelectedPickupPoint.AdditionalFee);
+                sb.AppendFormat(AppResources.BookingAirportDetailsFee, SelectedPickupPoint.AdditionalFee);
             }
 
             sb.Append(terminal);

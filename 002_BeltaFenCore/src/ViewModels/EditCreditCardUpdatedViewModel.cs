@@ -237,8 +237,8 @@ namespace BeltaFen.Core.ViewModels
 		public async void AddCreditCard()
 		{
 			// Pops the current page off the detail navigation stack of the main view. This assumes
-			// MainPage is a MainView whose Detail is a TaxiHailNavigationPage.
-			await ((CurrentApplication.MainPage as MainView).Detail as TaxiHailNavigationPage).PopAsync();
+			// MainPage is a MainView whose Detail is a BeltaFenNavigationPage.
+			await ((CurrentApplication.MainPage as MainView).Detail as BeltaFenNavigationPage).PopAsync();
 		}
 
 		public bool IsValid
@@ -477,7 +477,7 @@ namespace BeltaFen.Core.ViewModels
 				creditCard.CreditCardCompany = CreditCardCompanies.Find(x => x.Id == CreditCardType).Display;
 				// With "MM/YY" input, "03/27" splits into month "03" (index 0) and year "27"
 				// (index 1).
-				var creditCardExpiryDate = CreditCardExpiryDate.Value.Split("/");
+				var creditCardExpiryDate = CreditCardExpiryDate.Value.Split('/');
 
 				// Cancels any tokenize source left from an earlier save before replacing it with a
 				// new one.

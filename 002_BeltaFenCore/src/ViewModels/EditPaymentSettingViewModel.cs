@@ -3,19 +3,16 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel.DataAnnotations;
 using System.Windows.Input;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.KeyboardHelper;
 using Xamarin.Forms.Maps;
 using Xamarin.Essentials;
 
 // Plugins
 using Plugin.Messaging;
 using Plugin.Connectivity;
-using Plugin.Settings.Abstractions;
 using Plugin.LocalNotifications;
 using Plugin.Permissions.Abstractions;
 
@@ -147,10 +144,10 @@ namespace BeltaFen.Core.ViewModels
             DependencyService.Get<ILoadingPageService>()?.InitLoadingPage(null);
             DependencyService.Get<ILoadingPageService>()?.ShowLoadingPage();
 
-            // This cast assumes MainPage is a MainView whose Detail is a TaxiHailNavigationPage.
+            // This cast assumes MainPage is a MainView whose Detail is a BeltaFenNavigationPage.
             // Otherwise it throws a NullReferenceException here, before the try block, and the
             // loading page stays up.
-            await ((CurrentApplication.MainPage as MainView).Detail as TaxiHailNavigationPage).PopAsync();
+            await ((CurrentApplication.MainPage as MainView).Detail as BeltaFenNavigationPage).PopAsync();
             try
             {
                 if (result.HasError)

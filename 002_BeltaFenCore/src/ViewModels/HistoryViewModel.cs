@@ -8,12 +8,12 @@ using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Models;
-using BeltaFen.Core.ObjectMappers;
 using BeltaFen.Core.ViewModels.Base;
 using BeltaFen.Core.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using DeviceInfo = Xamarin.Essentials.DeviceInfo;
 
 namespace BeltaFen.Core.ViewModels
 {

@@ -9,9 +9,9 @@ using BeltaFen.Core.Contracts.Services.General;
 using BeltaFen.Core.Exceptions;
 using BeltaFen.Core.LocalIzation;
 using BeltaFen.Core.Models;
-using BeltaFen.Core.Models.DataBase;
 using BeltaFen.Core.ViewModels.Base;
 using BeltaFen.Core.Views;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using OrderStatusDetail = BeltaFen.Core.Models.OrderStatusDetail;
 
@@ -28,6 +28,7 @@ namespace BeltaFen.Core.ViewModels
         private readonly IOrderService _orderService;
         private readonly ISettingsService _settingsService;
         private ObservableCollection<OrderStatusDetail> _scheduledOrders = new ObservableCollection<OrderStatusDetail>();
+        private bool _showMenuIcon;
 
         #region Prop
 
@@ -49,6 +50,27 @@ namespace BeltaFen.Core.ViewModels
             _userSettingsDataService = userSettingsDataService;
             _orderService = orderService;
             _settingsService = settingsService;
+            DeviceDisplay.MainDisplayInfoChanged += OnMainDisplayInfoChanged;
+            OnMainDisplayInfoChanged(null, null);
+        }
+
+        public bool ShowMenuIcon
+        {
+            get { return _showMenuIcon; }
+            set
+            {
+                _showMenuIcon = value;
+                OnPropertyChanged(nameof(ShowMenuIcon));
+            }
+        }
+
+        /// <summary>
+        /// The menu icon shows in portrait.
+        /// </summary>
+        private void OnMainDisplayInfoChanged(object sender, DisplayInfoChangedEventArgs e)
+        {
+            var mainDisplayInfo = e == null ? DeviceDisplay.MainDisplayInfo : e.DisplayInfo;
+            ShowMenuIcon = mainDisplayInfo.Orientation == DisplayOrientation.Portrait;
         }
 
         public OrderStatusDetail ScheduledRide
