@@ -1,6 +1,5 @@
 using Autofac;
 using Plugin.Messaging;
-using Plugin.Settings;
 using System;
 using System.Linq;
 using System.Threading;
@@ -9,19 +8,15 @@ using System.Timers;
 using BeltaFen.Core.Contracts.Services;
 using BeltaFen.Core.Contracts.Services.General;
 using BeltaFen.Core.Controls;
-using BeltaFen.Core.Dispatch;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Extensions;
 using BeltaFen.Core.Models;
-using BeltaFen.Core.Resources;
 using BeltaFen.Core.Services;
 using BeltaFen.Core.ViewModels;
-using TaxiHail.Resources;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
-using DeviceOrientation = BeltaFen.Core.Enumerations.DeviceOrientation;
 
 namespace BeltaFen.Core.Views
 {

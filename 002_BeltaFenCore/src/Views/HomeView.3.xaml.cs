@@ -12,8 +12,6 @@ using BeltaFen.Core.Services.General;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using BeltaFen.Core.Contracts.Services.General;
-using Plugin.Settings.Abstractions;
-using Plugin.Settings;
 
 namespace BeltaFen.Core.Views
 {
@@ -274,7 +272,7 @@ namespace BeltaFen.Core.Views
             }
         }
 
-        private void ConfirmPUDOCommand(object sender, SelectedItemChangedEventArgs e) 
+        private void ConfirmPUDOCommand(object sender, EventArgs e) 
         {
             // The flag is cleared after either path so that the next confirmation does not skip by
             // default.
@@ -284,7 +282,7 @@ namespace BeltaFen.Core.Views
             }
             else 
             {
-                PerformDropoffSearchResults(sender, e);
+                PerformDropoffSearchResults(sender, new SelectedItemChangedEventArgs(ViewModel.DropoffAddress, 0));
             }
 
             ViewModel.SkipDOAddressSelected = false; 

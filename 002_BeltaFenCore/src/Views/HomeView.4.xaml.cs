@@ -2,13 +2,9 @@ using Plugin.Connectivity;
 using BeltaFen.Core.Controls;
 using BeltaFen.Core.Extensions;
 using BeltaFen.Core.Utility;
-using BeltaFen.Core.Controls.Buttons;
 using Plugin.LocalNotifications;
 using Autofac;
-using BeltaFen.Core.Resources;
 using BeltaFen.Core.Behaviors;
-using BeltaFen.Core.Controls.DataTemplates;
-using BeltaFen.Core.ViewModel;
 
 using Device = Xamarin.Forms.Device;
 using ContentPage = Xamarin.Forms.ContentPage;
@@ -25,8 +21,6 @@ using FontAttributes = Xamarin.Forms.FontAttributes;
 using TextAlignment = Xamarin.Forms.TextAlignment;
 using LineBreakMode = Xamarin.Forms.LineBreakMode;
 using Application = Xamarin.Forms.Application;
-using IDeviceService = BeltaFen.Core.Interface.IDeviceService;
-using IAppSettings = BeltaFen.Core.Interface.IAppSettings;
 using Xamarin.Forms.Xaml;
 
 namespace BeltaFen.Core.Views

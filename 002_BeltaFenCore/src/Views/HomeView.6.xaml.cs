@@ -6,7 +6,6 @@ using Autofac;
 using Xamarin.Forms.Maps;
 using Plugin.Messaging;
 using Plugin.Connectivity;
-using Xamarin.KeyboardHelper;
 using Acr.UserDialogs;
 using Akavache;
 using BeltaFen.Core.Utility;

@@ -6,19 +6,14 @@ using BeltaFen.Core.Contracts.Services.General;
 using Plugin.Connectivity;
 using BeltaFen.Core.Bootstrap;
 using BeltaFen.Core.Constants;
-using BeltaFen.Core.Contracts.Services.Connect;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Controls;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Extensions;
-using BeltaFen.Core.Helpers;
 using BeltaFen.Core.Models;
-using BeltaFen.Core.Services.AppData;
 using BeltaFen.Core.Services.Data;
 using BeltaFen.Core.ViewModels;
 using BeltaFen.Core.Services.General;
-using BeltaFen.Core.Services.Connect;
-using BeltaFen.Core.Resources;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
@@ -29,7 +24,6 @@ using System.Threading.Tasks;
 using System.Reactive.Linq;
 using Plugin.Messaging;
 using Plugin.LocalNotifications;
-using BeltaFen.Core.Contracts.Services.Payment;
 using Device = Xamarin.Forms.Device;
 using Page = Xamarin.Forms.Page;
 using System.Runtime.CompilerServices;
@@ -592,7 +586,7 @@ namespace BeltaFen.Core.Views
             SetDestinationAddress(e.NewValue);
         }
 
-        private void PopAddress_Cancelled(object sender, AddressChangedEventArgs e)
+        private void PopAddress_Cancelled(object sender, EventArgs e)
         {
 
         }
