@@ -8,7 +8,7 @@ using PhoneNumbers;
 using BeltaFen.Core.Bootstrap;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
-using BeltaFen.Core.Controls.ChangeTipControl;
+using static BeltaFen.Core.Controls.ChangeTipControl;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Extensions;
 using BeltaFen.Core.Models;
@@ -16,7 +16,6 @@ using BeltaFen.Core.ViewModels.Base;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
-using BeltaFen.Core.Contracts.Services.General.Favourite;
 
 namespace BeltaFen.Core.ViewModels
 {
@@ -1187,13 +1186,12 @@ namespace BeltaFen.Core.ViewModels
                 result = await _orderService.ValidateOrder(orderRequest, false);
             }
 
-            // The validated request fields are copied onto Order before creation. Order, not
-            // orderRequest, is what gets sent, so any new request field needs a matching line
-            // here.
+            // The validated request fields are copied onto Order before creation; the request is
+            // what gets sent, and Order is then read back from the server.
             if (result.IsValid)
             {
                 Order.Settings = orderRequest.Settings;
-                Order.PickupDate = orderRequest.PickupDate;
+                Order.PickupDate = orderRequest.PickupDate ?? DateTime.Now;
                 Order.PickupAddress = orderRequest.PickupAddress;
                 Order.DropOffAddress = orderRequest.DropOffAddress;
                 Order.Name = orderRequest.Name;
@@ -1210,7 +1208,7 @@ namespace BeltaFen.Core.ViewModels
                 CheckForQuestion();
 
                 // Create the order now
-                Order = await _orderService.CreateOrder(Order);
+                Order = await _orderService.GetOrder((await _orderService.CreateOrder(orderRequest)).OrderId);
 
                 // A null order or an empty Id means creation failed. Scheduled rides keep the
                 // booking screen, with no trip details, polling or unpairing timer.
@@ -1227,20 +1225,7 @@ namespace BeltaFen.Core.ViewModels
                         // it once the user answers the card-on-file question.
                         UnpairingTimer.Start();
 
-                        // Save the Order when it's created
-                        await _orderService.SaveMyOrderAsync(Order);
                         DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-
-
-                        //Clear out addresses
-                        _windowAddressService.RemoveAddress("pickup");
-                        _windowAddressService.RemoveAddress("dest");
-
-                        // Start polling
-                        await StartPollingTask();
-
-                        // Start commandee service
-                        await _commandeeService.RegisterCommandeeServices(_orderId.ToString()).ConfigureAwait(false);
 
                     }
                 }

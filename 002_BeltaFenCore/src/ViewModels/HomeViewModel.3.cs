@@ -5,18 +5,13 @@ using System.Threading.Tasks;
 using BeltaFen.Core.LocalIzation;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Extensions;
-using BeltaFen.Core.Helpers.Logger;
 using BeltaFen.Core.Models;
 using BeltaFen.Core.ViewModels.Base;
 using BeltaFen.Core.Contracts.Services.General;
-using BeltaFen.Core.Presenters.General;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using System.Net.NetworkInformation;
 using BeltaFen.Core.Contracts.Services.Data;
-using BeltaFen.Core.Contracts.Services.Stripe;
-using BeltaFen.Core.Controllers.UserControl.Interfaces;
-using BeltaFen.Core.Resolvers.Common;
 using Plugin.Connectivity.Abstractions;
 using Plugin.LocalNotifications;
 using Xamarin.Essentials;
@@ -25,7 +20,6 @@ using BeltaFen.Core.Exceptions;
 using Newtonsoft.Json;
 using Plugin.LocalNotifications.Abstractions;
 using System.Text.RegularExpressions;
-using System.ComponentModel.DataAnnotations;
 
 namespace BeltaFen.Core.ViewModels
 {
@@ -67,21 +61,15 @@ namespace BeltaFen.Core.ViewModels
                 // per call; IsValid only ever moves from true to false after the reset above.
                 if (distance <= 250)
                 {
-                    await dialogs.ShowDialog(AppResources.ErrorCreatingOrderTitle, "Pickup and Destination address must be greater that 250 meters apart.", "Ok");
+                    await dialogs.ShowDialog("Pickup and Destination address must be greater that 250 meters apart.", AppResources.ErrorCreatingOrderTitle, "Ok");
                     IsValid = false;
                 }
 
                 if (!await ValidatePickupDate())
                 {
                     int futureBookingDelay = await _systemSettingsDataService.GetSettingValueAsync<int>("TaxiHail.FutureBookingDelay");
-                    // The rejection only fires when the pickup time is more than 5 minutes in the
-                    // past; the delay read above is only put into the message and does not change
-                    // the cutoff.
-                    if (PickupDate.ToLocalTime() < DateTime.Now.AddMinutes(-5))
-                    {
-                        await dialogs.ShowDialog(AppResources.ErrorCreatingOrderTitle, string.Format("Future booking time must be {0} min greater than now.", futureBookingDelay), "Ok");
-                        IsValid = false;
-                    }
+                    await dialogs.ShowDialog(string.Format("Future booking time must be {0} min greater than now.", futureBookingDelay), AppResources.ErrorCreatingOrderTitle, "Ok");
+                    IsValid = false;
                 }
             }
 
@@ -151,6 +139,10 @@ namespace BeltaFen.Core.ViewModels
                     }
                 }
             }
+
+            // A scheduled order is polled as well, so RefreshStatus schedules its reminder and
+            // resets the screen.
+            _orderId = orderStatusDetail?.OrderId ?? _orderId;
 
             // The flag stops a second timer from starting when this method runs again while one is
             // already polling.
@@ -423,7 +415,7 @@ namespace BeltaFen.Core.ViewModels
 
                         if (!string.IsNullOrEmpty(orderId)
                         && _systemSettingsDataService.GetSettingValue<bool>("RatingEnabled")
-                        && this.BottomNavigation.GetTopViewType() != typeof(RatingViewModel))
+                        && this.BottomNavigation.GetTopViewType() != typeof(Views.RatingView))
                         {
                             CrossLocalNotifications.Current.Show("Notice", "Please rate your ride");
                             await this.BottomNavigation.NavigateToAsync<RatingViewModel>(orderId);

@@ -171,7 +171,7 @@ namespace BeltaFen.Core.ViewModels
                     }
                     if(refreshavailableVehiclesThread != null)
                     {
-                        refreshavailableVehiclesThread.Abort();
+                        refreshavailableVehiclesThread.Interrupt();
                 }
             });
                 

@@ -8,18 +8,14 @@ using Xamarin.Forms.Maps;
 
 using Plugin.Messaging;
 using Plugin.Connectivity;
-using Plugin.Segmented.Model;
 using System.Runtime.CompilerServices;
 
 using BeltaFen.Core.ViewModels.Base;
-using BeltaFen.Core.Helpers;
 using BeltaFen.Core.Models;
 using BeltaFen.Core.Services;
-using BeltaFen.Core.Contracts.Data;
 using BeltaFen.Core.Contracts.Services;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Extensions;
-using BeltaFen.Core.Contracts.Services.Storage;
 using BeltaFen.Core.Exceptions;
 using BeltaFen.Core.LocalIzation;
 using BeltaFen.Core.Contracts.Services.General;

@@ -15,7 +15,6 @@ using BeltaFen.Core.ViewModels.Base;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
-using Plugin.Settings;
 using PhoneNumbers;
 
 namespace BeltaFen.Core.ViewModels

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Input;
-using BeltaFen.Core.Controls.ChangeTipControl;
+using static BeltaFen.Core.Controls.ChangeTipControl;
 using BeltaFen.Core.Contracts.Models;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
@@ -936,7 +936,7 @@ namespace BeltaFen.Core.ViewModels
 
         public ICommand CreateOrderCommand
         {
-            get { return new Command(OnOrderCreate); }
+            get { return new Command(OrderRequest); }
         }
 
         public ICommand NextCommand
@@ -968,7 +968,7 @@ namespace BeltaFen.Core.ViewModels
             {
                 // Confirming runs the same handler as CreateOrderCommand, so both paths create the
                 // order in the same way.
-                return new Command(OnOrderCreate);
+                return new Command(OrderRequest);
             }
         }
 
