@@ -59,6 +59,64 @@ namespace BeltaFen.Core.Controls
             BuildSearchGroup(3, btn.BackgroundColor, buttonLines, 285);
         }
 
+        void BuildSearchGroup(int group, Color color, string[,] buttonLines, int location)
+        {
+            AbsoluteLayout parent = BaseButtons.Parent as AbsoluteLayout;
+
+            Animation anim = new Animation();
+
+            // Every stack starts on the tapped base button and slides out to its own slot, so the
+            // row at the group's index (the close button) stays where the tapped button was.
+            for (int i = 0; i < buttonLines.GetLength(0); i++)
+            {
+                var button = new Button
+                {
+                    WidthRequest = 80,
+                    HeightRequest = 80,
+                    BackgroundColor = color,
+                    FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"],
+                    Text = buttonLines[i, 0],
+                    TextColor = Color.White
+                };
+                if (i == group)
+                {
+                    button.Clicked += Close_Clicked;
+                }
+
+                var caption = new Label
+                {
+                    Text = buttonLines[i, 1],
+                    FontSize = 12,
+                    HorizontalTextAlignment = TextAlignment.Center,
+                    Opacity = 0
+                };
+
+                var stack = new StackLayout();
+                stack.Children.Add(button);
+                stack.Children.Add(caption);
+                AbsoluteLayout.SetLayoutBounds(stack, new Rectangle(location, 0, 80, 120));
+                parent.Children.Add(stack);
+
+                double targetLocation = i * 95;
+
+                anim.Add(0, 0.5, new Animation(
+                    (v) => AbsoluteLayout.SetLayoutBounds(stack, new Rectangle(v, 0, 80, 120)),
+                    location, targetLocation, Easing.CubicInOut));
+
+                anim.Add(0.5, 1, new Animation(
+                    (v) => caption.Opacity = v,
+                    0, 1, Easing.CubicInOut));
+            }
+
+            anim.Add(0, 0.25, new Animation(
+                (v) => BaseButtons.Opacity = v,
+                1, 0, Easing.CubicInOut));
+
+            anim.Commit(this, "Animations", 16, 250);
+
+            baseButtonLocation = location;
+        }
+
         void Close_Clicked(object sender, EventArgs e)
         {
 

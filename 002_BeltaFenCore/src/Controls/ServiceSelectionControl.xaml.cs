@@ -49,6 +49,32 @@ namespace BeltaFen.Core.Controls
             }
         }
 
+        /// <summary>
+        /// One grid cell per service: its image as a button carrying the lower-case name, with the
+        /// name below it.
+        /// </summary>
+        private View BuildCellView(string name, string code)
+        {
+            var button = new ImageButton
+            {
+                Source = $"{name}.png",
+                CommandParameter = code,
+                BackgroundColor = Color.Transparent,
+                HeightRequest = 110
+            };
+            button.Clicked += ServiceSeleted_Clicked;
+
+            var cell = new StackLayout { Spacing = 5 };
+            cell.Children.Add(button);
+            cell.Children.Add(new Label
+            {
+                Text = name,
+                TextColor = Color.White,
+                HorizontalTextAlignment = TextAlignment.Center
+            });
+            return cell;
+        }
+
         public ServiceSelectionViewModel ViewModel
         {
             get { return BindingContext as ServiceSelectionViewModel; }

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BeltaFen.Core.Templates
 {
-    [XamlFilePath("Templates/CreditCardTemplate.xaml")]
     public partial class CreditCardTemplate : ContentView
     {
     }

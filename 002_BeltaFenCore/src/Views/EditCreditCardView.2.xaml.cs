@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BeltaFen.Core.Views
 {
-    [XamlFilePath("Views/EditCreditCardView.xaml")]
     public partial class EditCreditCardView : ContentPage
     {
     }

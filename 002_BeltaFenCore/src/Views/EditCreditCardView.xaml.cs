@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 using Acr.UserDialogs;
 using BeltaFen.Core.Controls;
-using Xamarin.KeyboardHelper;
 using BeltaFen.Core.Views;
 using Grid = Xamarin.Forms.Grid;
 using Xamarin.Forms.Xaml;
@@ -17,6 +16,7 @@ namespace BeltaFen.Core.Views
         public EditCreditCardView()
         {
             InitializeComponent();
+            SetupPickers();
 
             // This block is empty, so design mode and runtime behave alike.
             if (DesignMode.IsDesignModeEnabled)

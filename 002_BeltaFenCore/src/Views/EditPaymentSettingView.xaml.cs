@@ -14,7 +14,6 @@ using PaymentMethod = BeltaFen.Core.Models.PaymentMethod;
 
 namespace BeltaFen.Core.Views
 {
-    [XamlFilePath("Views/EditPaymentSettingView.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EditPaymentSettingView
     {

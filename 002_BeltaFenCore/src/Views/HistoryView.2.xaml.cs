@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using BeltaFen.Core;
-using BeltaFen.Core.ViewModel;
 using BeltaFen.Core.ViewModels;
 
 namespace BeltaFen.Core.Views
@@ -16,65 +15,14 @@ namespace BeltaFen.Core.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HistoryView : ContentPage
     {
-        public HistoryView()
-        {
-            InitializeComponent();
-
-            // This factory is called for each cell the list creates, so every cell gets its own
-            // controls.
-            HistoryList.ItemTemplate = new DataTemplate(LoadHistoryItem);
-
-            // The view model is read again on every "LoadHistory" message, so a BindingContext
-            // replaced later is still the one that gets reloaded.
-            MessagingCenter.Subscribe<Object>(this, "LoadHistory", async (sender) =>
-            {
-                HistoryViewModel vm = (HistoryViewModel)BindingContext;
-                await vm.LoadView();
-            });
-
-            // The window starts at midnight 14 days back and ends now. For example, if it is now
-            // 20 March 15:30, the window runs from 6 March 00:00 to 20 March 15:30.
-            var today = DateTime.Now.AddDays(-14);
-            // InitializeComponent must run first, because the XAML sets a BindingContext that has
-            // to be a HistoryViewModel. Any other type makes this cast throw.
-            HistoryViewModel viewModel = (HistoryViewModel)BindingContext;
-            viewModel.StartDate = new DateTime(today.Year,today.Month, today.Day, 0, 0, 0);
-            viewModel.EndDate = DateTime.Now;
-
-            Style = MainView.Instance.Style;
-        }
-
-        async void OnCancelClicked(object sender, EventArgs args)
-        {
-            // The selected history order is cleared before leaving so the main view does not act
-            // on it.
-            NavigationView.Instance.Navigation.HistoryOrder = null;
-            await MainView.Instance.NavigateMain(true);
-
-            // The busy flag is reset only after navigation finishes.
-            MainView.Instance.IsBusy = false;
-        }
-
-        async void OnSaveClicked(object sender, EventArgs args)
-        {
-            // OrderChanged is set before navigating so the main view sees it when it appears.
-            MainView.Instance.OrderChanged = true;
-
-            MainView.Instance.IsBusy = false;
-            MainView.Instance.TopMenu.IsBusy = false;
-            MainView.Instance.TopMenu.IsEnabled = true;
-
-            await MainView.Instance.NavigateMainView();
-        }
-
         protected override bool OnBackButtonPressed()
         {
 			// Returning true swallows the hardware back button, so this page is left only through
-			// its own buttons.
+			// the menu.
 			return true;
         }
 
-        ViewCell LoadHistoryItem()
+        ViewCell CreateHistoryCell()
         {
             var cell = new ViewCell();
 

@@ -13,16 +13,8 @@ namespace BeltaFen.Core.Views
 			InitializeComponent();
 		}
 
-		/// <summary>
-		/// Looks in the page's own dictionary first, then the application's; a key missing from
-		/// both throws KeyNotFoundException.
-		/// </summary>
-		private object GetResource(string key)
-		{
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-				return value;
-			return Application.Current.Resources[key];
-		}
+		private ContentPage HistoryViewPage;
+		private ListView HistoryList;
 
 		/// <summary>
 		/// Builds the page in code; the HistoryList style rules read "NormalFont" at build time, so
@@ -38,12 +30,12 @@ namespace BeltaFen.Core.Views
 			Resources = resources;
 
 			var line1 = new Style(typeof(Label));
-			line1.Setters.Add(new Setter { Property = Label.FontFamilyProperty, Value = GetResource("NormalFont") });
+			line1.Setters.Add(new Setter { Property = Label.FontFamilyProperty, Value = FindResource("NormalFont") });
 			line1.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = 20d });
 			resources.Add("HistoryListLine1", line1);
 
 			var line2 = new Style(typeof(Label));
-			line2.Setters.Add(new Setter { Property = Label.FontFamilyProperty, Value = GetResource("NormalFont") });
+			line2.Setters.Add(new Setter { Property = Label.FontFamilyProperty, Value = FindResource("NormalFont") });
 			line2.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = 14d });
 			resources.Add("HistoryListLine2", line2);
 
@@ -55,21 +47,21 @@ namespace BeltaFen.Core.Views
 			SetValue(iOSSpecific.Page.UseSafeAreaProperty, false);
 			Title = "History";
 			SetValue(ViewModelLocator.AutoWireViewModelProperty, true);
-			BackgroundColor = (Color)GetResource("CompanyColour");
+			BackgroundColor = (Color)FindResource("CompanyColour");
 
 			var header = new StackLayout
 			{
 				Margin = new Thickness(0, 0),
 				Padding = new Thickness(10),
-				BackgroundColor = (Color)GetResource("CompanyColour"),
+				BackgroundColor = (Color)FindResource("CompanyColour"),
 				Orientation = StackOrientation.Horizontal
 			};
 
 			var menuButton = new Button
 			{
 				FontAttributes = FontAttributes.Bold,
-				FontFamily = (string)GetResource("FontAwesomeSolid"),
-				Style = (Style)GetResource("MenuButtonOther")
+				FontFamily = (string)FindResource("FontAwesomeSolid"),
+				Style = (Style)FindResource("MenuButtonOther")
 			};
 			menuButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.OpenMenuCommand", source: HistoryViewPage));
 			menuButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("ShowMenuIcon"));
@@ -77,7 +69,7 @@ namespace BeltaFen.Core.Views
 
 			var titleLabel = new Label
 			{
-				Style = (Style)GetResource("PageTitleLabel"),
+				Style = (Style)FindResource("PageTitleLabel"),
 				Text = "History"
 			};
 			header.Children.Add(titleLabel);
@@ -91,8 +83,8 @@ namespace BeltaFen.Core.Views
 
 			var messageLabel = new Label
 			{
-				FontFamily = (string)GetResource("NormalFont"),
-				TextColor = (Color)GetResource("BeltaFenDarkFontColour"),
+				FontFamily = (string)FindResource("NormalFont"),
+				TextColor = (Color)FindResource("BeltaFenDarkFontColour"),
 				HorizontalOptions = LayoutOptions.Center,
 				VerticalOptions = LayoutOptions.Center
 			};

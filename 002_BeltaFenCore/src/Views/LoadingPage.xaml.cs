@@ -8,7 +8,7 @@ namespace BeltaFen.Core.Views
     {
         public LoadingPage()
         {
-            // Needs TaxiHailColour and TaxiHailFontColour in app resources, or loading throws.
+            // Needs BeltaFenColour and BeltaFenFontColour in app resources, or loading throws.
             InitializeComponent();
 
             _ = DesignMode.IsDesignModeEnabled;

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Reactive.Linq;
-using BeltaFen.Core.Responses;
 using System.Reactive.Disposables;
 using BeltaFen.Core.ViewModels;
 
@@ -45,7 +44,7 @@ namespace BeltaFen.Core.Views
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 TextColor = Color.Black
             };
-            // Dynamic resources let a later change to NormalFont or TaxiHailColour reach cells
+            // Dynamic resources let a later change to NormalFont or BeltaFenColour reach cells
             // already built.
             displayLabel.SetDynamicResource(Label.FontFamilyProperty, "NormalFont");
             displayLabel.SetBinding(Label.TextProperty, "Display");
@@ -62,7 +61,7 @@ namespace BeltaFen.Core.Views
             // IsToggled binds two-way by default, so flipping a switch writes back to the item's
             // Value.
             valueSwitch.SetBinding(Switch.IsToggledProperty, "Value");
-            valueSwitch.SetDynamicResource(Switch.OnColorProperty, "TaxiHailColour");
+            valueSwitch.SetDynamicResource(Switch.OnColorProperty, "BeltaFenColour");
 
             var layout = new StackLayout
             {

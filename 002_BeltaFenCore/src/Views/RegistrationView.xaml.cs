@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace BeltaFen.Core.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/RegistrationView.xaml")]
     public partial class RegistrationView : ContentPage
     {
         public RegistrationView()

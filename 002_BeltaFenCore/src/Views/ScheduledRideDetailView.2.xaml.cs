@@ -5,6 +5,9 @@ using Xamarin.Forms.Internals;
 
 namespace BeltaFen.Core.Views {
 	public partial class ScheduledRideDetailView : ContentPage {
+		private ContentPage ScheduledRideDetailViewPage;
+		private Button Delete;
+
 		private void InitializeComponent() {
 			var rootGrid = new Grid();
 			var outerStack = new StackLayout();

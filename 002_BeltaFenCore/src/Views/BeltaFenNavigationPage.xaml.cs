@@ -6,14 +6,14 @@ using Xamarin.Forms.Xaml;
 namespace BeltaFen.Core.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class TaxiHailNavigationPage : NavigationPage
+    public partial class BeltaFenNavigationPage : NavigationPage
     {
-        public TaxiHailNavigationPage()
+        public BeltaFenNavigationPage()
         {
             InitializeComponent();
         }
 
-        public TaxiHailNavigationPage(Page root)
+        public BeltaFenNavigationPage(Page root)
             : base(root)
         {
             InitializeComponent();
