@@ -7,7 +7,7 @@ namespace BeltaFen.Core.Converters
     /// <summary>
     /// The brand image of a saved card's CreditCardCompany name; none for other companies.
     /// </summary>
-    public class CardToIcon : IValueConverter
+    public class CardToIconConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
