@@ -1,5 +1,7 @@
 using BeltaFen.Core;
+using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
+using BeltaFen.Core.Services.Data;
 using BeltaFen.Start.Platform;
 using Xamarin.Forms;
 
@@ -15,6 +17,19 @@ namespace BeltaFen.Start
 		{
 			FormsHost.Host.Init();
 			DependencyService.Register<IDeviceInfo, DeviceModelInfo>();
+			DependencyService.Register<IDirectionDataService, DirectionDataService>();
+			DependencyService.Register<IAnalyticsManager, AnalyticsManager>();
+			DependencyService.Register<IEventTracker, EventTracker>();
+			DependencyService.Register<INotificationManager, NotificationManager>();
+			DependencyService.Register<ILoadingPageService, LoadingPageService>();
+			DependencyService.Register<INoInternetPageService, NoInternetPageService>();
+			DependencyService.Register<ITutorialPageService, TutorialPageService>();
+			DependencyService.Register<ILocalize, Localize>();
+			DependencyService.Register<IAppVersionProvider, AppVersionProvider>();
+			DependencyService.Register<ICloseApplication, CloseApplication>();
+			DependencyService.Register<IKeyboardHelper, KeyboardHelper>();
+			DependencyService.Register<IFindLocations, HEREService>();
+			PushRegistration.Register();
 			return new App();
 		}
 	}

@@ -1,3 +1,6 @@
+using BeltaFen.Core.Bootstrap;
+using BeltaFen.Core.Contracts.Services.Data;
+using BeltaFen.Core.Contracts.Services.General;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -10,20 +13,29 @@ namespace BeltaFen.Core
         /// </summary>
         public static bool inBackground;
 
+        /// <summary>
+        /// The platform registers its DependencyService implementations before creating the app:
+        /// building the container looks up IDirectionDataService.
+        /// </summary>
         public App()
         {
             // The resources in App.xaml must be loaded before any page is created.
             InitializeComponent();
+
+            AppContainer.RegisterDependencies();
+            _ = AppContainer.Resolve<INavigationService>().InitializeAsync();
         }
 
         protected override void OnSleep()
         {
             inBackground = true;
+            AppContainer.Resolve<IFirebaseAnalyticsService>().SendAppStateEvent("Background");
         }
 
         protected override void OnResume()
         {
             inBackground = false;
+            AppContainer.Resolve<IFirebaseAnalyticsService>().SendAppStateEvent("Foreground");
         }
     }
 }

@@ -19,6 +19,7 @@ namespace FormsHost
 		static readonly List<(DateTime Due, TimeSpan Interval, Func<bool> Callback)> _timers = new List<(DateTime, TimeSpan, Func<bool>)>();
 		static bool _initialized;
 		static bool _quit;
+		static Page _mainPage;
 
 		/// <summary>The page the user would see now, or null before the app sets one.</summary>
 		public static Page CurrentPage { get; private set; }
@@ -33,6 +34,8 @@ namespace FormsHost
 				_queue.Clear();
 				_timers.Clear();
 			}
+			_mainPage = null;
+			CurrentPage = null;
 			SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
 			if (_initialized)
 				return;
@@ -138,14 +141,28 @@ namespace FormsHost
 			}
 		}
 
+		/// <summary>
+		/// Like a phone's renderers, tells a page when it comes into view and when it leaves it.
+		/// </summary>
 		static void TrackCurrentPage()
 		{
-			var page = VisiblePage(Application.Current?.MainPage);
+			var mainPage = Application.Current?.MainPage;
+			if (mainPage != _mainPage)
+			{
+				_mainPage?.SendDisappearing();
+				_mainPage = mainPage;
+				mainPage?.SendAppearing();
+			}
+			var page = VisiblePage(mainPage);
 			if (page == CurrentPage)
 				return;
+			CurrentPage?.SendDisappearing();
 			CurrentPage = page;
 			if (page != null)
+			{
 				Console.WriteLine($"[page] {page.GetType().Name}");
+				page.SendAppearing();
+			}
 			CurrentPageChanged?.Invoke(null, page);
 		}
 
