@@ -87,11 +87,12 @@ namespace BeltaFen.Core.ViewModels
 
         /// <summary>
         /// Switches this ride between paying in the vehicle and the card on file. Card on file is
-        /// offered only where SetChargeType allows it.
+        /// offered only where SetChargeType allows it and the user has a card.
         /// </summary>
-        private void OnToggleChargeType()
+        private async void OnToggleChargeType()
         {
-            if (ChargeTypeId == ChargeTypes.CardOnFile.Id || _paymentSettings == null || !_paymentSettings.IsPayInTaxiEnabled)
+            var userSettings = await _userSettingsDataService.GetUserSettingsAsync();
+            if (ChargeTypeId == ChargeTypes.CardOnFile.Id || _paymentSettings == null || !_paymentSettings.IsPayInTaxiEnabled || userSettings?.DefaultCreditCard == null)
             {
                 ChargeTypeId = ChargeTypes.PaymentInCar.Id.Value;
             }
