@@ -11,7 +11,6 @@ using Xunit;
 namespace BeltaFen.Tests
 {
 	// BELTAFEN_SERVER is process-wide and reroutes every request, so these run with the app's tests.
-	[Collection("App")]
 	public class GenericRepositoryTests
 	{
 		static int FreePort()
