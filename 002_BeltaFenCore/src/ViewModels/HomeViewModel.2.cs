@@ -693,10 +693,10 @@ namespace BeltaFen.Core.ViewModels
         private async Task<bool> ValidatePickupDate()
         {
             bool isValid = true;
-            bool enforceFutureBookingDelay = await _systemSettingsDataService.GetSettingValueAsync<bool>("TaxiHail.EnforceFutureBookingDelay");
-            int currentFutureDelay = await _systemSettingsDataService.GetSettingValueAsync<int>("TaxiHail.FutureBookingDelay");
-            int futureBookingStart = await _systemSettingsDataService.GetSettingValueAsync<int>("TaxiHail.FutureBookingStart");
-            int futureBookingEnd = await _systemSettingsDataService.GetSettingValueAsync<int>("TaxiHail.FutureBookingEnd");
+            bool enforceFutureBookingDelay = await _systemSettingsDataService.GetSettingValueAsync<bool>("BeltaFen.EnforceFutureBookingDelay");
+            int currentFutureDelay = await _systemSettingsDataService.GetSettingValueAsync<int>("BeltaFen.FutureBookingDelay");
+            int futureBookingStart = await _systemSettingsDataService.GetSettingValueAsync<int>("BeltaFen.FutureBookingStart");
+            int futureBookingEnd = await _systemSettingsDataService.GetSettingValueAsync<int>("BeltaFen.FutureBookingEnd");
 
             DateTime pickupDate = PickupDate;
             var timeSpan = PickupDate - DateTime.Now;

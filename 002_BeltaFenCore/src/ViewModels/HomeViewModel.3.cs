@@ -67,7 +67,7 @@ namespace BeltaFen.Core.ViewModels
 
                 if (!await ValidatePickupDate())
                 {
-                    int futureBookingDelay = await _systemSettingsDataService.GetSettingValueAsync<int>("TaxiHail.FutureBookingDelay");
+                    int futureBookingDelay = await _systemSettingsDataService.GetSettingValueAsync<int>("BeltaFen.FutureBookingDelay");
                     await dialogs.ShowDialog(string.Format("Future booking time must be {0} min greater than now.", futureBookingDelay), AppResources.ErrorCreatingOrderTitle, "Ok");
                     IsValid = false;
                 }
@@ -427,7 +427,7 @@ namespace BeltaFen.Core.ViewModels
                         await dialogs.ShowDialog
                             (
                                 string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage,
-                                _systemSettingsDataService.GetSettingValue<string>("TaxiHail.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")),
+                                _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")),
                                 OrderStatusDetail.IBSStatusDescription,
                                 AppResources.OkButtonText
                             );
@@ -457,7 +457,7 @@ namespace BeltaFen.Core.ViewModels
                         await dialogs.ShowDialog(
                             _orderStatusDetail.IBSStatusDescription + " " +
                             string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage,
-                                _systemSettingsDataService.GetSettingValue<string>("TaxiHail.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay"))
+                                _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay"))
                             , AppResources.Error, AppResources.OkButtonText);
                     }
                 }

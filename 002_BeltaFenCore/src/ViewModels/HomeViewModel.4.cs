@@ -131,7 +131,7 @@ namespace BeltaFen.Core.ViewModels
 
                         _analyticsManager.TrackScreen(ScreenName.HomeScreen);
                        await CheckPaymentSettings(userSettings);
-                       var clientInfo = await _systemSettingsDataService.GetSettingValueAsync<bool>("TaxiHail.UseServiceMenu");
+                       var clientInfo = await _systemSettingsDataService.GetSettingValueAsync<bool>("BeltaFen.UseServiceMenu");
                         
                         IsServiceClient = clientInfo;
 

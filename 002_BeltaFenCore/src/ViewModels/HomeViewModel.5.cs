@@ -248,12 +248,12 @@ namespace BeltaFen.Core.ViewModels
 			        // message.
 			        if (wse.ResponseStatus.ErrorCode == "CreateOrder_RuleDisable")
 			        {
-				        await UserDialogs.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("TaxiHail.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
+				        await UserDialogs.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 			        }
 
 			        if (wse.ResponseStatus.ErrorCode == "Create error")
 			        {
-				        await UserDialogs.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("TaxiHail.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
+				        await UserDialogs.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 			        }
 
 			        MessagingCenter.Send(this, "RideComplete", 1);
@@ -277,7 +277,7 @@ namespace BeltaFen.Core.ViewModels
 		        // Every other failure, including the "Order invalid" thrown above, ends here. It
 		        // resets the order and reports "OrderError" to listeners.
 		        ResetOrderInfo();
-		        await UserDialogs.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("TaxiHail.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
+		        await UserDialogs.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 		        System.Console.WriteLine(e.Message);
 		        MessagingCenter.Send(this, "OrderError");
 	        }

@@ -554,12 +554,12 @@ namespace BeltaFen.Core.ViewModels
             {
                 // Only the exact value "0" disables future booking. A missing or null setting is
                 // not equal to "0", so it counts as enabled.
-                var isFutureBookingEnabled = _systemSettingsDataService.GetSettingValue<string>("TaxiHail.FutureBookingDelay") != "0";
+                var isFutureBookingEnabled = _systemSettingsDataService.GetSettingValue<string>("BeltaFen.FutureBookingDelay") != "0";
                 if (isFutureBookingEnabled)
                 {
                     // The delay is shown as stored, so the setting is expected to be a number of
                     // minutes.
-                    return "Future rides must be greater than " + _systemSettingsDataService.GetSettingValue<string>("TaxiHail.FutureBookingDelay") + " min from now";
+                    return "Future rides must be greater than " + _systemSettingsDataService.GetSettingValue<string>("BeltaFen.FutureBookingDelay") + " min from now";
                 }
 
                 return "";

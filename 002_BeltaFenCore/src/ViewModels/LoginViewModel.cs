@@ -309,7 +309,7 @@ namespace BeltaFen.Core.ViewModels
             // Ensure the logout of any credential stored in smartphone.
 
             _settingsService.SessionIdSetting = "";
-            bool hideRegistration = await _systemSettingsDataService.GetSettingValueAsync<bool>("TaxiHail.HideRegistrationButton");
+            bool hideRegistration = await _systemSettingsDataService.GetSettingValueAsync<bool>("BeltaFen.HideRegistrationButton");
             // The register button is shown unless the server setting hides it.
             ShowRegister = !hideRegistration;
         }

@@ -223,7 +223,7 @@ namespace BeltaFen.Core.ViewModels
                     {
                         string supportPhone = await _systemSettingsDataService.GetSettingValueAsync<string>("DefaultPhoneNumberDisplay");
                         string phoneNumber = supportPhone;
-                        string appName = await _systemSettingsDataService.GetSettingValueAsync<string>("TaxiHail.ApplicationName");
+                        string appName = await _systemSettingsDataService.GetSettingValueAsync<string>("BeltaFen.ApplicationName");
 
                         DependencyService.Get<ILoadingPageService>().HideLoadingPage();
                         // Server error body is expected to carry ResponseStatus.ErrorCode; a body

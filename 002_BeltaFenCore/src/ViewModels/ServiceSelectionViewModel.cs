@@ -40,7 +40,7 @@ namespace BeltaFen.Core.ViewModels
             // Read once at construction; later changes to the setting are not seen by this
             // instance.
             _hasServices = _systemSettingsDataService.GetSettingValue<bool>(
-                "TaxiHail.UseServiceMenu");
+                "BeltaFen.UseServiceMenu");
         }
 
         public ObservableCollection<BeltaFen.Core.Models.Service> Services
