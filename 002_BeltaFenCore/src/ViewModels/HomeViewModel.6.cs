@@ -37,6 +37,8 @@ namespace BeltaFen.Core.ViewModels
                 // SingleOrDefault throws if two payment entries share the user's charge type id,
                 // which the catch then hides. No match gives a null display string.
                 string paymentDisplayString = referenceSettings?.PaymentsList?.SingleOrDefault(p => p.Id == userSettings.Settings.ChargeTypeId)?.Display;
+                // The reference data gives the type's label; the payment text goes by its name.
+                paymentDisplayString = Constants.PaymentTypeConstants.DisplayValues.FirstOrDefault(v => v.Value == paymentDisplayString).Key;
                 await SetPaymentText(paymentDisplayString);
                 if (IsServiceClient)
                 {

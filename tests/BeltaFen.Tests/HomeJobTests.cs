@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using BeltaFen.Core.ViewModels;
+using BeltaFen.Server;
+using Xamarin.Forms;
+using Xunit;
+
+namespace BeltaFen.Tests
+{
+	// The home screen's jobs (J9 to J20), each driven as a user would, from the program's own
+	// start against the Server stand-in.
+	public class HomeJobTests
+	{
+		static JsonObject AddressOf(AppDriver app, string placeId) =>
+			StandInServer.AddressOf(app.Server.Store, app.Server.Store.Seed.Places.Single(p => p.Id == placeId));
+
+		[Fact]
+		public void HomePlacesThePickupWhereThePhoneIsAndFindsAddressesByTextAndInTheLists()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			var office = AddressOf(app, "oldport");
+			office["Id"] = Guid.NewGuid();
+			office["FriendlyName"] = "Office";
+			office["AddressType"] = "1";
+			account.Addresses.Add(office);
+			app.Server.Store.Orders.Add(new Order
+			{
+				Id = Guid.NewGuid(), AccountId = account.Id, IBSStatusId = Store.Done, Status = Store.StatusCompleted,
+				Request = new JsonObject { ["PickupAddress"] = AddressOf(app, "mcgill"), ["DropOffAddress"] = AddressOf(app, "atwater") },
+			});
+			var home = app.SignIn();
+
+			Assert.Equal("McGill University", home.PickupAddress.FriendlyName);
+			Assert.Equal("Hi Ada,", home.GreetingLabel);
+			Assert.Equal("Pay in vehicle", home.PaymentType);
+			var offered = home.DropoffAddressSearchResults.Select(a => a.FriendlyName).ToList();
+			Assert.Contains("Office", offered);
+			Assert.Contains("Atwater Market", offered);
+			Assert.Contains("Montreal International Airport", offered);
+
+			home.PickupAddressText = "Basilica";
+			home.PickupSearchCommand.Execute(null);
+			Assert.True(app.RunUntil(() => home.PickupAddressSearchResults.Any(a => a.FriendlyName == "Notre-Dame Basilica")));
+			home.SelectedPickupAddressCommand.Execute(new SelectedItemChangedEventArgs(home.PickupAddressSearchResults.First(), 0));
+			Assert.True(app.RunUntil(() => home.PickupAddress.FriendlyName == "Notre-Dame Basilica"));
+
+			home.DropoffAddressText = "Market";
+			home.DropoffSearchCommand.Execute(null);
+			Assert.True(app.RunUntil(() => home.DropoffAddressSearchResults.Count == 2));
+			Assert.Equal("Atwater Market", home.DropoffAddressSearchResults.First().FriendlyName);
+			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(home.DropoffAddressSearchResults.First(), 0));
+			Assert.True(app.RunUntil(() => home.DropoffAddress?.FriendlyName == "Atwater Market" && home.ShowVehicleSelection));
+		}
+
+		[Fact]
+		public void NextWithoutAPickupIsRefused()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+
+			home.PickupAddressText = "";
+			home.NextCommand.Execute(null);
+			app.Idle();
+
+			Assert.False(home.ShowVehicleSelection);
+			Assert.Empty(home.VehicleTypes);
+		}
+	}
+}
