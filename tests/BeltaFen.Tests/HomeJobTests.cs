@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
+using BeltaFen.Core.Controls;
 using BeltaFen.Core.ViewModels;
 using BeltaFen.Server;
 using Xamarin.Forms;
@@ -52,6 +54,39 @@ namespace BeltaFen.Tests
 			Assert.Equal("Atwater Market", home.DropoffAddressSearchResults.First().FriendlyName);
 			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(home.DropoffAddressSearchResults.First(), 0));
 			Assert.True(app.RunUntil(() => home.DropoffAddress?.FriendlyName == "Atwater Market" && home.ShowVehicleSelection));
+		}
+
+		static IEnumerable<Element> Within(Element element) =>
+			new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Within));
+
+		/// <summary>Presses the button that shows the text, as the user's finger would.</summary>
+		static void Press(Element parent, string text) =>
+			((IButtonController)Within(parent).OfType<Button>().Single(b => b.Text == text)).SendClicked();
+
+		static T Overlay<T>(AppDriver app) where T : View =>
+			((AbsoluteLayout)((ContentPage)app.Page).Content).Children.OfType<T>().Single(v => v.IsVisible);
+
+		[Fact]
+		public void StandingAtAPickupPointAsksWhereAndPutsTheChosenPointInTheNotes()
+		{
+			using var app = new AppDriver("45.4999,-73.5660").Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+
+			Assert.True(app.RunUntil(() => home.ShowConfirmLocation));
+			var question = Overlay<QuestionControl>(app);
+			Assert.Equal("Are you located at the Central Station?", question.FindByName<Label>("QuestionText").Text);
+			Press(question, "Yes");
+
+			Assert.True(app.RunUntil(() => home.ShowAdditionalInfo));
+			var pickupPoints = Overlay<PickupPointInfoControl>(app);
+			var picker = pickupPoints.FindByName<Picker>("Picklist");
+			Assert.Equal(new[] { "Main entrance, De la Gauchetiere" }, picker.ItemsSource.Cast<BeltaFen.Core.Models.PickupPoint>().Select(p => p.Name));
+			picker.SelectedIndex = 0;
+			Press(pickupPoints, "Done");
+
+			Assert.Equal("Pickup location: Main entrance, De la Gauchetiere", home.Notes);
+			Assert.False(home.ShowAdditionalInfo);
 		}
 
 		[Fact]

@@ -56,11 +56,11 @@ namespace BeltaFen.Core.Controls
 
         public event EventHandler<EventArgs> Cancel_Clicked;
         /// <summary>
-        /// Cancel also goes through DoneCommand, passing false; Done passes true.
+        /// Cancel tells the page, which closes the choice; only Done runs DoneCommand.
         /// </summary>
         private void CancelledButton_Clicked(object sender, EventArgs e)
         {
-            DoneCommand?.Execute(false);
+            Cancel_Clicked?.Invoke(this, e);
         }
 
         private void DoneButton_Clicked(object sender, EventArgs e)

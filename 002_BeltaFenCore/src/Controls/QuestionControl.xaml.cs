@@ -16,13 +16,14 @@ namespace BeltaFen.Core.Controls
                                     typeof(string),
                                     typeof(QuestionControl),
                                     string.Empty,
-                                    BindingMode.OneWay);
+                                    BindingMode.OneWay,
+                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).QuestionTitle = (string)newValue);
 
         public string QuestionTitle
         {
             get => GetValue(QuestionTitleProperty) as string;
-            // A binding writes through SetValue and skips this setter, so the label only follows
-            // values assigned through this property. The same applies to YesText and NoText.
+            // Values set from XAML or a binding go through SetValue, not this setter; the
+            // property's change callback brings them here, as for Question, YesText and NoText.
             set
             {
                 SetValue(QuestionTitleProperty, value);
@@ -99,7 +100,8 @@ namespace BeltaFen.Core.Controls
                                     typeof(string),
                                     typeof(QuestionControl),
                                     string.Empty,
-                                    BindingMode.TwoWay);
+                                    BindingMode.TwoWay,
+                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).YesText = (string)newValue);
 
         public string YesText
         {
@@ -116,7 +118,8 @@ namespace BeltaFen.Core.Controls
                                     typeof(string),
                                     typeof(QuestionControl),
                                     string.Empty,
-                                    BindingMode.TwoWay);
+                                    BindingMode.TwoWay,
+                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).NoText = (string)newValue);
 
         public string NoText
         {
