@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using BeltaFen.Core.Controls;
+using BeltaFen.Core.Models.FlightStats;
 using BeltaFen.Core.ViewModels;
+using BeltaFen.Core.Views;
 using BeltaFen.Server;
 using Xamarin.Forms;
 using Xunit;
@@ -87,6 +89,38 @@ namespace BeltaFen.Tests
 
 			Assert.Equal("Pickup location: Main entrance, De la Gauchetiere", home.Notes);
 			Assert.False(home.ShowAdditionalInfo);
+		}
+
+		[Fact]
+		public void AtTheAirportTheFlightsTerminalGoesIntoTheNotes()
+		{
+			using var app = new AppDriver("45.4706,-73.7408").Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+			Assert.True(app.RunUntil(() => home.ShowConfirmLocation));
+			Press(Overlay<QuestionControl>(app), "Yes");
+
+			app.WaitFor<AirportInfoView>();
+			var airport = app.ViewModel<AirportInfoViewModel>();
+			Assert.True(app.RunUntil(() => airport.PickupPoints.Count == 2));
+			airport.SelectedPickupPoint = airport.PickupPoints.Single(p => p.Name == "Arrivals level, door 28");
+			airport.LookupAirlineCommand.Execute(null);
+
+			var lookup = app.WaitFor<AirlineLookupView>();
+			Assert.True(app.RunUntil(() => lookup.ViewModel.Airlines?.Count > 0));
+			Within(lookup).OfType<SearchBar>().Single().Text = "canada";
+			var airlines = lookup.FindByName<ListView>("GroupedView");
+			Assert.True(app.RunUntil(() => airlines.ItemsSource.Cast<IEnumerable<Airline>>().SelectMany(g => g).Count() == 1));
+			airlines.SelectedItem = airlines.ItemsSource.Cast<IEnumerable<Airline>>().Single().Single();
+
+			app.WaitFor<AirportInfoView>();
+			Assert.Equal("AC", airport.AirlineCode);
+			airport.FlightNumber = "870";
+			airport.BookCommand.Execute(null);
+
+			app.WaitFor<HomeView>();
+			Assert.Equal("Airport: " + home.PickupAddressText + ". Airline: Air Canada. Flight: 870. Pickup point: Arrivals level, door 28. "
+				+ "Additional fee: $3.50. International", home.Notes);
 		}
 
 		[Fact]
