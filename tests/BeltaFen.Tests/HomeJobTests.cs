@@ -124,6 +124,29 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
+		public void WithTheServiceMenuTheAirportServiceBooksTheAirportVehicleToTheAirport()
+		{
+			using var app = new AppDriver();
+			var settings = app.Server.Store.ServerSettings;
+			settings[settings.Keys.Single(k => k.EndsWith(".UseServiceMenu"))] = "true";
+			app.Start().CreateAccount();
+			var home = app.SignIn();
+			Assert.True(home.IsServiceClient);
+			Assert.True(home.ShowServiceSelection);
+			Assert.True(app.RunUntil(() => home.VehicleTypes.Any()));
+
+			var airportService = Within(app.Page).OfType<ImageButton>().Single(b => (string)b.CommandParameter == "airport");
+			((IButtonController)airportService).SendClicked();
+			Assert.True(app.RunUntil(() => home.DropoffAddress?.LocationBasedBookingCode == "YUL" && home.SelectedVehicle?.Name == "Airport"));
+
+			home.CreateOrderCommand.Execute(null);
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
+			var order = app.Server.Store.Orders.Single();
+			Assert.Equal(4, order.VehicleTypeId);
+			Assert.Equal(45.4706, order.DropOffLatitude);
+		}
+
+		[Fact]
 		public void NextWithoutAPickupIsRefused()
 		{
 			using var app = new AppDriver().Start();
@@ -135,7 +158,7 @@ namespace BeltaFen.Tests
 			app.Idle();
 
 			Assert.False(home.ShowVehicleSelection);
-			Assert.Empty(home.VehicleTypes);
+			Assert.All(home.VehicleTypes, v => Assert.True(string.IsNullOrEmpty(v.EstimateText)));
 		}
 	}
 }

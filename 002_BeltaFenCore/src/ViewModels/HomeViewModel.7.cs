@@ -479,11 +479,14 @@ namespace BeltaFen.Core.ViewModels
         #region Vehicles
 
         /// <summary>
-        /// Starts the thread that keeps the vehicles near the pickup up to date. It runs until
-        /// logout stops it, so a call while it runs does nothing.
+        /// Lists the vehicle types, unpriced until a route is chosen (a service picks its type
+        /// from them), and starts the thread that keeps the vehicles near the pickup up to date.
+        /// The thread runs until logout stops it, so a call while it runs starts no other.
         /// </summary>
         void LoadVehicles()
         {
+            LoadVehicleTypes(false);
+
             if (_loadVehiclesTimerActive)
             {
                 return;
