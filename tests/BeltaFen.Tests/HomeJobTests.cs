@@ -147,6 +147,26 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
+		public void ChoosingAVehicleShowsItsFareForTheRouteAndTheClosestVehicle()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+			var bellCentre = home.DropoffAddressSearchResults.Single(a => a.FriendlyName == "Bell Centre");
+
+			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(bellCentre, 0));
+			Assert.True(app.RunUntil(() => home.VehicleTypes.Count == 4 && home.VehicleTypes.All(v => !string.IsNullOrEmpty(v.EstimateText))));
+			var minivan = home.VehicleTypes.Single(v => v.Name == "Minivan");
+			home.SelectedVehicleCommand.Execute(minivan);
+
+			var trip = app.Server.Store.Trip(home.PickupAddress.Latitude, home.PickupAddress.Longitude, bellCentre.Latitude, bellCentre.Longitude, 2);
+			Assert.Equal("$" + trip.Price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), home.SelectedEstimateText);
+			Assert.Contains("5.00 service charge", home.SelectedSurchargeText);
+			// Vehicle 301 waits about 170 m from the pickup: a minute away.
+			Assert.True(app.RunUntil(() => home.ClosestVehicleText == "01"));
+		}
+
+		[Fact]
 		public void NextWithoutAPickupIsRefused()
 		{
 			using var app = new AppDriver().Start();
