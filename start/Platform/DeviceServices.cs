@@ -52,6 +52,9 @@ namespace BeltaFen.Start.Platform
 
 		public event EventHandler NotificationReceived;
 
+		/// <summary>The notifications waiting for their time, as the phone's scheduler holds them.</summary>
+		public List<NotificationEventArgs> Scheduled { get; } = new List<NotificationEventArgs>();
+
 		public void Initialize()
 		{
 		}
@@ -60,9 +63,12 @@ namespace BeltaFen.Start.Platform
 		{
 			var id = Interlocked.Increment(ref _lastId);
 			var due = pickupDate - DateTime.Now;
+			var notification = new NotificationEventArgs { Title = title, Message = message };
+			Scheduled.Add(notification);
 			Console.WriteLine($"[notification] #{id} scheduled for {pickupDate:g}: {title}");
 			Device.StartTimer(due > TimeSpan.Zero ? due : TimeSpan.Zero, () =>
 			{
+				Scheduled.Remove(notification);
 				ReceiveNotification(title, message);
 				return false;
 			});

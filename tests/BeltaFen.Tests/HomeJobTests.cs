@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
+using BeltaFen.Core.Contracts.Services.General;
 using BeltaFen.Core.Controls;
 using BeltaFen.Core.Models.FlightStats;
 using BeltaFen.Core.ViewModels;
 using BeltaFen.Core.Views;
 using BeltaFen.Server;
+using BeltaFen.Start.Platform;
 using Xamarin.Forms;
 using Xunit;
 
@@ -164,6 +166,116 @@ namespace BeltaFen.Tests
 			Assert.Contains("5.00 service charge", home.SelectedSurchargeText);
 			// Vehicle 301 waits about 170 m from the pickup: a minute away.
 			Assert.True(app.RunUntil(() => home.ClosestVehicleText == "01"));
+		}
+
+		/// <summary>Chooses the airport as destination and the first vehicle type, as on the screen.</summary>
+		static void ChooseAirportAndVehicle(AppDriver app, HomeViewModel home)
+		{
+			var airport = home.DropoffAddressSearchResults.First(a => a.LocationBasedBookingCode == "YUL");
+			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(airport, 0));
+			Assert.True(app.RunUntil(() => home.VehicleTypes.Any(v => !string.IsNullOrEmpty(v.EstimateText))));
+			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
+		}
+
+		/// <summary>An account that pays with a card on file.</summary>
+		static Account CreateAccountWithCard(AppDriver app)
+		{
+			var account = app.CreateAccount();
+			account.CreditCards.Add(new CreditCard { CreditCardId = Guid.NewGuid(), Last4Digits = "4242", CreditCardCompany = "Visa", ExpirationMonth = "12", ExpirationYear = "2030", IsDefault = true });
+			account.Settings.ChargeTypeId = 3;
+			return account;
+		}
+
+		[Fact]
+		public void RideBookedWithAPromoCodeIsPaidWithTheCardOnFile()
+		{
+			using var app = new AppDriver().Start();
+			var card = CreateAccountWithCard(app).CreditCards.Single();
+			var home = app.SignIn();
+			home.TogglePromoCommand.Execute(null);
+			app.WaitFor<PromosView>();
+			var promos = app.ViewModel<PromosViewModel>();
+			promos.PromoCode = "WELCOME10";
+			promos.UseCodeCommand.Execute(null);
+			app.WaitFor<HomeView>();
+			Assert.Equal("WELCOME10", home.PromoCode);
+
+			ChooseAirportAndVehicle(app, home);
+			home.ConfirmOrderCommand.Execute(null);
+
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
+			var request = app.Server.Store.Orders.Single().Request;
+			Assert.Equal("WELCOME10", request.Str("PromoCode"));
+			Assert.Equal(3, request.Get("Settings").Num("ChargeTypeId"));
+			Assert.True(request.Get("Payment").Bool("PayWithCreditCard"));
+			Assert.Equal(card.CreditCardId, request.Get("Payment").Guid("CreditCardId"));
+			Assert.True(app.Said("card"));
+		}
+
+		[Fact]
+		public void ChargeAccountQuestionsAreAskedAndTheirAnswersSentWithTheOrder()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			account.Settings.ChargeTypeId = 2;
+			account.Settings.AccountNumber = "1234";
+			account.Settings.CustomerNumber = "5678";
+			app.Answer = request => request.Kind == Acr.UserDialogs.DialogKind.Prompt ? "Answer to " + request.Message : "OK";
+			var home = app.SignIn();
+
+			ChooseAirportAndVehicle(app, home);
+			home.ConfirmOrderCommand.Execute(null);
+
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
+			var request = app.Server.Store.Orders.Single().Request;
+			Assert.Equal("1234", request.Get("Settings").Str("AccountNumber"));
+			var answers = request.Get("QuestionsAndAnswers").AsArray().Select(q => q.Str("Answer"));
+			Assert.Equal(new[] { "Answer to Employee number", "Answer to Cost centre" }, answers);
+		}
+
+		[Fact]
+		public void ADayPickedOnThePickerSchedulesTheRideAndItsReminder()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+			ChooseAirportAndVehicle(app, home);
+			var day = DateTime.Today.AddDays(2);
+
+			app.Page.FindByName<CustomDateTimePicker>("pckDate").Date = day;
+			Assert.Equal(day, home.PickupDate);
+			home.ConfirmOrderCommand.Execute(null);
+
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
+			var order = app.Server.Store.Orders.Single();
+			Assert.True(order.IsScheduled);
+			Assert.Equal(day, order.PickupDate);
+			var notifications = (NotificationManager)DependencyService.Get<INotificationManager>();
+			Assert.True(app.RunUntil(() => notifications.Scheduled.Any()));
+			Assert.Contains("scheduled a ride", notifications.Scheduled.Single().Title);
+			Assert.True(app.RunUntil(() => home.Count == 1 && !home.ShowVehicleSelection));
+		}
+
+		[Fact]
+		public void AnOrderTheServerFindsInvalidIsShownAndNotBooked()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			// A saved place the geocoder cannot find keeps no coordinates.
+			account.Addresses.Add(new JsonObject { ["Id"] = Guid.NewGuid(), ["FriendlyName"] = "Cabin", ["FullAddress"] = "12 Chemin du Lac, Nowhere", ["AddressType"] = "2" });
+			var home = app.SignIn();
+			home.PickupFocusedCommand.Execute(null);
+			Assert.True(app.RunUntil(() => home.PickupAddressSearchResults.Any()));
+			home.SelectedPickupAddressCommand.Execute(new SelectedItemChangedEventArgs(home.PickupAddressSearchResults.Single(), 0));
+			Assert.True(app.RunUntil(() => home.PickupAddress.FriendlyName == "Cabin"));
+			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(home.DropoffAddressSearchResults.First(a => a.LocationBasedBookingCode == "YUL"), 0));
+			Assert.True(app.RunUntil(() => home.ShowVehicleSelection && home.VehicleTypes.Any()));
+			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
+
+			home.ConfirmOrderCommand.Execute(null);
+
+			Assert.True(app.RunUntil(() => app.Said("A pickup address is required.")));
+			Assert.Empty(app.Server.Store.Orders);
 		}
 
 		[Fact]

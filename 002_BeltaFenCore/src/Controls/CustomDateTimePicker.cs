@@ -7,6 +7,18 @@ namespace BeltaFen.Core.Controls
     {
         private DateTime cdt;
 
+        public CustomDateTimePicker()
+        {
+            // A day the user picks becomes the value, as one set in code does.
+            DateSelected += (sender, e) =>
+            {
+                if (e.NewDate != cdt.Date)
+                {
+                    DateTimeValue = e.NewDate;
+                }
+            };
+        }
+
         public event EventHandler<DateTimePickerArgs> DTChanged;
 
         public DateTime DateTimeValue
@@ -14,8 +26,7 @@ namespace BeltaFen.Core.Controls
             get { return cdt; }
             set
             {
-                // Fires on every set, even for an unchanged value. Dates the user picks never
-                // reach cdt, so the getter returns only the last assigned value.
+                // Fires on every set, even for an unchanged value.
                 cdt = Date = value;
 
                 if (DTChanged != null)
