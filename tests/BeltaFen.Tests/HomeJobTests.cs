@@ -279,6 +279,30 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
+		public void TheRideIsFollowedStepByStepAndRatedWhenDone()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+			ChooseAirportAndVehicle(app, home);
+			home.ConfirmOrderCommand.Execute(null);
+
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
+			var order = app.Server.Store.Orders.Single();
+			var vehicle = app.Server.Store.Vehicles.Single(v => v.VehicleNumber == order.VehicleNumber);
+			Assert.Equal(vehicle.Driver.FullName, home.DriverName);
+			Assert.Equal($"{vehicle.Driver.VehicleMake} {vehicle.Driver.VehicleModel} - {vehicle.Driver.VehicleColor}", home.VehicleDetail);
+			Assert.Equal(vehicle.Driver.VehicleRegistration, home.RegistrationPlates);
+			Assert.True(home.IsMessageTaxiVisible);
+
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "Arrived"));
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "In vehicle"));
+			app.WaitFor<RatingView>();
+			Assert.Equal("", home.DriverName);
+			Assert.False(home.ShowOrderStatus);
+		}
+
+		[Fact]
 		public void NextWithoutAPickupIsRefused()
 		{
 			using var app = new AppDriver().Start();
