@@ -303,6 +303,30 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
+		public void CancellingTheRideReleasesTheVehicleAndTakesTheRidersFeedback()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+			ChooseAirportAndVehicle(app, home);
+			home.ConfirmOrderCommand.Execute(null);
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned" && home.ShowOrderCancelButton));
+			var order = app.Server.Store.Orders.Single();
+
+			home.OrderCancelCommad.Execute(null);
+
+			Assert.True(app.RunUntil(() => home.ShowCancelledRideFeedback));
+			Assert.Equal(Store.Cancelled, order.IBSStatusId);
+			Assert.DoesNotContain(app.Server.Store.Vehicles, v => v.OrderId == order.Id);
+			var feedback = Overlay<CancelledRideFeedbackControl>(app);
+			feedback.FindByName<Entry>("FeedbackCommentEntry").Text = "The driver went the wrong way";
+			Assert.Equal("The driver went the wrong way", home.CancelledRideFeedbackComment);
+			Press(feedback, "Submit");
+			Assert.False(home.ShowCancelledRideFeedback);
+			Assert.False(home.ShowOrderStatus);
+		}
+
+		[Fact]
 		public void NextWithoutAPickupIsRefused()
 		{
 			using var app = new AppDriver().Start();

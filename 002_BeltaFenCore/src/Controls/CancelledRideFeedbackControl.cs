@@ -12,10 +12,9 @@ namespace BeltaFen.Core.Controls
 		}
 
 		/// <summary>
-		/// One-way and not wired to FeedbackCommentEntry, so the entry's text is not reflected
-		/// here.
+		/// The text of FeedbackCommentEntry; two-way, so what the user types reaches the binding.
 		/// </summary>
-		public static readonly BindableProperty FeedbackCommentProperty = BindableProperty.Create(nameof(FeedbackComment), typeof(string), typeof(CancelledRideFeedbackControl), defaultValue: null, defaultBindingMode: BindingMode.OneWay);
+		public static readonly BindableProperty FeedbackCommentProperty = BindableProperty.Create(nameof(FeedbackComment), typeof(string), typeof(CancelledRideFeedbackControl), defaultValue: null, defaultBindingMode: BindingMode.TwoWay);
 
 		public string FeedbackComment
 		{
