@@ -326,6 +326,73 @@ namespace BeltaFen.Tests
 			Assert.False(home.ShowOrderStatus);
 		}
 
+		/// <summary>Books a ride to the airport and waits until a vehicle is assigned to it.</summary>
+		static Order BookUntilAssigned(AppDriver app, HomeViewModel home)
+		{
+			ChooseAirportAndVehicle(app, home);
+			home.ConfirmOrderCommand.Execute(null);
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
+			return app.Server.Store.Orders.Single();
+		}
+
+		[Fact]
+		public void AMessageReachesTheAssignedDriver()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+			var order = BookUntilAssigned(app, home);
+
+			Assert.True(home.IsMessageTaxiVisible);
+			home.DriverMessageText = "I am at the side door";
+			home.MessageDriverCommand.Execute(null);
+
+			Assert.True(app.RunUntil(() => order.DriverMessages.Contains("I am at the side door")));
+			Assert.Equal("", home.DriverMessageText);
+		}
+
+		[Fact]
+		public void TheTipOfARideOnTheCardIsChanged()
+		{
+			using var app = new AppDriver().Start();
+			CreateAccountWithCard(app);
+			var home = app.SignIn();
+			var order = BookUntilAssigned(app, home);
+
+			Assert.True(home.CanChangeTip);
+			home.ChangeTipCommand.Execute(null);
+			Assert.True(home.ShowTipSelection);
+			var tips = Overlay<ChangeTipControl>(app);
+			tips.FindByName<Picker>("Picklist").SelectedItem = "20%";
+			Press(tips, "OK");
+
+			Assert.False(home.ShowTipSelection);
+			Assert.True(app.RunUntil(() => order.TipPercent == 20));
+		}
+
+		[Fact]
+		public void TheCardOnFileIsConfirmedOnBoardAndTheRideUnpaired()
+		{
+			using var app = new AppDriver().Start();
+			CreateAccountWithCard(app);
+			var home = app.SignIn();
+			var order = BookUntilAssigned(app, home);
+
+			Assert.True(app.RunUntil(() => home.ShowConfirmCOF));
+			var question = Overlay<QuestionControl>(app);
+			Assert.Contains("4242", question.FindByName<Label>("QuestionText").Text);
+			Press(question, "Yes");
+			Assert.True(app.RunUntil(() => order.CofConfirmed));
+
+			Assert.True(app.RunUntil(() => home.CanUnpair));
+			home.UnpairCommand.Execute(null);
+
+			// The company lets riders pay outside the app: the ride goes on, paid in the car.
+			Assert.True(app.RunUntil(() => !order.IsPaired));
+			Assert.Equal(1, order.ChargeTypeId);
+			Assert.True(order.IsActive);
+		}
+
 		[Fact]
 		public void NextWithoutAPickupIsRefused()
 		{

@@ -17,13 +17,13 @@ namespace BeltaFen.Core.Controls
                                     typeof(QuestionControl),
                                     string.Empty,
                                     BindingMode.OneWay,
-                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).QuestionTitle = (string)newValue);
+                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).QuestionTitleText.Text = (string)newValue);
 
         public string QuestionTitle
         {
             get => GetValue(QuestionTitleProperty) as string;
             // Values set from XAML or a binding go through SetValue, not this setter; the
-            // property's change callback brings them here, as for Question, YesText and NoText.
+            // property's change callback shows them, as for Question, YesText and NoText.
             set
             {
                 SetValue(QuestionTitleProperty, value);
@@ -40,15 +40,14 @@ namespace BeltaFen.Core.Controls
                                     propertyChanged: OnQuestionChanged);
 
         /// <summary>
-        /// Runs for every change, bound ones included, so the label follows bindings here. The
-        /// setter's SetValue call gets the same value, and Xamarin.Forms raises no change for an
-        /// equal value, so the callback does not recurse.
+        /// Runs for every change, bound ones included, so the label follows bindings here. It
+        /// sets the label only: a SetValue from code would drop the one-way binding.
         /// </summary>
         static void OnQuestionChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var control = (QuestionControl)bindable;
 
-            control.Question = (string)newValue;
+            control.QuestionText.Text = (string)newValue;
         }
 
         public string Question
@@ -101,7 +100,7 @@ namespace BeltaFen.Core.Controls
                                     typeof(QuestionControl),
                                     string.Empty,
                                     BindingMode.TwoWay,
-                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).YesText = (string)newValue);
+                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).YesButton.Text = (string)newValue);
 
         public string YesText
         {
@@ -119,7 +118,7 @@ namespace BeltaFen.Core.Controls
                                     typeof(QuestionControl),
                                     string.Empty,
                                     BindingMode.TwoWay,
-                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).NoText = (string)newValue);
+                                    propertyChanged: (bindable, oldValue, newValue) => ((QuestionControl)bindable).NoButton.Text = (string)newValue);
 
         public string NoText
         {
