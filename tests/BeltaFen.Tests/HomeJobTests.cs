@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
+using BeltaFen.Core.Bootstrap;
 using BeltaFen.Core.Contracts.Services.General;
 using BeltaFen.Core.Controls;
 using BeltaFen.Core.Models.FlightStats;
@@ -198,7 +199,7 @@ namespace BeltaFen.Tests
 			promos.PromoCode = "WELCOME10";
 			promos.UseCodeCommand.Execute(null);
 			app.WaitFor<HomeView>();
-			Assert.Equal("WELCOME10", home.PromoCode);
+			Assert.Contains(Within(app.Page).OfType<Label>(), l => l.Text == "WELCOME10");
 
 			ChooseAirportAndVehicle(app, home);
 			home.ConfirmOrderCommand.Execute(null);
@@ -391,6 +392,37 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => !order.IsPaired));
 			Assert.Equal(1, order.ChargeTypeId);
 			Assert.True(order.IsActive);
+		}
+
+		[Fact]
+		public void TheFinishedRideIsRatedOnEachRatingType()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.SignIn();
+			var order = new Order
+			{
+				Id = Guid.NewGuid(), AccountId = account.Id, IbsOrderId = app.Server.Store.NextIbsOrderId(), IBSStatusId = Store.Done, Status = Store.StatusCompleted,
+				Request = new JsonObject { ["PickupAddress"] = AddressOf(app, "mcgill"), ["DropOffAddress"] = AddressOf(app, "yul") },
+			};
+			app.Server.Store.Orders.Add(order);
+
+			// What the home screen does when the followed ride is done.
+			_ = AppContainer.Resolve<INavigationService>().NavigateToAsync<RatingViewModel>(order.Id.ToString());
+			app.WaitFor<RatingView>();
+			var rating = app.ViewModel<RatingViewModel>();
+			Assert.True(app.RunUntil(() => rating.Ratings.Count == 3));
+			Assert.Equal(new[] { "Driver courtesy", "Vehicle cleanliness", "Punctuality" }, rating.Ratings.Select(r => r.Prompt));
+			rating.Ratings[0].Score = 5;
+			rating.Ratings[1].Score = 4;
+			rating.Ratings[2].Score = 3;
+			rating.Notes = "Smooth ride";
+			rating.SaveCommand.Execute(null);
+
+			app.WaitFor<HomeView>();
+			Assert.True(app.RunUntil(() => order.Rating != null));
+			Assert.Equal("Smooth ride", order.Rating.Str("Note"));
+			Assert.Equal(new double?[] { 5, 4, 3 }, order.Rating.Get("RatingScores").AsArray().Select(r => r.Num("Score")));
 		}
 
 		[Fact]
