@@ -426,6 +426,26 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
+		public void ARideUnderWayIsFollowedOnArrival()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			var order = new Order
+			{
+				Id = Guid.NewGuid(), AccountId = account.Id, IbsOrderId = app.Server.Store.NextIbsOrderId(), IBSStatusId = Store.Waiting,
+				Request = new JsonObject { ["PickupAddress"] = AddressOf(app, "mcgill"), ["DropOffAddress"] = AddressOf(app, "yul"), ["Settings"] = new JsonObject { ["VehicleTypeId"] = 1, ["ChargeTypeId"] = 1 } },
+			};
+			app.Server.Store.Orders.Add(order);
+			app.EnterCredentials();
+			Assert.True(app.RunUntil(() => app.Page is TermsAndConditionsView));
+			app.ViewModel<TermsAndConditionsViewModel>().OnAccept(null);
+			var home = app.WaitFor<HomeView>().ViewModel;
+
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
+			Assert.Equal(order.IbsOrderId.ToString(), home.DisplayOrderId);
+		}
+
+		[Fact]
 		public void NextWithoutAPickupIsRefused()
 		{
 			using var app = new AppDriver().Start();
