@@ -22,6 +22,43 @@ namespace BeltaFen.Tests
 		static JsonObject AddressOf(AppDriver app, string placeId) =>
 			StandInServer.AddressOf(app.Server.Store, app.Server.Store.Seed.Places.Single(p => p.Id == placeId));
 
+		static IEnumerable<Element> Within(Element element) =>
+			new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Within));
+
+		/// <summary>Presses the button that shows the text, as the user's finger would.</summary>
+		static void Press(Element parent, string text) =>
+			((IButtonController)Within(parent).OfType<Button>().Single(b => b.Text == text)).SendClicked();
+
+		static T Overlay<T>(AppDriver app) where T : View =>
+			((AbsoluteLayout)((ContentPage)app.Page).Content).Children.OfType<T>().Single(v => v.IsVisible);
+
+		/// <summary>Chooses the airport as destination and the first vehicle type, as on the screen.</summary>
+		static void ChooseAirportAndVehicle(AppDriver app, HomeViewModel home)
+		{
+			var airport = home.DropoffAddressSearchResults.First(a => a.LocationBasedBookingCode == "YUL");
+			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(airport, 0));
+			Assert.True(app.RunUntil(() => home.VehicleTypes.Any(v => !string.IsNullOrEmpty(v.EstimateText))));
+			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
+		}
+
+		/// <summary>Books a ride to the airport and waits until a vehicle is assigned to it.</summary>
+		static Order BookUntilAssigned(AppDriver app, HomeViewModel home)
+		{
+			ChooseAirportAndVehicle(app, home);
+			home.ConfirmOrderCommand.Execute(null);
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
+			return app.Server.Store.Orders.Single();
+		}
+
+		/// <summary>An account that pays with a card on file.</summary>
+		static Account CreateAccountWithCard(AppDriver app)
+		{
+			var account = app.CreateAccount();
+			account.CreditCards.Add(new CreditCard { CreditCardId = Guid.NewGuid(), Last4Digits = "4242", CreditCardCompany = "Visa", ExpirationMonth = "12", ExpirationYear = "2030", IsDefault = true });
+			account.Settings.ChargeTypeId = 3;
+			return account;
+		}
+
 		[Fact]
 		public void HomePlacesThePickupWhereThePhoneIsAndFindsAddressesByTextAndInTheLists()
 		{
@@ -61,15 +98,40 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => home.DropoffAddress?.FriendlyName == "Atwater Market" && home.ShowVehicleSelection));
 		}
 
-		static IEnumerable<Element> Within(Element element) =>
-			new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Within));
+		[Fact]
+		public void ARideUnderWayIsFollowedOnArrival()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			var order = new Order
+			{
+				Id = Guid.NewGuid(), AccountId = account.Id, IbsOrderId = app.Server.Store.NextIbsOrderId(), IBSStatusId = Store.Waiting,
+				Request = new JsonObject { ["PickupAddress"] = AddressOf(app, "mcgill"), ["DropOffAddress"] = AddressOf(app, "yul"), ["Settings"] = new JsonObject { ["VehicleTypeId"] = 1, ["ChargeTypeId"] = 1 } },
+			};
+			app.Server.Store.Orders.Add(order);
+			app.EnterCredentials();
+			Assert.True(app.RunUntil(() => app.Page is TermsAndConditionsView));
+			app.ViewModel<TermsAndConditionsViewModel>().OnAccept(null);
+			var home = app.WaitFor<HomeView>().ViewModel;
 
-		/// <summary>Presses the button that shows the text, as the user's finger would.</summary>
-		static void Press(Element parent, string text) =>
-			((IButtonController)Within(parent).OfType<Button>().Single(b => b.Text == text)).SendClicked();
+			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
+			Assert.Equal(order.IbsOrderId.ToString(), home.DisplayOrderId);
+		}
 
-		static T Overlay<T>(AppDriver app) where T : View =>
-			((AbsoluteLayout)((ContentPage)app.Page).Content).Children.OfType<T>().Single(v => v.IsVisible);
+		[Fact]
+		public void NextWithoutAPickupIsRefused()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			var home = app.SignIn();
+
+			home.PickupAddressText = "";
+			home.NextCommand.Execute(null);
+			app.Idle();
+
+			Assert.False(home.ShowVehicleSelection);
+			Assert.All(home.VehicleTypes, v => Assert.True(string.IsNullOrEmpty(v.EstimateText)));
+		}
 
 		[Fact]
 		public void StandingAtAPickupPointAsksWhereAndPutsTheChosenPointInTheNotes()
@@ -165,26 +227,8 @@ namespace BeltaFen.Tests
 			var trip = app.Server.Store.Trip(home.PickupAddress.Latitude, home.PickupAddress.Longitude, bellCentre.Latitude, bellCentre.Longitude, 2);
 			Assert.Equal("$" + trip.Price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), home.SelectedEstimateText);
 			Assert.Contains("5.00 service charge", home.SelectedSurchargeText);
-			// Vehicle 301 waits about 170 m from the pickup: a minute away.
-			Assert.True(app.RunUntil(() => home.ClosestVehicleText == "01"));
-		}
-
-		/// <summary>Chooses the airport as destination and the first vehicle type, as on the screen.</summary>
-		static void ChooseAirportAndVehicle(AppDriver app, HomeViewModel home)
-		{
-			var airport = home.DropoffAddressSearchResults.First(a => a.LocationBasedBookingCode == "YUL");
-			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(airport, 0));
-			Assert.True(app.RunUntil(() => home.VehicleTypes.Any(v => !string.IsNullOrEmpty(v.EstimateText))));
-			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
-		}
-
-		/// <summary>An account that pays with a card on file.</summary>
-		static Account CreateAccountWithCard(AppDriver app)
-		{
-			var account = app.CreateAccount();
-			account.CreditCards.Add(new CreditCard { CreditCardId = Guid.NewGuid(), Last4Digits = "4242", CreditCardCompany = "Visa", ExpirationMonth = "12", ExpirationYear = "2030", IsDefault = true });
-			account.Settings.ChargeTypeId = 3;
-			return account;
+			// The closest minivan, 201, waits about 1.3 km from the pickup: three minutes away.
+			Assert.True(app.RunUntil(() => home.ClosestVehicleText == "03"));
 		}
 
 		[Fact]
@@ -280,16 +324,13 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
-		public void TheRideIsFollowedStepByStepAndRatedWhenDone()
+		public void TheRideIsFollowedStepByStepAndTheRatingOpensWhenItIsDone()
 		{
 			using var app = new AppDriver().Start();
 			app.CreateAccount();
 			var home = app.SignIn();
-			ChooseAirportAndVehicle(app, home);
-			home.ConfirmOrderCommand.Execute(null);
 
-			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
-			var order = app.Server.Store.Orders.Single();
+			var order = BookUntilAssigned(app, home);
 			var vehicle = app.Server.Store.Vehicles.Single(v => v.VehicleNumber == order.VehicleNumber);
 			Assert.Equal(vehicle.Driver.FullName, home.DriverName);
 			Assert.Equal($"{vehicle.Driver.VehicleMake} {vehicle.Driver.VehicleModel} - {vehicle.Driver.VehicleColor}", home.VehicleDetail);
@@ -309,11 +350,9 @@ namespace BeltaFen.Tests
 			using var app = new AppDriver().Start();
 			app.CreateAccount();
 			var home = app.SignIn();
-			ChooseAirportAndVehicle(app, home);
-			home.ConfirmOrderCommand.Execute(null);
-			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned" && home.ShowOrderCancelButton));
-			var order = app.Server.Store.Orders.Single();
+			var order = BookUntilAssigned(app, home);
 
+			Assert.True(home.ShowOrderCancelButton);
 			home.OrderCancelCommad.Execute(null);
 
 			Assert.True(app.RunUntil(() => home.ShowCancelledRideFeedback));
@@ -325,15 +364,6 @@ namespace BeltaFen.Tests
 			Press(feedback, "Submit");
 			Assert.False(home.ShowCancelledRideFeedback);
 			Assert.False(home.ShowOrderStatus);
-		}
-
-		/// <summary>Books a ride to the airport and waits until a vehicle is assigned to it.</summary>
-		static Order BookUntilAssigned(AppDriver app, HomeViewModel home)
-		{
-			ChooseAirportAndVehicle(app, home);
-			home.ConfirmOrderCommand.Execute(null);
-			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
-			return app.Server.Store.Orders.Single();
 		}
 
 		[Fact]
@@ -423,41 +453,6 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => order.Rating != null));
 			Assert.Equal("Smooth ride", order.Rating.Str("Note"));
 			Assert.Equal(new double?[] { 5, 4, 3 }, order.Rating.Get("RatingScores").AsArray().Select(r => r.Num("Score")));
-		}
-
-		[Fact]
-		public void ARideUnderWayIsFollowedOnArrival()
-		{
-			using var app = new AppDriver().Start();
-			var account = app.CreateAccount();
-			var order = new Order
-			{
-				Id = Guid.NewGuid(), AccountId = account.Id, IbsOrderId = app.Server.Store.NextIbsOrderId(), IBSStatusId = Store.Waiting,
-				Request = new JsonObject { ["PickupAddress"] = AddressOf(app, "mcgill"), ["DropOffAddress"] = AddressOf(app, "yul"), ["Settings"] = new JsonObject { ["VehicleTypeId"] = 1, ["ChargeTypeId"] = 1 } },
-			};
-			app.Server.Store.Orders.Add(order);
-			app.EnterCredentials();
-			Assert.True(app.RunUntil(() => app.Page is TermsAndConditionsView));
-			app.ViewModel<TermsAndConditionsViewModel>().OnAccept(null);
-			var home = app.WaitFor<HomeView>().ViewModel;
-
-			Assert.True(app.RunUntil(() => home.OrderStatusText == "Assigned"));
-			Assert.Equal(order.IbsOrderId.ToString(), home.DisplayOrderId);
-		}
-
-		[Fact]
-		public void NextWithoutAPickupIsRefused()
-		{
-			using var app = new AppDriver().Start();
-			app.CreateAccount();
-			var home = app.SignIn();
-
-			home.PickupAddressText = "";
-			home.NextCommand.Execute(null);
-			app.Idle();
-
-			Assert.False(home.ShowVehicleSelection);
-			Assert.All(home.VehicleTypes, v => Assert.True(string.IsNullOrEmpty(v.EstimateText)));
 		}
 	}
 }
