@@ -174,6 +174,7 @@ namespace BeltaFen.Server
             Store.Loaded => "Passenger on board",
             Store.Done => "Ride completed",
             Store.Scheduled => "Scheduled",
+            Store.NoShow => "No show",
             _ => "Cancelled",
         };
     }

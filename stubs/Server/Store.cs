@@ -12,7 +12,7 @@ namespace BeltaFen.Server
     public sealed class Store
     {
         public const string Waiting = "wosWAITING", Assigned = "wosASSIGNED", Arrived = "wosARRIVED", Loaded = "wosLOADED",
-            Done = "wosDONE", Scheduled = "wosSCHED", Cancelled = "wosCANCELLED";
+            Done = "wosDONE", Scheduled = "wosSCHED", Cancelled = "wosCANCELLED", NoShow = "wosNOSHOW";
         // OrderStatus numbers of the client: Created 2, Canceled 3, Completed 4.
         public const int StatusCreated = 2, StatusCanceled = 3, StatusCompleted = 4;
 
@@ -246,7 +246,7 @@ namespace BeltaFen.Server
         bool HasDropOff => Geo.Valid(Request.Get("DropOffAddress").Num("Latitude"), Request.Get("DropOffAddress").Num("Longitude"));
         public int? VehicleTypeId => (int?)Request.Get("Settings").Num("VehicleTypeId");
         public int? ChargeTypeId => (int?)Request.Get("Settings").Num("ChargeTypeId");
-        public bool IsActive => IBSStatusId != Store.Done && IBSStatusId != Store.Cancelled;
+        public bool IsActive => IBSStatusId != Store.Done && IBSStatusId != Store.Cancelled && IBSStatusId != Store.NoShow;
     }
 
     public sealed class Vehicle

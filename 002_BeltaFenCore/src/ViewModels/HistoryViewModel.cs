@@ -163,11 +163,11 @@ namespace BeltaFen.Core.ViewModels
 
             await _orderService.DeleteOrderAsync(historyItem.Id);
 
-            // After the server delete, the list is cleared, but _pageNumber is not reset, so the
-            // reload asks for the page after the last one fetched instead of starting again.
+            // After the server delete, the list is cleared and reloaded from the first page.
             Data.Remove(historyItem);
 
             Data.Clear();
+            _pageNumber = 0;
 
             OnLoadMoreCommand();
         }

@@ -1,5 +1,6 @@
 using System;
 using Xamarin.Forms;
+using BeltaFen.Core.Controls;
 using BeltaFen.Core.Converters;
 using BeltaFen.Core.Utility;
 using iOSSpecific = Xamarin.Forms.PlatformConfiguration.iOSSpecific;
@@ -102,7 +103,7 @@ namespace BeltaFen.Core.Views
 			busyIndicator.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy"));
 			body.Children.Add(busyIndicator);
 
-			HistoryList = new ListView
+			HistoryList = new ExtendedListView
 			{
 				StyleId = "HistoryList",
 				RowHeight = 275,
@@ -116,6 +117,7 @@ namespace BeltaFen.Core.Views
 			HistoryList.SetBinding(VisualElement.IsVisibleProperty, new Binding("ShowList"));
 			HistoryList.SetBinding(ListView.ItemsSourceProperty, new Binding("Data"));
 			HistoryList.SetBinding(ListView.SelectedItemProperty, new Binding("SelectedHistory"));
+			HistoryList.SetBinding(ExtendedListView.LoadMoreCommandProperty, new Binding("LoadMoreCommand"));
 			HistoryList.ItemTemplate = new DataTemplate(CreateHistoryCell);
 			body.Children.Add(HistoryList);
 

@@ -206,6 +206,8 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task DeleteOrderAsync(Guid orderId)
         {
+            Cache.InvalidateObject<List<Order>>("OrderHistory");
+
             var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{orderId}";
 

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using BeltaFen.Core.Bootstrap;
+using BeltaFen.Core.Contracts.Services.Data;
+using BeltaFen.Core.Enumerations;
+using BeltaFen.Core.Models;
+using BeltaFen.Core.ViewModels;
+using BeltaFen.Core.Views;
+using Xamarin.Forms;
+using Xunit;
+using Address = BeltaFen.Core.Models.Address;
+using Place = BeltaFen.Server.Place;
+using Store = BeltaFen.Server.Store;
+
+namespace BeltaFen.Tests
+{
+	// The account and information jobs (J21 to J31), each driven as a user would, from the
+	// program's own start against the Server stand-in.
+	public class AccountJobTests
+	{
+		static IOrderService Orders => AppContainer.Resolve<IOrderService>();
+
+		/// <summary>Books a ride through the app's own order service, as the booking path sends it.</summary>
+		static Guid Book(AppDriver app, Place from, Place to, DateTime? pickupDate = null)
+		{
+			Address address(Place p) => new Address { FriendlyName = p.Name, FullAddress = p.FullAddress, Latitude = p.Latitude, Longitude = p.Longitude };
+			var request = new CreateOrderRequest
+			{
+				Id = Guid.NewGuid(), PickupAddress = address(from), DropOffAddress = address(to), PickupDate = pickupDate,
+				Settings = new BookingSettings { Name = "Ada Rider", Phone = "5145550100", Passengers = 1, ChargeTypeId = 1, VehicleTypeId = 1 },
+			};
+			return Task.Run(() => Orders.CreateOrder(request)).GetAwaiter().GetResult().OrderId;
+		}
+
+		/// <summary>Follows the ride's status, as the app polls it, until the ride is done.</summary>
+		static void Ride(AppDriver app, Guid orderId)
+		{
+			while (Task.Run(() => Orders.GetOrderStatus(orderId)).GetAwaiter().GetResult().IBSStatusId != Store.Done)
+			{
+			}
+		}
+
+		static void OpenFromMenu(AppDriver app, MenuItemType type)
+		{
+			var menu = (MenuViewModel)app.Shell.Master.BindingContext;
+			menu.MenuItemTappedCommand.Execute(new ItemTappedEventArgs(null, menu.MenuItems.Single(m => m.MenuItemType == type)));
+		}
+
+		/// <summary>The elements of a page or cell, as the user sees them.</summary>
+		static IEnumerable<T> Find<T>(Element root) where T : Element
+		{
+			foreach (var child in ((IElementController)root).LogicalChildren)
+			{
+				if (child is T found)
+					yield return found;
+				foreach (var inner in Find<T>(child))
+					yield return inner;
+			}
+		}
+
+		static string Text(Cell cell, string styleId) => Find<Label>(((ViewCell)cell).View).Single(l => l.StyleId == styleId).Text;
+
+		static Button ButtonIn(Cell cell, string text) => Find<Button>(((ViewCell)cell).View).Single(b => b.Text == text);
+
+		[Fact]
+		public void HistoryListsRidesNewestFirstPagesOnScrollShowsFareAndNoShowDeletesAndRebooks()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			app.SignIn();
+			var places = app.Server.Store.Seed.Places;
+			var noShowId = Book(app, places[0], places[1]);
+			var noShow = app.Server.Store.Orders.Single(o => o.Id == noShowId);
+			noShow.IBSStatusId = Store.NoShow;
+			noShow.Status = Store.StatusCanceled;
+			var rides = Enumerable.Range(0, 11).Select(i => Book(app, places[i], places[i + 1])).ToList();
+			rides.ForEach(id => Ride(app, id));
+
+			OpenFromMenu(app, MenuItemType.History);
+			app.WaitFor<HistoryView>();
+			var history = app.ViewModel<HistoryViewModel>();
+			Assert.True(app.RunUntil(() => history.Data.Count == 10));
+			Assert.Equal(rides.AsEnumerable().Reverse().Take(10), history.Data.Select(o => o.Id));
+
+			// Scrolling to the end of the list loads the next page.
+			var list = Find<ListView>(app.Page).Single();
+			foreach (var cell in list.TemplatedItems.ToList())
+				list.SendCellAppearing(cell);
+			Assert.True(app.RunUntil(() => history.Data.Count == 12));
+			var cells = list.TemplatedItems.ToList();
+			var fare = app.Server.Store.Orders.Single(o => o.Id == rides[0]).Fare;
+			Assert.Equal("Completed", Text(cells[0], "orderStatus"));
+			Assert.Equal($"{fare:C}", Text(cells[10], "fareAmount"));
+			Assert.Equal("No show", Text(cells[11], "orderStatus"));
+			Assert.Equal("N/A", Text(cells[11], "fareAmount"));
+
+			ButtonIn(cells[0], "Delete").SendClicked();
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.All(o => o.Id != rides[10])));
+			Assert.True(app.RunUntil(() => history.Data.Count == 10 && history.Data.All(o => o.Id != rides[10])));
+
+			var rebooked = history.Data.First();
+			ButtonIn(list.TemplatedItems.First(), "Rebook trip").SendClicked();
+			var home = app.WaitFor<HomeView>().ViewModel;
+			Assert.True(app.RunUntil(() => home.DropoffAddress?.FullAddress == rebooked.DropOffAddress.FullAddress
+				&& home.PickupAddress?.FriendlyName == rebooked.PickupAddress.FriendlyName));
+		}
+	}
+}
