@@ -106,5 +106,67 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => home.DropoffAddress?.FullAddress == rebooked.DropOffAddress.FullAddress
 				&& home.PickupAddress?.FriendlyName == rebooked.PickupAddress.FriendlyName));
 		}
+
+		[Fact]
+		public void ScheduledRidesAreListedAndCancelledFromTheListOrTheDetailAfterAsking()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			app.SignIn();
+			var places = app.Server.Store.Seed.Places;
+			var rides = new[] { Book(app, places[0], places[1], DateTime.Now.AddDays(1)), Book(app, places[2], places[3], DateTime.Now.AddDays(2)) };
+			Book(app, places[4], places[5]);
+
+			OpenFromMenu(app, MenuItemType.ScheduledRides);
+			app.WaitFor<ScheduledRidesView>();
+			var scheduled = app.ViewModel<ScheduledRidesViewModel>();
+			Assert.True(app.RunUntil(() => scheduled.ScheduledOrders.Count == 2));
+			var list = Find<ListView>(app.Page).Single();
+
+			var cancel = list.TemplatedItems.First(c => ((OrderStatusDetail)c.BindingContext).OrderId == rides[0]).ContextActions.Single(m => m.Text == "Cancel");
+			((IMenuItemController)cancel).Activate();
+			Assert.True(app.RunUntil(() => scheduled.ScheduledOrders.Count == 1));
+			Assert.Contains(app.Dialogs, d => d.Kind == Acr.UserDialogs.DialogKind.Confirm && d.Message.StartsWith("Are you sure you want to cancel your ride"));
+			Assert.Equal(Store.Cancelled, app.Server.Store.Orders.Single(o => o.Id == rides[0]).IBSStatusId);
+
+			list.NotifyRowTapped(0, list.TemplatedItems[0]);
+			app.WaitFor<ScheduledRideDetailView>();
+			var detail = app.ViewModel<ScheduledRideDetailViewModel>();
+			Assert.True(app.RunUntil(() => detail.Order?.Id == rides[1]));
+			Assert.Equal(places[2].FullAddress, detail.Order.PickupAddress.FullAddress);
+			detail.CancelCommand.Execute(null);
+			app.WaitFor<ScheduledRidesView>();
+			Assert.True(app.RunUntil(() => scheduled.ScheduledOrders.Count == 0));
+			Assert.Equal(Store.Cancelled, app.Server.Store.Orders.Single(o => o.Id == rides[1]).IBSStatusId);
+		}
+
+		[Fact]
+		public void PromotionsAreListedWithExpiryAndTheChosenCodeGoesOnTheNextBooking()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			account.CreditCards.Add(new BeltaFen.Server.CreditCard { CreditCardId = Guid.NewGuid(), Last4Digits = "4242", CreditCardCompany = "Visa", IsDefault = true });
+			account.Settings.ChargeTypeId = 3;
+			var home = app.SignIn();
+
+			OpenFromMenu(app, MenuItemType.Promos);
+			app.WaitFor<PromosView>();
+			var list = Find<ListView>(app.Page).Single();
+			Assert.True(app.RunUntil(() => list.TemplatedItems.Count == 2));
+			var welcome = (ViewCell)list.TemplatedItems.Single(c => ((Promotion)c.BindingContext).Code == "WELCOME10");
+			Assert.Contains(Find<Label>(welcome.View), l => l.Text == "Expires December 31, 2035");
+
+			list.NotifyRowTapped(list.TemplatedItems.IndexOf(welcome), welcome);
+			Find<Button>(welcome.View).Single(b => b.IsVisible).SendClicked();
+			app.WaitFor<HomeView>();
+			Assert.Contains(Find<Label>(app.Page), l => l.Text == "WELCOME10");
+
+			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(home.DropoffAddressSearchResults.First(a => a.LocationBasedBookingCode == "YUL"), 0));
+			Assert.True(app.RunUntil(() => home.VehicleTypes.Any()));
+			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
+			home.ConfirmOrderCommand.Execute(null);
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
+			Assert.Equal("WELCOME10", app.Server.Store.Orders.Single().Request["PromoCode"].GetValue<string>());
+		}
 	}
 }

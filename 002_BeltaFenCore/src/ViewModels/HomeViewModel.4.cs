@@ -253,7 +253,7 @@ namespace BeltaFen.Core.ViewModels
 
         private void OnUsePromoCode(string promoCode)
         {
-            _promoCode = promoCode;
+            PromoCode = promoCode;
         }
 
         async Task CheckPaymentSettings(UserSettingsResponse userSettings)

@@ -66,7 +66,7 @@ namespace BeltaFen.Core.ViewModels
         /// </summary>
         private void OnDisappearing(object obj)
         {
-            foreach (var group in Settings)
+            foreach (var group in Settings ?? new List<ListViewGrouping<SettingsItem>>())
             {
                 // ToList takes a snapshot of the group, so the loop walks a copy rather than the
                 // live grouping.
