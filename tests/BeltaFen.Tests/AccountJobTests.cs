@@ -4,10 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using BeltaFen.Core.Bootstrap;
 using BeltaFen.Core.Contracts.Services.Data;
+using BeltaFen.Core.Contracts.Services.General;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Models;
 using BeltaFen.Core.ViewModels;
 using BeltaFen.Core.Views;
+using BeltaFen.Start.Platform;
 using Xamarin.Forms;
 using Xunit;
 using Address = BeltaFen.Core.Models.Address;
@@ -63,6 +65,20 @@ namespace BeltaFen.Tests
 		static string Text(Cell cell, string styleId) => Find<Label>(((ViewCell)cell).View).Single(l => l.StyleId == styleId).Text;
 
 		static Button ButtonIn(Cell cell, string text) => Find<Button>(((ViewCell)cell).View).Single(b => b.Text == text);
+
+		/// <summary>Opens the editor of a settings row, as a tap on the row does.</summary>
+		static EditSettingViewModel EditSetting(AppDriver app, string name)
+		{
+			var settings = app.WaitFor<SettingsView>().BindingContext as SettingsViewModel;
+			Assert.True(app.RunUntil(() => settings.Settings != null));
+			var item = settings.Settings.SelectMany(g => g).Single(i => i.SettingName == name);
+			settings.SettingItemTappedCommand.Execute(new ItemTappedEventArgs(null, item));
+			app.WaitFor<EditSettingView>();
+			return app.ViewModel<EditSettingViewModel>();
+		}
+
+		static SettingsItem Row(AppDriver app, string name) =>
+			app.ViewModel<SettingsViewModel>()?.Settings?.SelectMany(g => g).SingleOrDefault(i => i.SettingName == name);
 
 		[Fact]
 		public void HistoryListsRidesNewestFirstPagesOnScrollShowsFareAndNoShowDeletesAndRebooks()
@@ -167,6 +183,95 @@ namespace BeltaFen.Tests
 			home.ConfirmOrderCommand.Execute(null);
 			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
 			Assert.Equal("WELCOME10", app.Server.Store.Orders.Single().Request["PromoCode"].GetValue<string>());
+		}
+
+		[Fact]
+		public void SettingsShowTheProfileAndSaveEachEditOnTheServer()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.SignIn();
+			OpenFromMenu(app, MenuItemType.Settings);
+			app.WaitFor<SettingsView>();
+			Assert.True(app.RunUntil(() => Row(app, "Name")?.Text == "Ada Rider"));
+			Assert.Equal("ada@example.com", Row(app, "Email").Text);
+			Assert.Equal("(514) 555-0100", Row(app, "Phone").Text);
+
+			var edit = EditSetting(app, "Name");
+			edit.SettingValue.Value = "Ada Lovelace";
+			edit.SaveCommand.Execute(null);
+			Assert.True(app.RunUntil(() => Row(app, "Name")?.Text == "Ada Lovelace"));
+			Assert.Equal("Ada Lovelace", account.Settings.Name);
+
+			edit = EditSetting(app, "Email");
+			edit.SettingValue.Value = "ada.lovelace@example.com";
+			edit.SaveCommand.Execute(null);
+			Assert.True(app.RunUntil(() => Row(app, "Email")?.Text == "ada.lovelace@example.com"));
+			Assert.Equal("ada.lovelace@example.com", account.Email);
+
+			edit = EditSetting(app, "DefaultTipPercent");
+			Assert.True(app.RunUntil(() => edit.StringValues != null));
+			edit.SettingValue.Value = "20%";
+			edit.SaveCommand.Execute(null);
+			Assert.True(app.RunUntil(() => Row(app, "DefaultTipPercent")?.Text == "Default tip amount: 20%"));
+			Assert.Equal(20, account.DefaultTipPercent);
+
+			edit = EditSetting(app, "VehicleTypeId");
+			Assert.True(app.RunUntil(() => edit.StringValues?.Count > 0));
+			edit.SettingValue.Value = "Minivan";
+			edit.SelectedValueCommand.Execute(null);
+			Assert.Equal(6, edit.MaxValue);
+			edit.RangeValue = 5;
+			edit.SaveCommand.Execute(null);
+			Assert.True(app.RunUntil(() => Row(app, "VehicleTypeId")?.Text == "Minivan Passengers: 5"));
+			Assert.Equal(2, account.Settings.VehicleTypeId);
+			Assert.Equal(5, account.Settings.Passengers);
+
+			// A new phone number has to be confirmed again, so the rider is signed out.
+			edit = EditSetting(app, "Phone");
+			edit.SettingValue.Value = "514 555 0199";
+			edit.SaveCommand.Execute(null);
+			app.WaitFor<LoginView>();
+			Assert.Equal("5145550199", account.Phone);
+		}
+
+		[Fact]
+		public void PasswordChangeWithTheCurrentPasswordSignsOutAndTheNewOneSignsIn()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.SignIn();
+			OpenFromMenu(app, MenuItemType.Settings);
+
+			var edit = EditSetting(app, "Change Password");
+			edit.OldPassword.Value = "Secret123";
+			edit.Password.Value = "Better456";
+			edit.ConfirmPassword.Value = "Better456";
+			edit.SaveCommand.Execute(null);
+
+			app.WaitFor<LoginView>();
+			Assert.Equal("Better456", account.Password);
+			app.SignIn(password: "Better456");
+		}
+
+		[Fact]
+		public void PasswordChangeWithAWrongCurrentPasswordIsRefused()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.SignIn();
+			OpenFromMenu(app, MenuItemType.Settings);
+
+			var edit = EditSetting(app, "Change Password");
+			edit.OldPassword.Value = "Wrong123";
+			edit.Password.Value = "Better456";
+			edit.ConfirmPassword.Value = "Better456";
+			edit.SaveCommand.Execute(null);
+
+			Assert.True(app.RunUntil(() => app.Said("An error occured saving your setting")));
+			app.WaitFor<SettingsView>();
+			Assert.False(((LoadingPageService)DependencyService.Get<ILoadingPageService>()).Overlay.IsShown);
+			Assert.Equal("Secret123", account.Password);
 		}
 	}
 }

@@ -535,8 +535,9 @@ namespace BeltaFen.Core.ViewModels
             }
             catch (Exception ex)
             {
-                // Every failure, including reflection and conversion errors, shows one generic
-                // dialog and leaves the page. The loading page is not hidden on this path.
+                // Every failure, including reflection and conversion errors, hides the loading
+                // page, shows one generic dialog and leaves the page.
+                loadingService.HideLoadingPage();
                 await DialogService.ShowDialog("An error occured saving your setting. Please try again or contact support.", "Save Error", "OK");
                 await NavigationService.NavigateBackAsync();
             }
