@@ -10,6 +10,7 @@ using BeltaFen.Core.Models;
 using BeltaFen.Core.ViewModels;
 using BeltaFen.Core.Views;
 using BeltaFen.Start.Platform;
+using JudoDotNetXamarin;
 using Xamarin.Forms;
 using Xunit;
 using Address = BeltaFen.Core.Models.Address;
@@ -79,6 +80,36 @@ namespace BeltaFen.Tests
 
 		static SettingsItem Row(AppDriver app, string name) =>
 			app.ViewModel<SettingsViewModel>()?.Settings?.SelectMany(g => g).SingleOrDefault(i => i.SettingName == name);
+
+		/// <summary>Adds a card on the payment page through the card form and the tokenizer.</summary>
+		static void AddCardThroughTheForm(AppDriver app, string number)
+		{
+			var payment = app.WaitFor<EditPaymentSettingView>();
+			Find<Button>(payment).Single(b => b.Text == "Add Card").SendClicked();
+			app.WaitFor<EditCreditCardUpdatedView>();
+			var card = app.ViewModel<EditCreditCardUpdatedViewModel>();
+			card.CreditCardName.Value = "Ada Rider";
+			card.CreditCardNumber.Value = number;
+			card.CreditCardExpiryDate.Value = "1230";
+			card.CreditCardZipCode.Value = "H3A 0G4";
+			card.CreditCardCVV.Value = "123";
+			card.SaveCreditCardCommand.Execute(null);
+			app.WaitFor<EditPaymentSettingView>();
+		}
+
+		static EditPaymentSettingViewModel OpenPaymentSettings(AppDriver app)
+		{
+			OpenFromMenu(app, MenuItemType.Settings);
+			var settings = app.WaitFor<SettingsView>().BindingContext as SettingsViewModel;
+			Assert.True(app.RunUntil(() => settings.Settings != null));
+			settings.SettingItemTappedCommand.Execute(new ItemTappedEventArgs(null, Row(app, "ChargeTypeId")));
+			app.WaitFor<EditPaymentSettingView>();
+			var payment = app.ViewModel<EditPaymentSettingViewModel>();
+			Assert.True(app.RunUntil(() => payment.CreditCards.Value != null));
+			return payment;
+		}
+
+		static void Save(Page page) => ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == "Save")).Activate();
 
 		[Fact]
 		public void HistoryListsRidesNewestFirstPagesOnScrollShowsFareAndNoShowDeletesAndRebooks()
@@ -272,6 +303,102 @@ namespace BeltaFen.Tests
 			app.WaitFor<SettingsView>();
 			Assert.False(((LoadingPageService)DependencyService.Get<ILoadingPageService>()).Overlay.IsShown);
 			Assert.Equal("Secret123", account.Password);
+		}
+
+		[Fact]
+		public void CardsAreAddedThroughTheTokenizerLabelledMadeDefaultDeletedAndChosenForPayment()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.SignIn();
+			var payment = OpenPaymentSettings(app);
+			var page = app.Page;
+			var list = Find<ListView>(page).Single();
+
+			AddCardThroughTheForm(app, "4242424242424242");
+			AddCardThroughTheForm(app, "5555555555554444");
+			Assert.True(app.RunUntil(() => list.TemplatedItems.Count == 2));
+			Assert.Equal(new[] { "4242", "4444" }, account.CreditCards.Select(c => c.Last4Digits));
+			Assert.Equal(new[] { "Visa", "MasterCard" }, account.CreditCards.Select(c => c.CreditCardCompany));
+			Assert.All(account.CreditCards, c => Assert.False(string.IsNullOrEmpty(c.Token)));
+
+			var mastercard = account.CreditCards[1];
+			CreditCard Shown() => payment.CreditCards.Value.Single(c => c.CreditCardId == mastercard.CreditCardId);
+			list.NotifyRowTapped(1, list.TemplatedItems[1]);
+			app.WaitFor<EditCreditCardView>();
+			var card = app.ViewModel<EditCreditCardViewModel>();
+			card.Label.Value = "Personal";
+			card.SaveCommand.Execute(null);
+			app.WaitFor<EditPaymentSettingView>();
+			Assert.True(app.RunUntil(() => Shown().Label == "Personal"));
+			Assert.Equal("Personal", mastercard.Label);
+
+			list.NotifyRowTapped(1, list.TemplatedItems[1]);
+			app.WaitFor<EditCreditCardView>();
+			app.ViewModel<EditCreditCardViewModel>().DefaultCommand.Execute(null);
+			app.WaitFor<EditPaymentSettingView>();
+			Assert.True(app.RunUntil(() => mastercard.IsDefault));
+			Assert.True(app.RunUntil(() => payment.CreditCards.Value.Count(c => c.IsDefault) == 1 && Shown().IsDefault));
+
+			var delete = list.TemplatedItems.First(c => ((CreditCard)c.BindingContext).Last4Digits == "4242").ContextActions.Single(m => m.Text == "Delete");
+			((IMenuItemController)delete).Activate();
+			Assert.True(app.RunUntil(() => payment.CreditCards.Value.Count == 1));
+			Assert.Equal("4444", Assert.Single(account.CreditCards).Last4Digits);
+
+			page.FindByName<Picker>("ValuePicker").SelectedItem = ChargeTypes.CardOnFile.Display;
+			Save(page);
+			app.WaitFor<SettingsView>();
+			Assert.True(app.RunUntil(() => account.Settings.ChargeTypeId == ChargeTypes.CardOnFile.Id));
+			Assert.True(app.RunUntil(() => Row(app, "ChargeTypeId")?.Detail == "Card on file with card ending with 4444"));
+		}
+
+		[Fact]
+		public void WithJudopayACardIsAddedThroughTheJudoPage()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.Server.Store.Seed.PaymentSettings["PaymentMode"] = (int)PaymentMethod.Judopay;
+			app.SignIn();
+			var payment = OpenPaymentSettings(app);
+
+			Find<Button>(app.Page).Single(b => b.Text == "Add Card").SendClicked();
+			var judo = app.WaitFor<RegisterCardPage>();
+			judo.CardNumberEntry.Text = "4111 1111 1111 1111";
+			judo.ExpiryDateEntry.Text = "12/30";
+			judo.SecurityCodeEntry.Text = "737";
+			judo.SubmitButton.SendClicked();
+
+			app.WaitFor<EditPaymentSettingView>();
+			Assert.True(app.RunUntil(() => payment.CreditCards.Value.Count == 1));
+			var card = Assert.Single(account.CreditCards);
+			Assert.Equal(("1111", "12", "2030", "Visa"), (card.Last4Digits, card.ExpirationMonth, card.ExpirationYear, card.CreditCardCompany));
+			Assert.Equal(ChargeTypes.CardOnFile.Display, payment.SettingValue.Value);
+		}
+
+		[Fact]
+		public void ChargeAccountIsSavedOnlyWithAnAccountAndCustomerNumberTheServerKnows()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.SignIn();
+			var payment = OpenPaymentSettings(app);
+			var page = app.Page;
+			page.FindByName<Picker>("ValuePicker").SelectedItem = ChargeTypes.Account.Display;
+			Assert.True(page.FindByName<StackLayout>("ChargeAccounts").IsVisible);
+			var entries = Find<Entry>(page.FindByName<StackLayout>("ChargeAccounts")).ToList();
+
+			entries[0].Text = "1234";
+			entries[1].Text = "9999";
+			Save(page);
+			Assert.True(app.RunUntil(() => app.Said("Invalid Charge Account/Customer Number combo.")));
+			app.Idle();
+			Assert.Same(page, app.Page);
+			Assert.Equal(1, account.Settings.ChargeTypeId);
+
+			entries[1].Text = "5678";
+			Save(page);
+			app.WaitFor<SettingsView>();
+			Assert.Equal((2, "1234", "5678"), (account.Settings.ChargeTypeId, account.Settings.AccountNumber, account.Settings.CustomerNumber));
 		}
 	}
 }

@@ -226,7 +226,7 @@ namespace BeltaFen.Core.ViewModels
             CreditCards.Value?.Clear();
             // This is Thread.Sleep, so the UI thread is frozen for 500 ms.
             System.Threading.Thread.Sleep(500);
-            OnCreditCardListUpdated(null);
+            await OnCreditCardListUpdated(null);
 
             if (CreditCards.Value != null && CreditCards.Value.Count > 0)
             {
@@ -626,14 +626,14 @@ namespace BeltaFen.Core.ViewModels
 
             // The subscriptions are keyed to this instance and never removed here. Every time the
             // page initializes, the handlers are registered again.
-            MessagingCenter.Subscribe<EditCreditCardViewModel>(this, "CreditCardListUpdated", OnCreditCardListUpdated);
+            MessagingCenter.Subscribe<EditCreditCardViewModel>(this, "CreditCardListUpdated", obj => OnCreditCardListUpdated(obj));
             MessagingCenter.Subscribe<EditCreditCardViewModel>(this, "DeleteCreditCard", IsCreditCardListEmpty);
 
             MessagingCenter.Subscribe<EditCreditCardUpdatedViewModel>(this, "CreditCardListUpdated", OnCMTCreditCardListUpdated);
             MessagingCenter.Subscribe<EditCreditCardUpdatedViewModel>(this, "DeleteCreditCard", IsCMTCreditCardListEmpty);
         }
 
-        async void OnCreditCardListUpdated(EditCreditCardViewModel obj)
+        async Task OnCreditCardListUpdated(EditCreditCardViewModel obj)
         {
             List<CreditCard> cards = await _creditCardDataService.GetCreditCards();
             _userSettings = await _userSettingsDataService.GetUserSettingsAsync();
