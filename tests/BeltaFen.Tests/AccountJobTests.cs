@@ -15,6 +15,7 @@ using Xamarin.Forms;
 using Xunit;
 using Address = BeltaFen.Core.Models.Address;
 using Place = BeltaFen.Server.Place;
+using static BeltaFen.Server.JsonRead;
 using Store = BeltaFen.Server.Store;
 
 namespace BeltaFen.Tests
@@ -399,6 +400,65 @@ namespace BeltaFen.Tests
 			Save(page);
 			app.WaitFor<SettingsView>();
 			Assert.Equal((2, "1234", "5678"), (account.Settings.ChargeTypeId, account.Settings.AccountNumber, account.Settings.CustomerNumber));
+		}
+
+		/// <summary>Adds a favourite address on the address page: search, pick a result, name it, save.</summary>
+		static void AddAddress(AppDriver app, string search, string name, AddressTypes type)
+		{
+			app.WaitFor<AddressListView>();
+			app.ViewModel<AddressListViewModel>().AddCommand.Execute(null);
+			var page = app.WaitFor<EditAddressView>();
+			var edit = app.ViewModel<EditAddressViewModel>();
+			// The page's entries: the name, then the address.
+			Find<Entry>(page).ElementAt(1).Text = search;
+			Assert.True(app.RunUntil(() => edit.Addresses.Any()));
+			var results = Find<ListView>(page).Single();
+			results.SelectedItem = edit.Addresses.First();
+			Assert.True(app.RunUntil(() => !edit.IsBusy && edit.FullAddress.IsValid));
+			edit.FriendlyName.Value = name;
+			edit.AddressType = (int)type;
+			edit.SaveCommand.Execute(null);
+			app.WaitFor<AddressListView>();
+		}
+
+		[Fact]
+		public void FavouriteAddressesAreAddedBySearchSetAsHomeOrWorkEditedAndDeleted()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.SignIn();
+			OpenFromMenu(app, MenuItemType.Settings);
+			var settings = app.WaitFor<SettingsView>().BindingContext as SettingsViewModel;
+			Assert.True(app.RunUntil(() => settings.Settings != null));
+			settings.SettingItemTappedCommand.Execute(new ItemTappedEventArgs(null, Row(app, "Addresses")));
+			var list = app.WaitFor<AddressListView>().BindingContext as AddressListViewModel;
+			Assert.Empty(list.Addresses);
+
+			AddAddress(app, "Old Port", "Home", AddressTypes.Home);
+			AddAddress(app, "Bell Centre", "Office", AddressTypes.Work);
+			Assert.True(app.RunUntil(() => list.Addresses.Count == 2));
+			var home = list.Addresses.Single(a => a.FriendlyName == "Home");
+			var office = list.Addresses.Single(a => a.FriendlyName == "Office");
+			Assert.Equal((home.Id, office.Id), (account.HomeAddressId, account.WorkAddressId));
+			Assert.Equal(("Rue de la Commune O", true), (home.Street, home.HasLatLng));
+			Assert.Equal(("home", "city"), (home.Icon, office.Icon));
+
+			var listView = Find<ListView>(app.Page).Single();
+			listView.SelectedItem = office;
+			app.WaitFor<EditAddressView>();
+			var edit = app.ViewModel<EditAddressViewModel>();
+			Assert.True(app.RunUntil(() => edit.AddressType == (int)AddressTypes.Work));
+			edit.FriendlyName.Value = "Arena";
+			edit.SaveCommand.Execute(null);
+			app.WaitFor<AddressListView>();
+			Assert.True(app.RunUntil(() => list.Addresses.Any(a => a.FriendlyName == "Arena")));
+			Assert.Equal("Arena", account.Addresses.Single(a => a.Guid("Id") == office.Id).Str("FriendlyName"));
+
+			var delete = listView.TemplatedItems.First(c => ((Address)c.BindingContext).Id == home.Id).ContextActions.Single();
+			((IMenuItemController)delete).Activate();
+			Assert.True(app.RunUntil(() => list.Addresses.Count == 1));
+			Assert.Null(account.HomeAddressId);
+			Assert.Equal(office.Id, account.WorkAddressId);
 		}
 	}
 }

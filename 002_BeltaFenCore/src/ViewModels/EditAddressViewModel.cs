@@ -338,6 +338,7 @@ namespace BeltaFen.Core.ViewModels
                 if (response == AddressResult.OK.ToString())
                 {
                     await _addressService.UpdateAccountAddresses(userSettings.Id, saveAddress.Address.Id, saveAddress.Address.AddressType);
+                    await _userSettingsDataService.ClearCache();
                 }
 
                 MessagingCenter.Send(this, "UserSettingsChanged");
