@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using BeltaFen.Core.Bootstrap;
 using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Contracts.Services.General;
+using BeltaFen.Core.Controls;
 using BeltaFen.Core.Enumerations;
 using BeltaFen.Core.Models;
 using BeltaFen.Core.ViewModels;
@@ -459,6 +460,139 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => list.Addresses.Count == 1));
 			Assert.Null(account.HomeAddressId);
 			Assert.Equal(office.Id, account.WorkAddressId);
+		}
+
+		[Fact]
+		public void NotificationSettingsMergeTheCompanysAndTheUsersAndSaveAChange()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			app.Server.Store.Seed.NotificationSettings["NoShowPush"] = null;
+			account.NotificationSettings = (System.Text.Json.Nodes.JsonObject)app.Server.Store.Seed.NotificationSettings.DeepClone();
+			account.NotificationSettings["DriverAssignedPush"] = false;
+			account.NotificationSettings["NoShowPush"] = true;
+			app.SignIn();
+
+			OpenFromMenu(app, MenuItemType.Notifications);
+			var page = app.WaitFor<NotificationSettingsView>();
+			var notifications = app.ViewModel<NotificationSettingsViewModel>();
+			Assert.True(app.RunUntil(() => notifications.NotificationSettings.Count > 0));
+			NotificationSetting Row(string name) => notifications.NotificationSettings.Single(n => n.Name == name);
+			Assert.Equal((true, false), (Row("DriverAssignedPush").IsEnabled, Row("DriverAssignedPush").Value));
+			Assert.Equal((true, true), (Row("ReceiptEmail").IsEnabled, Row("ReceiptEmail").Value));
+			Assert.False(Row("NoShowPush").IsEnabled);
+			Assert.True(notifications.Enabled);
+
+			var list = Find<ListView>(page).Single();
+			var receipt = (ViewCell)list.TemplatedItems.Single(c => c.BindingContext == Row("ReceiptEmail"));
+			Find<Switch>(receipt.View).Single().IsToggled = false;
+			Assert.True(app.RunUntil(() => account.NotificationSettings.Bool("ReceiptEmail") == false));
+			Assert.False(account.NotificationSettings.Bool("DriverAssignedPush"));
+		}
+
+		[Fact]
+		public void AboutUsShowsTheCompanysPageAndOpensThePrivacyPolicyInTheBrowser()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			app.SignIn();
+
+			OpenFromMenu(app, MenuItemType.AboutUs);
+			var page = app.WaitFor<PrivacyPolicyView>();
+			var webView = Find<WebView>(page).Single();
+			Assert.True(app.RunUntil(() => (webView.Source as UrlWebViewSource)?.Url == app.Server.Store.ServerSettings["AboutUsUrl"]));
+
+			Find<Button>(page).Single(b => b.Text == "Privacy Policy").SendClicked();
+			Assert.True(app.RunUntil(() => app.Printed($"[browser] {app.Server.Store.Seed.PrivacyPolicy.Str("Url")}")));
+		}
+
+		[Fact]
+		public void HelpAndTheComingSoonPageSayWhatIsComingAndOpenTheMenu()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			app.SignIn();
+			var navigation = AppContainer.Resolve<INavigationService>();
+
+			foreach (var page in new[] { typeof(HelpViewModel), typeof(ComingSoonViewModel) })
+			{
+				navigation.NavigateToAsync(page);
+				Assert.True(app.RunUntil(() => app.Page?.BindingContext?.GetType() == page));
+				Assert.Contains(Find<Label>(app.Page), l => l.Text == "Coming soon!");
+			}
+			navigation.NavigateToAsync<HelpViewModel>();
+			app.WaitFor<HelpView>();
+			app.ViewModel<HelpViewModel>().OpenMenuCommand.Execute(null);
+			Assert.True(app.RunUntil(() => app.Shell.IsPresented));
+		}
+
+		[Fact]
+		public void AnAppOlderThanTheServersMinimumAsksForTheUpdateAndQuitClosesIt()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			app.Server.Store.Seed.AppInfo["MinimumRequiredAppVersion"] = "99.0";
+			var home = app.SignIn();
+
+			var prompt = Find<MinimumVersionEnforcementControl>(app.Page).Single();
+			Assert.True(app.RunUntil(() => prompt.IsVisible));
+			Find<Button>(prompt).Single(b => b.Text == "Update").SendClicked();
+			Assert.True(app.RunUntil(() => app.Printed($"[browser] {app.Server.Store.ServerSettings["Store.PlayLink"]}")));
+
+			Find<Button>(prompt).Single(b => b.Text == "Quit").SendClicked();
+			Assert.False(prompt.IsVisible);
+			Assert.True(app.Printed("[app] closed"));
+			// The head's main loop has ended: it returns at once instead of running on.
+			var watch = System.Diagnostics.Stopwatch.StartNew();
+			Assert.False(app.RunUntil(() => false));
+			Assert.True(watch.Elapsed < TimeSpan.FromSeconds(1));
+		}
+
+		[Fact]
+		public void NoInternetPageCoversTheAppWhileOfflineAndGoesWhenTheConnectionReturns()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			app.SignIn();
+			var noInternet = ((NoInternetPageService)DependencyService.Get<INoInternetPageService>()).Overlay;
+			Assert.False(noInternet.IsShown);
+			try
+			{
+				Xamarin.Essentials.Connectivity.SetNetworkAccess(Xamarin.Essentials.NetworkAccess.None);
+				Assert.True(app.RunUntil(() => noInternet.IsShown));
+				Assert.IsType<NoInternetView>(noInternet.Page);
+			}
+			finally
+			{
+				Xamarin.Essentials.Connectivity.SetNetworkAccess(Xamarin.Essentials.NetworkAccess.Internet);
+			}
+			Assert.True(app.RunUntil(() => !noInternet.IsShown));
+			app.WaitFor<HomeView>();
+		}
+
+		[Fact]
+		public void TheMapsTutorialShowsUntilDismissedAndThenOnlyFromTheMenu()
+		{
+			using var app = new AppDriver().Start();
+			app.CreateAccount();
+			app.SignIn();
+			var tutorial = ((TutorialPageService)DependencyService.Get<ITutorialPageService>()).Overlay;
+			Assert.True(app.RunUntil(() => tutorial.IsShown));
+
+			var mainMap = tutorial.Page.FindByName<AbsoluteLayout>("MainMap");
+			Assert.True(mainMap.IsVisible);
+			((TapGestureRecognizer)mainMap.GestureRecognizers.Single()).SendTapped(mainMap);
+			Assert.False(tutorial.IsShown);
+
+			OpenFromMenu(app, MenuItemType.History);
+			app.WaitFor<HistoryView>();
+			OpenFromMenu(app, MenuItemType.Ride);
+			app.WaitFor<HomeView>();
+			app.Idle();
+			Assert.False(tutorial.IsShown);
+
+			OpenFromMenu(app, MenuItemType.Tutorial);
+			Assert.True(tutorial.IsShown);
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Akavache;
@@ -35,6 +36,8 @@ namespace BeltaFen.Tests
 		public const string Downtown = "45.5048,-73.5772";
 
 		readonly Dictionary<string, string> _settingsBefore = new Dictionary<string, string>();
+		readonly TextWriter _console = Console.Out;
+		readonly StringBuilder _printed = new StringBuilder();
 		readonly string _data = Path.Combine(Path.GetTempPath(), "beltafen-test-" + Guid.NewGuid().ToString("N"));
 
 		public AppDriver(string location = Downtown)
@@ -45,6 +48,7 @@ namespace BeltaFen.Tests
 			Set("BELTAFEN_SERVER", Server.Url);
 			Set("BELTAFEN_LOCATION", location);
 			BlobCache.LocalMachine = new InMemoryBlobCache();
+			Console.SetOut(new Recorder(_console, _printed));
 			UserDialogs.Responder = request =>
 			{
 				lock (Dialogs)
@@ -83,6 +87,13 @@ namespace BeltaFen.Tests
 		{
 			Assert.True(RunUntil(() => Page is T), $"expected {typeof(T).Name}, the app shows {Page?.GetType().Name}");
 			return (T)Page;
+		}
+
+		/// <summary>Whether the app printed the text: the stand-ins print what a phone would open or do.</summary>
+		public bool Printed(string text)
+		{
+			lock (_printed)
+				return _printed.ToString().Contains(text);
 		}
 
 		public bool Said(string text) => Dialogs.ToList().Any(d => (d.Message ?? "").Contains(text) || (d.Title ?? "").Contains(text));
@@ -134,6 +145,35 @@ namespace BeltaFen.Tests
 
 		public MainView Shell => App.MainPage as MainView;
 
+		/// <summary>Keeps a copy of what is printed, and prints it.</summary>
+		sealed class Recorder : TextWriter
+		{
+			readonly TextWriter _out;
+			readonly StringBuilder _text;
+
+			public Recorder(TextWriter @out, StringBuilder text)
+			{
+				_out = @out;
+				_text = text;
+			}
+
+			public override Encoding Encoding => _out.Encoding;
+
+			public override void Write(char value)
+			{
+				lock (_text)
+					_text.Append(value);
+				_out.Write(value);
+			}
+
+			public override void Write(string value)
+			{
+				lock (_text)
+					_text.Append(value);
+				_out.Write(value);
+			}
+		}
+
 		void Set(string name, string value)
 		{
 			_settingsBefore[name] = Environment.GetEnvironmentVariable(name);
@@ -150,6 +190,7 @@ namespace BeltaFen.Tests
 				Idle(0.5);
 			}
 			UserDialogs.Responder = null;
+			Console.SetOut(_console);
 			foreach (var setting in _settingsBefore)
 				Environment.SetEnvironmentVariable(setting.Key, setting.Value);
 			Task.Run(() => Server.DisposeAsync().AsTask()).GetAwaiter().GetResult();

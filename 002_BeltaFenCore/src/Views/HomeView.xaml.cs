@@ -99,6 +99,9 @@ namespace BeltaFen.Core.Views
             }
             MenuButton.FadeTo(1, 500);
             LocateButton.IsVisible = false;
+            // The map's tutorial shows until the rider dismisses it (TutorialPage remembers that).
+            if (!AppContainer.Resolve<ISettingsService>().GetItem(ScreenType.MainMap))
+                DependencyService.Get<ITutorialPageService>()?.ShowTutorialPage(ScreenType.MainMap);
         }
 
         protected override void OnDisappearing()
