@@ -419,7 +419,8 @@ namespace BeltaFen.Tests
 			edit.FriendlyName.Value = name;
 			edit.AddressType = (int)type;
 			edit.SaveCommand.Execute(null);
-			app.WaitFor<AddressListView>();
+			var list = app.WaitFor<AddressListView>().BindingContext as AddressListViewModel;
+			Assert.True(app.RunUntil(() => list.Addresses.Any(a => a.FriendlyName == name)));
 		}
 
 		[Fact]
@@ -452,7 +453,8 @@ namespace BeltaFen.Tests
 			edit.FriendlyName.Value = "Arena";
 			edit.SaveCommand.Execute(null);
 			app.WaitFor<AddressListView>();
-			Assert.True(app.RunUntil(() => list.Addresses.Any(a => a.FriendlyName == "Arena")));
+			// The list reloads from the server (the edit changed the row's own address at once).
+			Assert.True(app.RunUntil(() => list.Addresses.Any(a => a.FriendlyName == "Arena" && a != office)));
 			Assert.Equal("Arena", account.Addresses.Single(a => a.Guid("Id") == office.Id).Str("FriendlyName"));
 
 			var delete = listView.TemplatedItems.First(c => ((Address)c.BindingContext).Id == home.Id).ContextActions.Single();

@@ -144,6 +144,9 @@ namespace BeltaFen.Core.ViewModels
             get => _value;
             set
             {
+                // A switch writes its value back when its cell is built; only a change is saved.
+                if (_value == value)
+                    return;
                 _value = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Value)));
             }
