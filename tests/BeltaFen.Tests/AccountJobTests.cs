@@ -146,8 +146,8 @@ namespace BeltaFen.Tests
 			Assert.Equal("N/A", Text(cells[11], "fareAmount"));
 
 			ButtonIn(cells[0], "Delete").SendClicked();
-			Assert.True(app.RunUntil(() => app.Server.Store.Orders.All(o => o.Id != rides[10])));
 			Assert.True(app.RunUntil(() => history.Data.Count == 10 && history.Data.All(o => o.Id != rides[10])));
+			Assert.DoesNotContain(app.Server.Store.Orders, o => o.Id == rides[10]);
 
 			var rebooked = history.Data.First();
 			ButtonIn(list.TemplatedItems.First(), "Rebook trip").SendClicked();
@@ -403,8 +403,26 @@ namespace BeltaFen.Tests
 			Assert.Equal((2, "1234", "5678"), (account.Settings.ChargeTypeId, account.Settings.AccountNumber, account.Settings.CustomerNumber));
 		}
 
+		/// <summary>
+		/// Saves on the address editor and waits for the reloads that follow: the address list's
+		/// (one on the editor's message, one as the list page appears again) and the settings
+		/// page's. A reload still under way would put the old list back in the cache.
+		/// </summary>
+		static void SaveAddress(AppDriver app, SettingsViewModel settings, Func<AddressListViewModel, bool> saved)
+		{
+			var before = settings.Settings;
+			var list = AppContainer.Resolve<AddressListViewModel>();
+			var reloads = 0;
+			System.ComponentModel.PropertyChangedEventHandler reloaded = (sender, e) => reloads += e.PropertyName == nameof(list.Addresses) ? 1 : 0;
+			list.PropertyChanged += reloaded;
+			app.ViewModel<EditAddressViewModel>().SaveCommand.Execute(null);
+			app.WaitFor<AddressListView>();
+			Assert.True(app.RunUntil(() => reloads == 2 && saved(list) && settings.Settings != before));
+			list.PropertyChanged -= reloaded;
+		}
+
 		/// <summary>Adds a favourite address on the address page: search, pick a result, name it, save.</summary>
-		static void AddAddress(AppDriver app, string search, string name, AddressTypes type)
+		static void AddAddress(AppDriver app, SettingsViewModel settings, string search, string name, AddressTypes type)
 		{
 			app.WaitFor<AddressListView>();
 			app.ViewModel<AddressListViewModel>().AddCommand.Execute(null);
@@ -418,9 +436,7 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => !edit.IsBusy && edit.FullAddress.IsValid));
 			edit.FriendlyName.Value = name;
 			edit.AddressType = (int)type;
-			edit.SaveCommand.Execute(null);
-			var list = app.WaitFor<AddressListView>().BindingContext as AddressListViewModel;
-			Assert.True(app.RunUntil(() => list.Addresses.Any(a => a.FriendlyName == name)));
+			SaveAddress(app, settings, list => list.Addresses.Any(a => a.FriendlyName == name));
 		}
 
 		[Fact]
@@ -436,8 +452,8 @@ namespace BeltaFen.Tests
 			var list = app.WaitFor<AddressListView>().BindingContext as AddressListViewModel;
 			Assert.Empty(list.Addresses);
 
-			AddAddress(app, "Old Port", "Home", AddressTypes.Home);
-			AddAddress(app, "Bell Centre", "Office", AddressTypes.Work);
+			AddAddress(app, settings, "Old Port", "Home", AddressTypes.Home);
+			AddAddress(app, settings, "Bell Centre", "Office", AddressTypes.Work);
 			Assert.True(app.RunUntil(() => list.Addresses.Count == 2));
 			var home = list.Addresses.Single(a => a.FriendlyName == "Home");
 			var office = list.Addresses.Single(a => a.FriendlyName == "Office");
@@ -451,10 +467,8 @@ namespace BeltaFen.Tests
 			var edit = app.ViewModel<EditAddressViewModel>();
 			Assert.True(app.RunUntil(() => edit.AddressType == (int)AddressTypes.Work));
 			edit.FriendlyName.Value = "Arena";
-			edit.SaveCommand.Execute(null);
-			app.WaitFor<AddressListView>();
 			// The list reloads from the server (the edit changed the row's own address at once).
-			Assert.True(app.RunUntil(() => list.Addresses.Any(a => a.FriendlyName == "Arena" && a != office)));
+			SaveAddress(app, settings, _ => list.Addresses.Any(a => a.FriendlyName == "Arena" && a != office));
 			Assert.Equal("Arena", account.Addresses.Single(a => a.Guid("Id") == office.Id).Str("FriendlyName"));
 
 			var delete = listView.TemplatedItems.First(c => ((Address)c.BindingContext).Id == home.Id).ContextActions.Single();
