@@ -28,7 +28,7 @@ namespace BeltaFen.Tests
 		static IOrderService Orders => AppContainer.Resolve<IOrderService>();
 
 		/// <summary>Books a ride through the app's own order service, as the booking path sends it.</summary>
-		static Guid Book(AppDriver app, Place from, Place to, DateTime? pickupDate = null)
+		static Guid Book(Place from, Place to, DateTime? pickupDate = null)
 		{
 			Address address(Place p) => new Address { FriendlyName = p.Name, FullAddress = p.FullAddress, Latitude = p.Latitude, Longitude = p.Longitude };
 			var request = new CreateOrderRequest
@@ -39,12 +39,11 @@ namespace BeltaFen.Tests
 			return Task.Run(() => Orders.CreateOrder(request)).GetAwaiter().GetResult().OrderId;
 		}
 
-		/// <summary>Follows the ride's status, as the app polls it, until the ride is done.</summary>
-		static void Ride(AppDriver app, Guid orderId)
+		/// <summary>Follows the ride's status as the app polls it: each poll moves it a step, to done.</summary>
+		static void Ride(Guid orderId)
 		{
-			while (Task.Run(() => Orders.GetOrderStatus(orderId)).GetAwaiter().GetResult().IBSStatusId != Store.Done)
-			{
-			}
+			for (var step = 0; step < 4; step++)
+				Task.Run(() => Orders.GetOrderStatus(orderId)).GetAwaiter().GetResult();
 		}
 
 		static void OpenFromMenu(AppDriver app, MenuItemType type)
@@ -120,12 +119,12 @@ namespace BeltaFen.Tests
 			app.CreateAccount();
 			app.SignIn();
 			var places = app.Server.Store.Seed.Places;
-			var noShowId = Book(app, places[0], places[1]);
+			var noShowId = Book(places[0], places[1]);
 			var noShow = app.Server.Store.Orders.Single(o => o.Id == noShowId);
 			noShow.IBSStatusId = Store.NoShow;
 			noShow.Status = Store.StatusCanceled;
-			var rides = Enumerable.Range(0, 11).Select(i => Book(app, places[i], places[i + 1])).ToList();
-			rides.ForEach(id => Ride(app, id));
+			var rides = Enumerable.Range(0, 11).Select(i => Book(places[i], places[i + 1])).ToList();
+			rides.ForEach(Ride);
 
 			OpenFromMenu(app, MenuItemType.History);
 			app.WaitFor<HistoryView>();
@@ -163,8 +162,8 @@ namespace BeltaFen.Tests
 			app.CreateAccount();
 			app.SignIn();
 			var places = app.Server.Store.Seed.Places;
-			var rides = new[] { Book(app, places[0], places[1], DateTime.Now.AddDays(1)), Book(app, places[2], places[3], DateTime.Now.AddDays(2)) };
-			Book(app, places[4], places[5]);
+			var rides = new[] { Book(places[0], places[1], DateTime.Now.AddDays(1)), Book(places[2], places[3], DateTime.Now.AddDays(2)) };
+			Book(places[4], places[5]);
 
 			OpenFromMenu(app, MenuItemType.ScheduledRides);
 			app.WaitFor<ScheduledRidesView>();
@@ -175,7 +174,7 @@ namespace BeltaFen.Tests
 			var cancel = list.TemplatedItems.First(c => ((OrderStatusDetail)c.BindingContext).OrderId == rides[0]).ContextActions.Single(m => m.Text == "Cancel");
 			((IMenuItemController)cancel).Activate();
 			Assert.True(app.RunUntil(() => scheduled.ScheduledOrders.Count == 1));
-			Assert.Contains(app.Dialogs, d => d.Kind == Acr.UserDialogs.DialogKind.Confirm && d.Message.StartsWith("Are you sure you want to cancel your ride"));
+			Assert.Contains(app.Dialogs.ToList(), d => d.Kind == Acr.UserDialogs.DialogKind.Confirm && d.Message.StartsWith("Are you sure you want to cancel your ride"));
 			Assert.Equal(Store.Cancelled, app.Server.Store.Orders.Single(o => o.Id == rides[0]).IBSStatusId);
 
 			list.NotifyRowTapped(0, list.TemplatedItems[0]);
@@ -206,7 +205,9 @@ namespace BeltaFen.Tests
 			Assert.Contains(Find<Label>(welcome.View), l => l.Text == "Expires December 31, 2035");
 
 			list.NotifyRowTapped(list.TemplatedItems.IndexOf(welcome), welcome);
-			Find<Button>(welcome.View).Single(b => b.IsVisible).SendClicked();
+			var use = Find<Button>(welcome.View).Single(b => b.Text == "Use this promotion");
+			Assert.True(use.IsVisible);
+			use.SendClicked();
 			app.WaitFor<HomeView>();
 			Assert.Contains(Find<Label>(app.Page), l => l.Text == "WELCOME10");
 
@@ -383,7 +384,7 @@ namespace BeltaFen.Tests
 			using var app = new AppDriver().Start();
 			var account = app.CreateAccount();
 			app.SignIn();
-			var payment = OpenPaymentSettings(app);
+			OpenPaymentSettings(app);
 			var page = app.Page;
 			page.FindByName<Picker>("ValuePicker").SelectedItem = ChargeTypes.Account.Display;
 			Assert.True(page.FindByName<StackLayout>("ChargeAccounts").IsVisible);
