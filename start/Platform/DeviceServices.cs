@@ -1,3 +1,5 @@
+// The Android head's platform services for this machine. The analytics and event-tracking classes
+// are stand-ins for the phone's analytics SDKs: they print what they would send.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+// The Android head's overlay pages: the loading, no-internet and tutorial pages shown over the app.
 using BeltaFen.Core.Contracts.Services.General;
 using BeltaFen.Core.Views;
 using Xamarin.Forms;

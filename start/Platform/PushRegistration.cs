@@ -1,3 +1,4 @@
+// Stand-in for the phone's push registration (the push SDK's device token).
 using System;
 using Xamarin.Essentials;
 
