@@ -46,27 +46,9 @@ namespace BeltaFen.Tests
 				Task.Run(() => Orders.GetOrderStatus(orderId)).GetAwaiter().GetResult();
 		}
 
-		static void OpenFromMenu(AppDriver app, MenuItemType type)
-		{
-			var menu = (MenuViewModel)app.Shell.Master.BindingContext;
-			menu.MenuItemTappedCommand.Execute(new ItemTappedEventArgs(null, menu.MenuItems.Single(m => m.MenuItemType == type)));
-		}
+		static string Text(Cell cell, string styleId) => AppDriver.Within<Label>(((ViewCell)cell).View).Single(l => l.StyleId == styleId).Text;
 
-		/// <summary>The elements of a page or cell, as the user sees them.</summary>
-		static IEnumerable<T> Find<T>(Element root) where T : Element
-		{
-			foreach (var child in ((IElementController)root).LogicalChildren)
-			{
-				if (child is T found)
-					yield return found;
-				foreach (var inner in Find<T>(child))
-					yield return inner;
-			}
-		}
-
-		static string Text(Cell cell, string styleId) => Find<Label>(((ViewCell)cell).View).Single(l => l.StyleId == styleId).Text;
-
-		static Button ButtonIn(Cell cell, string text) => Find<Button>(((ViewCell)cell).View).Single(b => b.Text == text);
+		static Button ButtonIn(Cell cell, string text) => AppDriver.Within<Button>(((ViewCell)cell).View).Single(b => b.Text == text);
 
 		/// <summary>Opens the editor of a settings row, as a tap on the row does.</summary>
 		static EditSettingViewModel EditSetting(AppDriver app, string name)
@@ -86,7 +68,7 @@ namespace BeltaFen.Tests
 		static void AddCardThroughTheForm(AppDriver app, string number)
 		{
 			var payment = app.WaitFor<EditPaymentSettingView>();
-			Find<Button>(payment).Single(b => b.Text == "Add Card").SendClicked();
+			AppDriver.Within<Button>(payment).Single(b => b.Text == "Add Card").SendClicked();
 			app.WaitFor<EditCreditCardUpdatedView>();
 			var card = app.ViewModel<EditCreditCardUpdatedViewModel>();
 			card.CreditCardName.Value = "Ada Rider";
@@ -100,7 +82,7 @@ namespace BeltaFen.Tests
 
 		static EditPaymentSettingViewModel OpenPaymentSettings(AppDriver app)
 		{
-			OpenFromMenu(app, MenuItemType.Settings);
+			app.OpenFromMenu(MenuItemType.Settings);
 			var settings = app.WaitFor<SettingsView>().BindingContext as SettingsViewModel;
 			Assert.True(app.RunUntil(() => settings.Settings != null));
 			settings.SettingItemTappedCommand.Execute(new ItemTappedEventArgs(null, Row(app, "ChargeTypeId")));
@@ -126,14 +108,14 @@ namespace BeltaFen.Tests
 			var rides = Enumerable.Range(0, 11).Select(i => Book(places[i], places[i + 1])).ToList();
 			rides.ForEach(Ride);
 
-			OpenFromMenu(app, MenuItemType.History);
+			app.OpenFromMenu(MenuItemType.History);
 			app.WaitFor<HistoryView>();
 			var history = app.ViewModel<HistoryViewModel>();
 			Assert.True(app.RunUntil(() => history.Data.Count == 10));
 			Assert.Equal(rides.AsEnumerable().Reverse().Take(10), history.Data.Select(o => o.Id));
 
 			// Scrolling to the end of the list loads the next page.
-			var list = Find<ListView>(app.Page).Single();
+			var list = AppDriver.Within<ListView>(app.Page).Single();
 			foreach (var cell in list.TemplatedItems.ToList())
 				list.SendCellAppearing(cell);
 			Assert.True(app.RunUntil(() => history.Data.Count == 12));
@@ -165,11 +147,11 @@ namespace BeltaFen.Tests
 			var rides = new[] { Book(places[0], places[1], DateTime.Now.AddDays(1)), Book(places[2], places[3], DateTime.Now.AddDays(2)) };
 			Book(places[4], places[5]);
 
-			OpenFromMenu(app, MenuItemType.ScheduledRides);
+			app.OpenFromMenu(MenuItemType.ScheduledRides);
 			app.WaitFor<ScheduledRidesView>();
 			var scheduled = app.ViewModel<ScheduledRidesViewModel>();
 			Assert.True(app.RunUntil(() => scheduled.ScheduledOrders.Count == 2));
-			var list = Find<ListView>(app.Page).Single();
+			var list = AppDriver.Within<ListView>(app.Page).Single();
 
 			var cancel = list.TemplatedItems.First(c => ((OrderStatusDetail)c.BindingContext).OrderId == rides[0]).ContextActions.Single(m => m.Text == "Cancel");
 			((IMenuItemController)cancel).Activate();
@@ -197,19 +179,19 @@ namespace BeltaFen.Tests
 			account.Settings.ChargeTypeId = 3;
 			var home = app.SignIn();
 
-			OpenFromMenu(app, MenuItemType.Promos);
+			app.OpenFromMenu(MenuItemType.Promos);
 			app.WaitFor<PromosView>();
-			var list = Find<ListView>(app.Page).Single();
+			var list = AppDriver.Within<ListView>(app.Page).Single();
 			Assert.True(app.RunUntil(() => list.TemplatedItems.Count == 2));
 			var welcome = (ViewCell)list.TemplatedItems.Single(c => ((Promotion)c.BindingContext).Code == "WELCOME10");
-			Assert.Contains(Find<Label>(welcome.View), l => l.Text == "Expires December 31, 2035");
+			Assert.Contains(AppDriver.Within<Label>(welcome.View), l => l.Text == "Expires December 31, 2035");
 
 			list.NotifyRowTapped(list.TemplatedItems.IndexOf(welcome), welcome);
-			var use = Find<Button>(welcome.View).Single(b => b.Text == "Use this promotion");
+			var use = AppDriver.Within<Button>(welcome.View).Single(b => b.Text == "Use this promotion");
 			Assert.True(use.IsVisible);
 			use.SendClicked();
 			app.WaitFor<HomeView>();
-			Assert.Contains(Find<Label>(app.Page), l => l.Text == "WELCOME10");
+			Assert.Contains(AppDriver.Within<Label>(app.Page), l => l.Text == "WELCOME10");
 
 			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(home.DropoffAddressSearchResults.First(a => a.LocationBasedBookingCode == "YUL"), 0));
 			Assert.True(app.RunUntil(() => home.VehicleTypes.Any()));
@@ -225,7 +207,7 @@ namespace BeltaFen.Tests
 			using var app = new AppDriver().Start();
 			var account = app.CreateAccount();
 			app.SignIn();
-			OpenFromMenu(app, MenuItemType.Settings);
+			app.OpenFromMenu(MenuItemType.Settings);
 			app.WaitFor<SettingsView>();
 			Assert.True(app.RunUntil(() => Row(app, "Name")?.Text == "Ada Rider"));
 			Assert.Equal("ada@example.com", Row(app, "Email").Text);
@@ -275,7 +257,7 @@ namespace BeltaFen.Tests
 			using var app = new AppDriver().Start();
 			var account = app.CreateAccount();
 			app.SignIn();
-			OpenFromMenu(app, MenuItemType.Settings);
+			app.OpenFromMenu(MenuItemType.Settings);
 
 			var edit = EditSetting(app, "Change Password");
 			edit.OldPassword.Value = "Secret123";
@@ -294,7 +276,7 @@ namespace BeltaFen.Tests
 			using var app = new AppDriver().Start();
 			var account = app.CreateAccount();
 			app.SignIn();
-			OpenFromMenu(app, MenuItemType.Settings);
+			app.OpenFromMenu(MenuItemType.Settings);
 
 			var edit = EditSetting(app, "Change Password");
 			edit.OldPassword.Value = "Wrong123";
@@ -316,7 +298,7 @@ namespace BeltaFen.Tests
 			app.SignIn();
 			var payment = OpenPaymentSettings(app);
 			var page = app.Page;
-			var list = Find<ListView>(page).Single();
+			var list = AppDriver.Within<ListView>(page).Single();
 
 			AddCardThroughTheForm(app, "4242424242424242");
 			AddCardThroughTheForm(app, "5555555555554444");
@@ -364,7 +346,7 @@ namespace BeltaFen.Tests
 			app.SignIn();
 			var payment = OpenPaymentSettings(app);
 
-			Find<Button>(app.Page).Single(b => b.Text == "Add Card").SendClicked();
+			AppDriver.Within<Button>(app.Page).Single(b => b.Text == "Add Card").SendClicked();
 			var judo = app.WaitFor<RegisterCardPage>();
 			judo.CardNumberEntry.Text = "4111 1111 1111 1111";
 			judo.ExpiryDateEntry.Text = "12/30";
@@ -388,7 +370,7 @@ namespace BeltaFen.Tests
 			var page = app.Page;
 			page.FindByName<Picker>("ValuePicker").SelectedItem = ChargeTypes.Account.Display;
 			Assert.True(page.FindByName<StackLayout>("ChargeAccounts").IsVisible);
-			var entries = Find<Entry>(page.FindByName<StackLayout>("ChargeAccounts")).ToList();
+			var entries = AppDriver.Within<Entry>(page.FindByName<StackLayout>("ChargeAccounts")).ToList();
 
 			entries[0].Text = "1234";
 			entries[1].Text = "9999";
@@ -430,9 +412,9 @@ namespace BeltaFen.Tests
 			var page = app.WaitFor<EditAddressView>();
 			var edit = app.ViewModel<EditAddressViewModel>();
 			// The page's entries: the name, then the address.
-			Find<Entry>(page).ElementAt(1).Text = search;
+			AppDriver.Within<Entry>(page).ElementAt(1).Text = search;
 			Assert.True(app.RunUntil(() => edit.Addresses.Any()));
-			var results = Find<ListView>(page).Single();
+			var results = AppDriver.Within<ListView>(page).Single();
 			results.SelectedItem = edit.Addresses.First();
 			Assert.True(app.RunUntil(() => !edit.IsBusy && edit.FullAddress.IsValid));
 			edit.FriendlyName.Value = name;
@@ -446,7 +428,7 @@ namespace BeltaFen.Tests
 			using var app = new AppDriver().Start();
 			var account = app.CreateAccount();
 			app.SignIn();
-			OpenFromMenu(app, MenuItemType.Settings);
+			app.OpenFromMenu(MenuItemType.Settings);
 			var settings = app.WaitFor<SettingsView>().BindingContext as SettingsViewModel;
 			Assert.True(app.RunUntil(() => settings.Settings != null));
 			settings.SettingItemTappedCommand.Execute(new ItemTappedEventArgs(null, Row(app, "Addresses")));
@@ -462,7 +444,7 @@ namespace BeltaFen.Tests
 			Assert.Equal(("Rue de la Commune O", true), (home.Street, home.HasLatLng));
 			Assert.Equal(("home", "city"), (home.Icon, office.Icon));
 
-			var listView = Find<ListView>(app.Page).Single();
+			var listView = AppDriver.Within<ListView>(app.Page).Single();
 			listView.SelectedItem = office;
 			app.WaitFor<EditAddressView>();
 			var edit = app.ViewModel<EditAddressViewModel>();
@@ -490,7 +472,7 @@ namespace BeltaFen.Tests
 			account.NotificationSettings["NoShowPush"] = true;
 			app.SignIn();
 
-			OpenFromMenu(app, MenuItemType.Notifications);
+			app.OpenFromMenu(MenuItemType.Notifications);
 			var page = app.WaitFor<NotificationSettingsView>();
 			var notifications = app.ViewModel<NotificationSettingsViewModel>();
 			Assert.True(app.RunUntil(() => notifications.NotificationSettings.Count > 0));
@@ -500,9 +482,9 @@ namespace BeltaFen.Tests
 			Assert.False(Row("NoShowPush").IsEnabled);
 			Assert.True(notifications.Enabled);
 
-			var list = Find<ListView>(page).Single();
+			var list = AppDriver.Within<ListView>(page).Single();
 			var receipt = (ViewCell)list.TemplatedItems.Single(c => c.BindingContext == Row("ReceiptEmail"));
-			Find<Switch>(receipt.View).Single().IsToggled = false;
+			AppDriver.Within<Switch>(receipt.View).Single().IsToggled = false;
 			Assert.True(app.RunUntil(() => account.NotificationSettings.Bool("ReceiptEmail") == false));
 			Assert.False(account.NotificationSettings.Bool("DriverAssignedPush"));
 		}
@@ -514,12 +496,12 @@ namespace BeltaFen.Tests
 			app.CreateAccount();
 			app.SignIn();
 
-			OpenFromMenu(app, MenuItemType.AboutUs);
+			app.OpenFromMenu(MenuItemType.AboutUs);
 			var page = app.WaitFor<PrivacyPolicyView>();
-			var webView = Find<WebView>(page).Single();
+			var webView = AppDriver.Within<WebView>(page).Single();
 			Assert.True(app.RunUntil(() => (webView.Source as UrlWebViewSource)?.Url == app.Server.Store.ServerSettings["AboutUsUrl"]));
 
-			Find<Button>(page).Single(b => b.Text == "Privacy Policy").SendClicked();
+			AppDriver.Within<Button>(page).Single(b => b.Text == "Privacy Policy").SendClicked();
 			Assert.True(app.RunUntil(() => app.Printed($"[browser] {app.Server.Store.Seed.PrivacyPolicy.Str("Url")}")));
 		}
 
@@ -535,7 +517,7 @@ namespace BeltaFen.Tests
 			{
 				navigation.NavigateToAsync(page);
 				Assert.True(app.RunUntil(() => app.Page?.BindingContext?.GetType() == page));
-				Assert.Contains(Find<Label>(app.Page), l => l.Text == "Coming soon!");
+				Assert.Contains(AppDriver.Within<Label>(app.Page), l => l.Text == "Coming soon!");
 			}
 			navigation.NavigateToAsync<HelpViewModel>();
 			app.WaitFor<HelpView>();
@@ -551,12 +533,12 @@ namespace BeltaFen.Tests
 			app.Server.Store.Seed.AppInfo["MinimumRequiredAppVersion"] = "99.0";
 			var home = app.SignIn();
 
-			var prompt = Find<MinimumVersionEnforcementControl>(app.Page).Single();
+			var prompt = AppDriver.Within<MinimumVersionEnforcementControl>(app.Page).Single();
 			Assert.True(app.RunUntil(() => prompt.IsVisible));
-			Find<Button>(prompt).Single(b => b.Text == "Update").SendClicked();
+			AppDriver.Within<Button>(prompt).Single(b => b.Text == "Update").SendClicked();
 			Assert.True(app.RunUntil(() => app.Printed($"[browser] {app.Server.Store.ServerSettings["Store.PlayLink"]}")));
 
-			Find<Button>(prompt).Single(b => b.Text == "Quit").SendClicked();
+			AppDriver.Within<Button>(prompt).Single(b => b.Text == "Quit").SendClicked();
 			Assert.False(prompt.IsVisible);
 			Assert.True(app.Printed("[app] closed"));
 			// The head's main loop has ended: it returns at once instead of running on.
@@ -601,14 +583,14 @@ namespace BeltaFen.Tests
 			((TapGestureRecognizer)mainMap.GestureRecognizers.Single()).SendTapped(mainMap);
 			Assert.False(tutorial.IsShown);
 
-			OpenFromMenu(app, MenuItemType.History);
+			app.OpenFromMenu(MenuItemType.History);
 			app.WaitFor<HistoryView>();
-			OpenFromMenu(app, MenuItemType.Ride);
+			app.OpenFromMenu(MenuItemType.Ride);
 			app.WaitFor<HomeView>();
 			app.Idle();
 			Assert.False(tutorial.IsShown);
 
-			OpenFromMenu(app, MenuItemType.Tutorial);
+			app.OpenFromMenu(MenuItemType.Tutorial);
 			Assert.True(tutorial.IsShown);
 		}
 	}

@@ -145,6 +145,19 @@ namespace BeltaFen.Tests
 
 		public MainView Shell => App.MainPage as MainView;
 
+		/// <summary>Taps the menu entry of that type.</summary>
+		public void OpenFromMenu(MenuItemType type)
+		{
+			var menu = (MenuViewModel)Shell.Master.BindingContext;
+			menu.MenuItemTappedCommand.Execute(new ItemTappedEventArgs(null, menu.MenuItems.Single(m => m.MenuItemType == type)));
+		}
+
+		/// <summary>The element and all it holds, as the user sees them.</summary>
+		public static IEnumerable<Element> Within(Element element) =>
+			new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Within));
+
+		public static IEnumerable<T> Within<T>(Element element) => Within(element).OfType<T>();
+
 		/// <summary>Keeps a copy of what is printed, and prints it.</summary>
 		sealed class Recorder : TextWriter
 		{

@@ -22,12 +22,9 @@ namespace BeltaFen.Tests
 		static JsonObject AddressOf(AppDriver app, string placeId) =>
 			StandInServer.AddressOf(app.Server.Store, app.Server.Store.Seed.Places.Single(p => p.Id == placeId));
 
-		static IEnumerable<Element> Within(Element element) =>
-			new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Within));
-
 		/// <summary>Presses the button that shows the text, as the user's finger would.</summary>
 		static void Press(Element parent, string text) =>
-			((IButtonController)Within(parent).OfType<Button>().Single(b => b.Text == text)).SendClicked();
+			((IButtonController)AppDriver.Within(parent).OfType<Button>().Single(b => b.Text == text)).SendClicked();
 
 		static T Overlay<T>(AppDriver app) where T : View =>
 			((AbsoluteLayout)((ContentPage)app.Page).Content).Children.OfType<T>().Single(v => v.IsVisible);
@@ -173,7 +170,7 @@ namespace BeltaFen.Tests
 
 			var lookup = app.WaitFor<AirlineLookupView>();
 			Assert.True(app.RunUntil(() => lookup.ViewModel.Airlines?.Count > 0));
-			Within(lookup).OfType<SearchBar>().Single().Text = "canada";
+			AppDriver.Within(lookup).OfType<SearchBar>().Single().Text = "canada";
 			var airlines = lookup.FindByName<ListView>("GroupedView");
 			Assert.True(app.RunUntil(() => airlines.ItemsSource.Cast<IEnumerable<Airline>>().SelectMany(g => g).Count() == 1));
 			airlines.SelectedItem = airlines.ItemsSource.Cast<IEnumerable<Airline>>().Single().Single();
@@ -200,7 +197,7 @@ namespace BeltaFen.Tests
 			Assert.True(home.ShowServiceSelection);
 			Assert.True(app.RunUntil(() => home.VehicleTypes.Any()));
 
-			var airportService = Within(app.Page).OfType<ImageButton>().Single(b => (string)b.CommandParameter == "airport");
+			var airportService = AppDriver.Within(app.Page).OfType<ImageButton>().Single(b => (string)b.CommandParameter == "airport");
 			((IButtonController)airportService).SendClicked();
 			Assert.True(app.RunUntil(() => home.DropoffAddress?.LocationBasedBookingCode == "YUL" && home.SelectedVehicle?.Name == "Airport"));
 
@@ -243,7 +240,7 @@ namespace BeltaFen.Tests
 			promos.PromoCode = "WELCOME10";
 			promos.UseCodeCommand.Execute(null);
 			app.WaitFor<HomeView>();
-			Assert.Contains(Within(app.Page).OfType<Label>(), l => l.Text == "WELCOME10");
+			Assert.Contains(AppDriver.Within(app.Page).OfType<Label>(), l => l.Text == "WELCOME10");
 
 			ChooseAirportAndVehicle(app, home);
 			home.ConfirmOrderCommand.Execute(null);

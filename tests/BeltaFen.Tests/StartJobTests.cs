@@ -204,8 +204,7 @@ namespace BeltaFen.Tests
 
 		static void Logout(AppDriver app)
 		{
-			var menu = (MenuViewModel)app.Shell.Master.BindingContext;
-			menu.MenuItemTappedCommand.Execute(new ItemTappedEventArgs(null, menu.MenuItems.Single(m => m.MenuItemType == MenuItemType.Logout)));
+			app.OpenFromMenu(MenuItemType.Logout);
 			app.WaitFor<LoginView>();
 		}
 	}
