@@ -26,6 +26,10 @@ namespace BeltaFen.Tests
 		static void Press(Element parent, string text) =>
 			((IButtonController)AppDriver.Within(parent).OfType<Button>().Single(b => b.Text == text)).SendClicked();
 
+		/// <summary>Taps the service's button on the service menu.</summary>
+		static void Service(AppDriver app, string code) =>
+			((IButtonController)AppDriver.Within(app.Page).OfType<ImageButton>().Single(b => (string)b.CommandParameter == code)).SendClicked();
+
 		static T Overlay<T>(AppDriver app) where T : View =>
 			((AbsoluteLayout)((ContentPage)app.Page).Content).Children.OfType<T>().Single(v => v.IsVisible);
 
@@ -197,8 +201,17 @@ namespace BeltaFen.Tests
 			Assert.True(home.ShowServiceSelection);
 			Assert.True(app.RunUntil(() => home.VehicleTypes.Any()));
 
-			var airportService = AppDriver.Within(app.Page).OfType<ImageButton>().Single(b => (string)b.CommandParameter == "airport");
-			((IButtonController)airportService).SendClicked();
+			// Services without sub-types go straight to their vehicle: a destination from the list, or Skip.
+			Service(app, "minivan");
+			Assert.True(app.RunUntil(() => home.SelectedVehicle?.Name == "Minivan"));
+			app.Page.FindByName<ListView>("DestinationSearchResults").SelectedItem = home.DropoffAddressSearchResults.First(a => a.FriendlyName == "Bell Centre");
+			Assert.True(app.RunUntil(() => app.Page.FindByName<View>("SelectedVehicleType").IsVisible));
+			Service(app, "wheelchair");
+			Assert.True(app.RunUntil(() => home.SelectedVehicle?.Name == "Wheelchair"));
+			Press(app.Page, "Skip");
+			Assert.Equal("not specified", home.DropoffAddressText);
+
+			Service(app, "airport");
 			Assert.True(app.RunUntil(() => home.DropoffAddress?.LocationBasedBookingCode == "YUL" && home.SelectedVehicle?.Name == "Airport"));
 
 			home.CreateOrderCommand.Execute(null);

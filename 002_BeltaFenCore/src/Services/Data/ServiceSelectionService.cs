@@ -50,8 +50,7 @@ namespace BeltaFen.Core.Services.Data
             vehicleTypes.ForEach(vt =>
             {
                 // The name lookups below compare lowercased names, so "Airport" and "AIRPORT" get
-                // the same settings. A null VehicleTags gives null sub-types rather than an empty
-                // list.
+                // the same settings. A null VehicleTags gives an empty sub-type list.
                 _services.Add(new Service
                 {
                     DisplayName = $"{vt.Name}",
@@ -63,7 +62,7 @@ namespace BeltaFen.Core.Services.Data
                     SubViewModel = GetSubViewModelForService(vt.Name),
                     DestinationRequired = GetDestinationRequiredForService(vt.Name),
                     DestinationType = GetDestinationTypeForService(vt.Name),
-                    SubVehicleTypes = vt.VehicleTags != null ? GetVehicleSubTypes(vt.VehicleTags.Split(',')) : null,
+                    SubVehicleTypes = vt.VehicleTags != null ? GetVehicleSubTypes(vt.VehicleTags.Split(',')) : new List<VehicleType>(),
                 });
             });
 
