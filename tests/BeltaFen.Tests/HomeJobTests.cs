@@ -374,6 +374,8 @@ namespace BeltaFen.Tests
 			Press(feedback, "Submit");
 			Assert.False(home.ShowCancelledRideFeedback);
 			Assert.False(home.ShowOrderStatus);
+			Assert.True(app.Printed($"[event] order_cancelled order_id={order.Id}, feedback_comment=The driver went the wrong way"));
+			Assert.True(string.IsNullOrEmpty(feedback.FindByName<Entry>("FeedbackCommentEntry").Text));
 		}
 
 		[Fact]

@@ -650,6 +650,7 @@ namespace BeltaFen.Core.ViewModels
                 if (await _orderService.CancelOrder(_orderId))
                 {
                     OrderStatus = "";
+                    _cancelledOrderId = _orderId;
                     _orderId = Guid.Empty;
 
                     ResetMapScreen();
@@ -693,7 +694,7 @@ namespace BeltaFen.Core.ViewModels
                 _eventTracker = DependencyService.Get<IEventTracker>();
                 var eventParameters = new Dictionary<string, string>
                     {
-                        { "order_id", _orderId.ToString() }
+                        { "order_id", _cancelledOrderId.ToString() }
                     };
 
                 if (CancelledRideFeedbackComment != null)
@@ -702,6 +703,7 @@ namespace BeltaFen.Core.ViewModels
                 }
 
                 _eventTracker.SendEvent("order_cancelled", eventParameters);
+                CancelledRideFeedbackComment = null;
 
             }
             catch (Exception)

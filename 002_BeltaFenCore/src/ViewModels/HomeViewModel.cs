@@ -49,6 +49,7 @@ namespace BeltaFen.Core.ViewModels
         private string _greetingLabel = "Hi";
         private string _confirmationLocationText = "";
         private Guid _orderId = Guid.Empty;
+        private Guid _cancelledOrderId = Guid.Empty;
         private bool _showStartPin = true;
         private bool _showEndPin;
         private string _distanceFromUser = "";
