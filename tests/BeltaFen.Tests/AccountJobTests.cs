@@ -114,6 +114,14 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => history.Data.Count == 10));
 			Assert.Equal(rides.AsEnumerable().Reverse().Take(10), history.Data.Select(o => o.Id));
 
+			// Opened again, it lists from the newest ride once more.
+			app.OpenFromMenu(MenuItemType.Ride);
+			app.WaitFor<HomeView>();
+			app.OpenFromMenu(MenuItemType.History);
+			app.WaitFor<HistoryView>();
+			app.Idle();
+			Assert.Equal(rides.AsEnumerable().Reverse().Take(10), history.Data.Select(o => o.Id));
+
 			// Scrolling to the end of the list loads the next page.
 			var list = AppDriver.Within<ListView>(app.Page).Single();
 			foreach (var cell in list.TemplatedItems.ToList())

@@ -282,9 +282,11 @@ namespace BeltaFen.Core.ViewModels
 
         public override async Task InitializeAsync(object data)
         {
-            // Blocks the calling thread until the first page's handler returns. Because
-            // OnLoadMoreCommand is async void, the wait ends at its first await, not when loading
-            // completes.
+            // Each open lists from the first page again, as a delete does. Blocks the calling
+            // thread until the first page's handler returns. Because OnLoadMoreCommand is async
+            // void, the wait ends at its first await, not when loading completes.
+            Data.Clear();
+            _pageNumber = 0;
             Task.Run(() => OnLoadMoreCommand()).Wait();
         }
         #endregion
