@@ -171,7 +171,10 @@ namespace BeltaFen.Tests
 			app.WaitFor<ScheduledRideDetailView>();
 			var detail = app.ViewModel<ScheduledRideDetailViewModel>();
 			Assert.True(app.RunUntil(() => detail.Order?.Id == rides[1]));
-			Assert.Equal(places[2].FullAddress, detail.Order.PickupAddress.FullAddress);
+			// The addresses were chosen from a search: they have no street parts, so their whole line shows.
+			var shown = AppDriver.Within<Label>(app.Page).Select(l => l.Text).ToList();
+			Assert.Contains(places[2].FullAddress, shown);
+			Assert.Contains(places[3].FullAddress, shown);
 			detail.CancelCommand.Execute(null);
 			app.WaitFor<ScheduledRidesView>();
 			Assert.True(app.RunUntil(() => scheduled.ScheduledOrders.Count == 0));

@@ -52,6 +52,11 @@ namespace BeltaFen.Core.Models
         public string CityState => Join(", ", City, State);
 
         /// <summary>
+        /// StreetAddress, or FullAddress for an address without street parts (a search result).
+        /// </summary>
+        public string StreetLine => string.IsNullOrWhiteSpace(StreetAddress) ? FullAddress : StreetAddress;
+
+        /// <summary>
         /// FullAddress when set, otherwise the address built from its parts.
         /// </summary>
         public string AddressLine => string.IsNullOrWhiteSpace(FullAddress) ? Join(", ", StreetAddress, CityState, ZipCode) : FullAddress;

@@ -63,7 +63,7 @@ namespace BeltaFen.Core.Views {
 
 			var pickupAddressGrid = CreateDetailGrid("Pickup Address");
 			var pickupStreetLabel = CreateDetailLine(1);
-			pickupStreetLabel.SetBinding(Label.TextProperty, "Order.PickupAddress.StreetAddress");
+			pickupStreetLabel.SetBinding(Label.TextProperty, "Order.PickupAddress.StreetLine");
 			pickupAddressGrid.Children.Add(pickupStreetLabel);
 			var pickupCityLabel = CreateDetailLine(2);
 			pickupCityLabel.SetBinding(Label.TextProperty, "Order.PickupAddress.CityState");
@@ -78,7 +78,7 @@ namespace BeltaFen.Core.Views {
 
 			var destinationGrid = CreateDetailGrid("Destination Address");
 			var destinationStreetLabel = CreateDetailLine(1);
-			destinationStreetLabel.SetBinding(Label.TextProperty, "Order.DropOffAddress.StreetAddress");
+			destinationStreetLabel.SetBinding(Label.TextProperty, "Order.DropOffAddress.StreetLine");
 			destinationGrid.Children.Add(destinationStreetLabel);
 			var destinationCityLabel = CreateDetailLine(2);
 			destinationCityLabel.SetBinding(Label.TextProperty, "Order.DropOffAddress.CityState");
