@@ -225,6 +225,11 @@ namespace BeltaFen.Tests
 			Assert.Equal("(514) 555-0100", Row(app, "Phone").Text);
 
 			var edit = EditSetting(app, "Name");
+			edit.SettingValue.Value = "";
+			edit.SaveCommand.Execute(null);
+			app.Idle();
+			Assert.Equal(new[] { "Name is required." }, edit.SettingValue.Errors);
+			Assert.Equal("Ada Rider", account.Settings.Name);
 			edit.SettingValue.Value = "Ada Lovelace";
 			edit.SaveCommand.Execute(null);
 			Assert.True(app.RunUntil(() => Row(app, "Name")?.Text == "Ada Lovelace"));

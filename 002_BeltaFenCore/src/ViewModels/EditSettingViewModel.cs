@@ -415,6 +415,12 @@ namespace BeltaFen.Core.ViewModels
         /// </summary>
         private async void OnSave()
         {
+            // Nothing is saved while a field fails its rules; the errors show on the page.
+            if (!(Setting.SettingType == SettingType.Password ? ValidatePassword() : Validate()))
+            {
+                return;
+            }
+
             var loadingService = DependencyService
                 .Get<ILoadingPageService>();
             loadingService.InitLoadingPage(new LoadingPage());
