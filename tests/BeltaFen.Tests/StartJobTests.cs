@@ -68,6 +68,11 @@ namespace BeltaFen.Tests
 
 			app.WaitFor<ConfirmView>();
 			Assert.True(app.Said("not confirmed"));
+
+			// This phone did not register the account: the code goes to the account's phone.
+			app.ViewModel<ConfirmViewModel>().ResendCommand.Execute(null);
+			Assert.True(app.RunUntil(() => app.Said("A new confirmation code has been sent")));
+			Assert.True(app.Printed("[sms] To 5145550100"));
 		}
 
 		// Fills the registration form from the login page, as a user would.

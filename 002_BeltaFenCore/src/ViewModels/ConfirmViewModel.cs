@@ -87,7 +87,18 @@ namespace BeltaFen.Core.ViewModels
         {
             try
             {
-                await _authenticationService.ResendCode(_email, _settingsService.CountryCodeSetting, _settingsService.PhoneNumberSetting);
+                var countryCode = _settingsService.CountryCodeSetting;
+                var phoneNumber = _settingsService.PhoneNumberSetting;
+                // A phone that did not register the account has no stored number, so the
+                // account's own is used.
+                if (string.IsNullOrEmpty(countryCode) || string.IsNullOrEmpty(phoneNumber))
+                {
+                    var accountPhone = await _authenticationService.GetPhoneNumberForAccount(_email);
+                    countryCode = accountPhone.CountryCode;
+                    phoneNumber = accountPhone.PhoneNumber;
+                }
+
+                await _authenticationService.ResendCode(_email, countryCode, phoneNumber);
                 await DialogService.ShowDialog("A new confirmation code has been sent to your phone.", "Code sent", "OK");
             }
             catch (ResponseStatusException)
