@@ -160,7 +160,7 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
-		public void AcceptedTermsAreNotShownAgain()
+		public void AcceptedTermsAreNotShownAgainUntilRevised()
 		{
 			using var app = new AppDriver().Start();
 			app.CreateAccount();
@@ -174,7 +174,14 @@ namespace BeltaFen.Tests
 
 			Logout(app);
 			app.EnterCredentials();
-			app.WaitFor<HomeView>();
+			home = app.WaitFor<HomeView>().ViewModel;
+			Assert.True(app.RunUntil(() => app.HomeIsSetUp(home)));
+
+			// Revised terms are shown again.
+			app.Server.Store.Seed.Terms["Content"] = "Revised terms";
+			Logout(app);
+			app.EnterCredentials();
+			app.WaitFor<TermsAndConditionsView>();
 		}
 
 		[Fact]

@@ -25,6 +25,13 @@ namespace BeltaFen.Core.Repository
             return Read<T>(await SendAsync(HttpMethod.Get, uri, null, authToken));
         }
 
+        public async Task<(T Value, string ETag)> GetWithETagAsync<T>(string uri, string authToken = "")
+        {
+            string eTag = null;
+            var content = await SendAsync(HttpMethod.Get, uri, null, authToken, response => eTag = response.Headers.ETag?.Tag);
+            return (Read<T>(content), eTag);
+        }
+
         public async Task<T> PostAsync<T>(string uri, T data, string authToken = "")
         {
             return Read<T>(await SendAsync(HttpMethod.Post, uri, data, authToken));
@@ -52,7 +59,7 @@ namespace BeltaFen.Core.Repository
         /// RequestTimeout when the request timed out). Each exception carries the body or the
         /// transport error as its message.
         /// </summary>
-        private async Task<string> SendAsync(HttpMethod method, string uri, object data, string authToken)
+        private async Task<string> SendAsync(HttpMethod method, string uri, object data, string authToken, Action<HttpResponseMessage> succeeded = null)
         {
             var request = new HttpRequestMessage(method, ToServer(uri));
             if (!string.IsNullOrEmpty(authToken))
@@ -83,6 +90,7 @@ namespace BeltaFen.Core.Repository
             if (!response.IsSuccessStatusCode)
                 throw new ResponseStatusException(content);
 
+            succeeded?.Invoke(response);
             return content;
         }
 

@@ -9,6 +9,11 @@ namespace BeltaFen.Core.Contracts.Repository
     {
         Task<T> GetAsync<T>(string uri, string authToken = "");
 
+        /// <summary>
+        /// GetAsync, with the ETag header of the answer (null when it has none).
+        /// </summary>
+        Task<(T Value, string ETag)> GetWithETagAsync<T>(string uri, string authToken = "");
+
         Task<T> PostAsync<T>(string uri, T data, string authToken = "");
 
         Task<TResult> PostAsync<TRequest, TResult>(string uri, TRequest data, string authToken = "");

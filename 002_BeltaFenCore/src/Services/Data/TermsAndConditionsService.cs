@@ -42,7 +42,7 @@ namespace BeltaFen.Core.Services.Data
         }
 
         /// <summary>
-        /// Not cached, so every call fetches the terms from the server.
+        /// Not cached, so every call fetches the terms from the server and stores their ETag.
         /// </summary>
         public async Task<TermsAndConditions> GetTerms()
         {
@@ -51,8 +51,9 @@ namespace BeltaFen.Core.Services.Data
                 Path = $"/SyvoRio/api/termsandconditions"
             };
 
-            var result = await _genericRepository.GetAsync<TermsAndConditions>(
+            var (result, eTag) = await _genericRepository.GetWithETagAsync<TermsAndConditions>(
                 outcallUrl.ToString(), _settingsService.SessionIdSetting);
+            _settingsService.TermsAndConditionsEtag = eTag;
             return result;
         }
 
