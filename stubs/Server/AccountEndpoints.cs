@@ -247,20 +247,22 @@ namespace BeltaFen.Server
 
             api.MapDelete("/account/creditcards/{id:guid}", (HttpContext context, Guid id) => Json(Caller(context).CreditCards.RemoveAll(c => c.CreditCardId == id) > 0));
 
-            api.MapPost("/account/creditcards/{id:guid}/default", (HttpContext context, Guid id) =>
+            // The card is named in the body: these paths carry no id.
+            api.MapPost("/account/creditcard/updatedefault", async (HttpContext context) =>
             {
                 var cards = Caller(context).CreditCards;
+                var id = (await Body(context)).Guid("CreditCardId");
                 if (cards.All(c => c.CreditCardId != id))
                     return Error("CreditCard_NotFound");
                 cards.ForEach(c => c.IsDefault = c.CreditCardId == id);
                 return Text();
             });
 
-            api.MapPost("/account/creditcards/{id:guid}/label", async (HttpContext context, Guid id) =>
-                UpdateCard(Caller(context), id, await Body(context), (c, b) => c.Label = b.Str("Label")));
+            api.MapPost("/account/creditcard/updatelabel", async (HttpContext context) =>
+                UpdateCard(Caller(context), await Body(context), (c, b) => c.Label = b.Str("Label")));
 
-            api.MapPost("/account/creditcards/{id:guid}/zipcode", async (HttpContext context, Guid id) =>
-                UpdateCard(Caller(context), id, await Body(context), (c, b) => c.ZipCode = b.Str("ZipCode")));
+            api.MapPost("/account/creditcard/updatezipcode", async (HttpContext context) =>
+                UpdateCard(Caller(context), await Body(context), (c, b) => c.ZipCode = b.Str("ZipCode")));
 
             open.MapPost("/payments/tokenize", async (HttpContext context) =>
             {
@@ -280,9 +282,9 @@ namespace BeltaFen.Server
             return Text();
         }
 
-        static IResult UpdateCard(Account account, Guid id, JsonObject body, Action<CreditCard, JsonObject> update)
+        static IResult UpdateCard(Account account, JsonObject body, Action<CreditCard, JsonObject> update)
         {
-            var card = account.CreditCards.FirstOrDefault(c => c.CreditCardId == id);
+            var card = account.CreditCards.FirstOrDefault(c => c.CreditCardId == body.Guid("CreditCardId"));
             if (card == null)
                 return Error("CreditCard_NotFound");
             update(card, body);

@@ -122,12 +122,8 @@ namespace BeltaFen.Core.Constants
         public const string GetChargeAccountEndPoint = "/SyvoRio/api/admin/accountscharge/{0}";
 
         /// <summary>
-        /// The card list and DeleteCreditCardEndPoint are in CreditCardConstants; these act on the
-        /// card whose id fills the slot.
+        /// The card paths are in CreditCardConstants.
         /// </summary>
-        public const string SetDefaultCreditCardEndPoint = "/SyvoRio/api/account/creditcards/{0}/default";
-        public const string CreditCardLabelEndPoint = "/SyvoRio/api/account/creditcards/{0}/label";
-        public const string CreditCardZipCodeEndPoint = "/SyvoRio/api/account/creditcards/{0}/zipcode";
         public const string TokenizeCardEndPoint = "/SyvoRio/api/payments/tokenize";
     }
 }

@@ -64,25 +64,25 @@ namespace BeltaFen.Core.Services.Data
         public async Task SetAsDefaultCreditCard(Guid creditCardId)
         {
             var url = new UriBuilder(ApiConstants.BaseApiUrl);
-            url.Path = string.Format(ApiConstants.SetDefaultCreditCardEndPoint, creditCardId);
+            url.Path = CreditCardConstants.UpdateDefaultCreditCardEndPoint;
 
-            await _genericRepository.PostAsync<object, string>(url.ToString(), new object(), _settingsService.SessionIdSetting);
+            await _genericRepository.PostAsync<object, string>(url.ToString(), new { CreditCardId = creditCardId }, _settingsService.SessionIdSetting);
         }
 
         public async Task UpdateCreditCardLabel(Guid creditCardId, string label)
         {
             var url = new UriBuilder(ApiConstants.BaseApiUrl);
-            url.Path = string.Format(ApiConstants.CreditCardLabelEndPoint, creditCardId);
+            url.Path = CreditCardConstants.UpdateCreditCardLabelEndPoint;
 
-            await _genericRepository.PostAsync<object, string>(url.ToString(), new { Label = label }, _settingsService.SessionIdSetting);
+            await _genericRepository.PostAsync<object, string>(url.ToString(), new { CreditCardId = creditCardId, Label = label }, _settingsService.SessionIdSetting);
         }
 
         public async Task UpdateCreditCardZipCode(Guid creditCardId, string zipCode)
         {
             var url = new UriBuilder(ApiConstants.BaseApiUrl);
-            url.Path = string.Format(ApiConstants.CreditCardZipCodeEndPoint, creditCardId);
+            url.Path = CreditCardConstants.UpdateCreditCardZipCode;
 
-            await _genericRepository.PostAsync<object, string>(url.ToString(), new { ZipCode = zipCode }, _settingsService.SessionIdSetting);
+            await _genericRepository.PostAsync<object, string>(url.ToString(), new { CreditCardId = creditCardId, ZipCode = zipCode }, _settingsService.SessionIdSetting);
         }
     }
 }
