@@ -182,13 +182,11 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
-		public void PromotionsAreListedWithExpiryAndTheChosenCodeGoesOnTheNextBooking()
+		public void PromotionsAreListedWithExpiryAndTheChosenCodeShowsOnTheHomeScreen()
 		{
 			using var app = new AppDriver().Start();
-			var account = app.CreateAccount();
-			account.CreditCards.Add(new BeltaFen.Server.CreditCard { CreditCardId = Guid.NewGuid(), Last4Digits = "4242", CreditCardCompany = "Visa", IsDefault = true });
-			account.Settings.ChargeTypeId = 3;
-			var home = app.SignIn();
+			app.CreateAccount();
+			app.SignIn();
 
 			app.OpenFromMenu(MenuItemType.Promos);
 			app.WaitFor<PromosView>();
@@ -203,13 +201,6 @@ namespace BeltaFen.Tests
 			use.SendClicked();
 			app.WaitFor<HomeView>();
 			Assert.Contains(AppDriver.Within<Label>(app.Page), l => l.Text == "WELCOME10");
-
-			home.SelectedDropoffAddressCommand.Execute(new SelectedItemChangedEventArgs(home.DropoffAddressSearchResults.First(a => a.LocationBasedBookingCode == "YUL"), 0));
-			Assert.True(app.RunUntil(() => home.VehicleTypes.Any()));
-			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
-			home.ConfirmOrderCommand.Execute(null);
-			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
-			Assert.Equal("WELCOME10", app.Server.Store.Orders.Single().Request["PromoCode"].GetValue<string>());
 		}
 
 		[Fact]

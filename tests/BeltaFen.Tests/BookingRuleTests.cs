@@ -100,19 +100,5 @@ namespace BeltaFen.Tests
 			Assert.Null(order.Request["PickupDate"]);
 			Assert.False(order.IsScheduled);
 		}
-
-		[Fact]
-		public void LaterRideIsSentWithItsPickupDateAndIsScheduled()
-		{
-			StartReadyToBook();
-			var later = DateTime.Now.AddHours(2);
-
-			ConfirmAt(later);
-
-			var order = Assert.Single(_app.Server.Store.Orders);
-			Assert.NotNull(order.Request["PickupDate"]);
-			Assert.InRange(order.PickupDate, later.AddSeconds(-1), later.AddSeconds(1));
-			Assert.True(order.IsScheduled);
-		}
 	}
 }

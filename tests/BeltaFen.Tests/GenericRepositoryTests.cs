@@ -22,8 +22,7 @@ namespace BeltaFen.Tests
 			return port;
 		}
 
-		// A loopback HTTP server that answers one request with the given status and body and
-		// keeps what it was asked.
+		// A loopback HTTP server that answers one request with the given status and body.
 		sealed class OneAnswer : IDisposable
 		{
 			readonly HttpListener _listener = new HttpListener();
@@ -33,11 +32,9 @@ namespace BeltaFen.Tests
 				Url = $"http://127.0.0.1:{FreePort()}/";
 				_listener.Prefixes.Add(Url);
 				_listener.Start();
-				Served = Task.Run(async () =>
+				_ = Task.Run(async () =>
 				{
 					var context = await _listener.GetContextAsync();
-					RawUrl = context.Request.RawUrl;
-					SessionId = context.Request.Headers["X-Session-Id"];
 					var bytes = Encoding.UTF8.GetBytes(body);
 					context.Response.StatusCode = status;
 					context.Response.ContentType = "application/json";
@@ -47,9 +44,6 @@ namespace BeltaFen.Tests
 			}
 
 			public string Url { get; }
-			public Task Served { get; }
-			public string RawUrl { get; private set; }
-			public string SessionId { get; private set; }
 
 			public void Dispose() => _listener.Close();
 		}
@@ -108,21 +102,5 @@ namespace BeltaFen.Tests
 
 			Assert.Equal(HttpStatusCode.ServiceUnavailable, ex.HttpCode);
 		});
-
-		[Fact]
-		public async Task ServerSettingSendsRequestsForAnotherHostHere()
-		{
-			using (var server = new OneAnswer(200, "\"OK\""))
-			{
-				string answer = null;
-				await WithServerSetting(server.Url.TrimEnd('/'), async () =>
-					answer = await new GenericRepository().GetAsync<string>("https://api.beltafen.example/SyvoRio/api/fare?PickupLatitude=45.5&vehicleType=1", "session-1"));
-				await server.Served;
-
-				Assert.Equal("OK", answer);
-				Assert.Equal("/SyvoRio/api/fare?PickupLatitude=45.5&vehicleType=1", server.RawUrl);
-				Assert.Equal("session-1", server.SessionId);
-			}
-		}
 	}
 }

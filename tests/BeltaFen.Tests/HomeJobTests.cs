@@ -264,7 +264,9 @@ namespace BeltaFen.Tests
 			Assert.Equal(3, request.Get("Settings").Num("ChargeTypeId"));
 			Assert.True(request.Get("Payment").Bool("PayWithCreditCard"));
 			Assert.Equal(card.CreditCardId, request.Get("Payment").Guid("CreditCardId"));
-			Assert.True(app.Said("card"));
+			// The seed's payment settings give two minutes after pickup to pay another way.
+			Assert.Contains(app.Dialogs.ToList(), d => d.Title == "Card on file"
+				&& d.Message == "Your card on file will be charged at the end of the ride. You have 2 minutes after pickup to pay another way instead.");
 		}
 
 		[Fact]

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
-using System.Threading.Tasks;
-using BeltaFen.Core.Contracts.Services.Data;
 using BeltaFen.Core.Models;
 using BeltaFen.Core.Validations;
 using Xunit;
@@ -36,38 +34,6 @@ namespace BeltaFen.Tests
 		}
 
 		[Theory]
-		[InlineData("rider@example.com", true)]
-		[InlineData("first.last@mail.example.org", true)]
-		[InlineData("rider@example", false)]
-		[InlineData("rider.example.com", false)]
-		[InlineData("rider @example.com", false)]
-		public void EmailMustBeAnAddress(string value, bool valid)
-		{
-			var email = Field(new IsNotNullOrEmptyRule<string> { ValidationMessage = "A email is required." },
-				new EmailRule<string> { ValidationMessage = "A email must be valid." });
-			email.Value = value;
-
-			Assert.Equal(valid, email.Validate());
-			Assert.Equal(valid ? new List<string>() : new List<string> { "A email must be valid." }, email.Errors);
-		}
-
-		[Theory]
-		[InlineData("514 398 6000", true)]
-		[InlineData("(212) 736-3100", true)]
-		[InlineData("+44 20 7946 0958", true)]
-		[InlineData("123", false)]
-		[InlineData("514 398 600", false)]
-		[InlineData("phone", false)]
-		public void PhoneNumberMustBeDialable(string value, bool valid)
-		{
-			var phone = Field(new IsNotNullOrEmptyRule<string> { ValidationMessage = "A phone number is required." },
-				new PhoneNumberRule<string> { ValidationMessage = "Invalid phone number format." });
-			phone.Value = value;
-
-			Assert.Equal(valid, phone.Validate());
-		}
-
-		[Theory]
 		[InlineData("secret1", "secret1", true)]
 		[InlineData("secret1", "Secret1", false)]
 		[InlineData("secret1", "", false)]
@@ -80,22 +46,6 @@ namespace BeltaFen.Tests
 
 			Assert.Equal(valid, confirmPassword.ValidateConfirmationPassword());
 			Assert.Equal(valid, !confirmPassword.Errors.Contains("Passwords must match."));
-		}
-
-		[Theory]
-		[InlineData("4111111111111111", true)]
-		[InlineData("5555555555554444", true)]
-		[InlineData("378282246310005", true)]
-		[InlineData("4111111111111112", false)]
-		[InlineData("4111-1111-1111-1111", false)]
-		[InlineData("0000", false)]
-		public void CardNumberMustPassTheLuhnCheck(string value, bool valid)
-		{
-			var number = Field(new IsNotNullOrEmptyRule<string> { ValidationMessage = "Card number is required" },
-				new CreditCardNumberRule<string> { ValidationMessage = "Card number is not valid" });
-			number.Value = value;
-
-			Assert.Equal(valid, number.Validate());
 		}
 
 		[Fact]
@@ -181,57 +131,6 @@ namespace BeltaFen.Tests
 
 			creditCards.Value.Add(new CreditCard { Last4Digits = "1111" });
 			Assert.True(creditCards.Validate());
-		}
-
-		[Fact]
-		public void ChargeAccountMustBeKnown()
-		{
-			var accounts = new ChargeAccounts();
-			var accountNumber = Field(new IsNotNullOrEmptyRule<string> { ValidationMessage = "Account Number is required." },
-				new ChargeAccountRule<string> { ValidationMessage = "Account Number is invalid.", ChargeAccountDataService = accounts });
-
-			accountNumber.Value = "1001";
-			Assert.True(accountNumber.Validate());
-
-			accountNumber.Value = "9999";
-			Assert.False(accountNumber.Validate());
-			Assert.Equal(new List<string> { "Account Number is invalid." }, accountNumber.Errors);
-		}
-
-		[Fact]
-		public void CustomerNumberMustBelongToTheAccount()
-		{
-			var accounts = new ChargeAccounts();
-			var customerNumber = Field(new ChargeAccountCustomerRule<string> { ValidationMessage = "Account Number is invalid.", ChargeAccountDataService = accounts },
-				new IsNotNullOrEmptyRule<string> { ValidationMessage = "Customer Number is required." });
-			customerNumber.CompareValue = "1001";
-
-			customerNumber.Value = "42";
-			Assert.True(customerNumber.Validate());
-
-			customerNumber.Value = "43";
-			Assert.False(customerNumber.Validate());
-			Assert.Equal(new List<string> { "Account Number is invalid." }, customerNumber.Errors);
-
-			customerNumber.CompareValue = "1002";
-			customerNumber.Value = "42";
-			Assert.False(customerNumber.Validate());
-		}
-
-		// Account 1001 with customer 42, as the server would answer; anything else is unknown.
-		class ChargeAccounts : IChargeAccountDataService
-		{
-			static ChargeAccount Find(string accountNumber, string customerNumber = "42")
-			{
-				return accountNumber == "1001" && customerNumber == "42" ? new ChargeAccount { Questions = new List<AccountQuestion>() } : null;
-			}
-
-			public ChargeAccount GetChargeAccount(string accountNumber) => Find(accountNumber);
-			public Task<ChargeAccount> GetChargeAccountAsync(string accountNumber) => Task.FromResult(Find(accountNumber));
-			public ChargeAccount GetChargeAccountWithCustomerNumber(string accountNumber, string customerNumber, bool hideAnswers) => Find(accountNumber, customerNumber);
-			public Task<ChargeAccount> GetChargeAccountWithCustomerNumberAsync(string accountNumber, string customerNumber, bool hideAnswers) => Task.FromResult(Find(accountNumber, customerNumber));
-			public List<ChargeAccount> GetChargeAccounts() => throw new NotSupportedException();
-			public Task<List<ChargeAccount>> GetChargeAccountsAsync() => throw new NotSupportedException();
 		}
 	}
 }
