@@ -184,8 +184,6 @@ namespace BeltaFen.Server
             api.MapPost("/accounts/{accountId:guid}/UpdateAccountWorkAddress", async (HttpContext context, Guid accountId) =>
                 SetHomeOrWork(Caller(context), accountId, (await Body(context)).Guid("AccountWorkAddressId"), (a, id) => a.WorkAddressId = id));
 
-            api.MapGet("/admin/accountscharge", () => Json(store.Seed.ChargeAccounts.Select(c => ChargeAccountJson(c, true))));
-
             api.MapGet("/admin/accountscharge/{accountNumber}", (string accountNumber) =>
                 FindChargeAccount(store, accountNumber, null) is ChargeAccount c ? Json(ChargeAccountJson(c, false))
                     : Error("AccountCharge_InvalidAccountNumber", "Unknown charge account."));
@@ -222,9 +220,6 @@ namespace BeltaFen.Server
                 account.PushTokens[token] = (int)(body.Num("Platform") ?? 0);
                 return Text();
             });
-
-            api.MapDelete("/account/pushnotifications/{token}", (HttpContext context, string token) =>
-                Caller(context).PushTokens.Remove(token) ? Text() : Error("DeviceTokenNotFound"));
 
             api.MapGet("/account/creditcards", (HttpContext context) => Json(Caller(context).CreditCards));
 

@@ -48,12 +48,6 @@ namespace BeltaFen.Server
             api.MapGet("/account/orders", (HttpContext context) =>
                 Json(store.Orders.Where(o => o.AccountId == Caller(context).Id).Select(OrderJson).ToList()));
 
-            api.MapGet("/account/orders/active", (HttpContext context) =>
-            {
-                var order = store.Orders.FirstOrDefault(o => o.AccountId == Caller(context).Id && o.IsActive && !o.IsScheduled);
-                return Json(order == null ? null : new { Item1 = OrderJson(order), Item2 = StatusDetail(store, order) });
-            });
-
             api.MapGet("/account/orders/status/active", (HttpContext context) =>
                 Json(store.Orders.Where(o => o.AccountId == Caller(context).Id && o.IsActive).Select(o => StatusDetail(store, o)).ToList()));
 
@@ -108,18 +102,6 @@ namespace BeltaFen.Server
                 order.TipPercent = body.Num("AutoTipPercentage") ?? body.Num("amount") ?? order.TipPercent;
                 return Text();
             });
-
-            IResult callDriver(HttpContext context, Guid id)
-            {
-                if (Find(store, context, id) is not Order order)
-                    return NotFound();
-                var vehicle = order.IsActive ? store.Vehicles.FirstOrDefault(v => v.OrderId == order.Id) : null;
-                if (vehicle != null)
-                    Console.WriteLine($"[driver {vehicle.VehicleNumber}] Call from the rider of order {order.IbsOrderId}");
-                return Json(vehicle != null);
-            }
-            api.MapGet("/account/orders/{id:guid}/pairing/tip", callDriver);
-            api.MapGet("/account/orders/{id:guid}/calldriver", callDriver);
 
             api.MapPost("/account/orders/{id:guid}/sendcofconfirmation", (HttpContext context, Guid id) =>
             {

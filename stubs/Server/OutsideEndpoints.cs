@@ -1,4 +1,4 @@
-// Stand-in for the outside web APIs the app calls: HERE autosuggest and place detail, FlightStats airlines and flight status, Google-style directions, and the geocoding the Xamarin.Essentials stand-in asks for.
+// Stand-in for the outside web APIs the app calls: HERE autosuggest, FlightStats airlines and flight status, Google-style directions, and the geocoding the Xamarin.Essentials stand-in asks for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,20 +36,6 @@ namespace BeltaFen.Server
                         distance = Math.Round(x.d), href = $"{HereHost}/places/v1/places/{x.p.Id}", id = x.p.Id, resultType = "place",
                     });
                 return Json(new { results = results.ToList() });
-            });
-
-            app.MapGet("/places/v1/places/{id}", (string id) =>
-            {
-                var p = store.Seed.Places.FirstOrDefault(x => x.Id == id);
-                return p == null ? Error(StatusCodes.Status404NotFound, "PlaceNotFound") : Json(new
-                {
-                    name = p.Name, placeId = p.Id,
-                    location = new
-                    {
-                        position = new[] { p.Latitude, p.Longitude },
-                        address = new { house = p.StreetNumber, street = p.Street, postalCode = p.PostalCode, district = p.SubLocality, city = p.City, state = p.State, stateCode = p.StateCode, country = p.CountryName, countryCode = p.CountryCode, text = p.FullAddress },
-                    },
-                });
             });
 
             app.MapGet("/flex/airlines/rest/v1/json/active", () => Json(new

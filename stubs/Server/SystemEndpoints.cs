@@ -1,4 +1,4 @@
-// Stand-in for the company's booking server: company configuration (settings, reference data, payment and notification settings, terms, promotions, rating types, app info), vehicles, fares, directions, popular addresses, pickup points and flight terminals.
+// Stand-in for the company's booking server: company configuration (settings, reference data, payment and notification settings, terms, promotions, rating types, app info), vehicles, fares, directions, popular addresses and pickup points.
 using System;
 using System.Linq;
 using System.Security.Cryptography;
@@ -24,7 +24,6 @@ namespace BeltaFen.Server
             api.MapGet("/privacypolicyurl", () => Json(store.Seed.PrivacyPolicy));
             api.MapGet("/app/info", () => Json(store.Seed.AppInfo));
             api.MapGet("/admin/vehicletypes", () => Json(store.Seed.VehicleTypes));
-            api.MapGet("/admin/tariffs", () => Json(store.Seed.Tariffs));
             api.MapGet("/references/pickuppoint", () => Json(store.Seed.PickupPoints));
 
             api.MapGet("/termsandconditions", (HttpContext context) =>
@@ -78,15 +77,6 @@ namespace BeltaFen.Server
             {
                 var q = request.Query;
                 return Direction(store, q["originLat"], q["originLng"], q["destLat"], q["destLng"], q["vehicleTypeId"], null);
-            });
-
-            api.MapPost("/flightSchedule", async (HttpContext context) =>
-            {
-                var body = await Body(context);
-                var pickup = body.Bool("IsPickup") ?? true;
-                var flight = OutsideEndpoints.FindFlights(store, body.Str("CarrierCode"), body.Str("FlightNumber"), pickup, body.Str("AirportId")).FirstOrDefault();
-                return flight == null ? Error("FlightNotFound", "No such flight at this airport.")
-                    : Json(new { Terminal = pickup ? flight.ArrivalTerminal : flight.DepartureTerminal });
             });
         }
 
