@@ -245,12 +245,8 @@ namespace BeltaFen.Server
             // The card is named in the body: these paths carry no id.
             api.MapPost("/account/creditcard/updatedefault", async (HttpContext context) =>
             {
-                var cards = Caller(context).CreditCards;
-                var id = (await Body(context)).Guid("CreditCardId");
-                if (cards.All(c => c.CreditCardId != id))
-                    return Error("CreditCard_NotFound");
-                cards.ForEach(c => c.IsDefault = c.CreditCardId == id);
-                return Text();
+                var account = Caller(context);
+                return UpdateCard(account, await Body(context), (card, _) => account.CreditCards.ForEach(c => c.IsDefault = c == card));
             });
 
             api.MapPost("/account/creditcard/updatelabel", async (HttpContext context) =>

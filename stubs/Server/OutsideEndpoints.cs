@@ -125,7 +125,7 @@ namespace BeltaFen.Server
             });
         }
 
-        public static IEnumerable<Flight> FindFlights(Store store, string carrier, string number, bool arriving, string airport) =>
+        static IEnumerable<Flight> FindFlights(Store store, string carrier, string number, bool arriving, string airport) =>
             store.Seed.Flights.Where(f => string.Equals(f.Carrier, carrier, StringComparison.OrdinalIgnoreCase) && f.FlightNumber == number?.Trim().TrimStart('0')
                 && (string.IsNullOrEmpty(airport) || string.Equals(arriving ? f.ArrivalAirport : f.DepartureAirport, airport, StringComparison.OrdinalIgnoreCase)));
 
