@@ -201,7 +201,7 @@ namespace BeltaFen.Tests
 			Assert.True(home.ShowServiceSelection);
 			Assert.True(app.RunUntil(() => home.VehicleTypes.Any()));
 
-			// Services without sub-types go straight to their vehicle: a destination from the list, or Skip.
+			// Services without sub-types go straight to their vehicle: a destination from the list, or Skip, which books the ride without one.
 			Service(app, "minivan");
 			Assert.True(app.RunUntil(() => home.SelectedVehicle?.Name == "Minivan"));
 			app.Page.FindByName<ListView>("DestinationSearchResults").SelectedItem = home.DropoffAddressSearchResults.First(a => a.FriendlyName == "Bell Centre");
@@ -210,13 +210,18 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => home.SelectedVehicle?.Name == "Wheelchair"));
 			Press(app.Page, "Skip");
 			Assert.Equal("not specified", home.DropoffAddressText);
+			((IButtonController)app.Page.FindByName<Button>("ConfirmButton")).SendClicked();
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
+			var wheelchairRide = app.Server.Store.Orders.Single();
+			Assert.Equal(3, wheelchairRide.VehicleTypeId);
+			Assert.Null(wheelchairRide.DropOffLatitude);
 
 			Service(app, "airport");
 			Assert.True(app.RunUntil(() => home.DropoffAddress?.LocationBasedBookingCode == "YUL" && home.SelectedVehicle?.Name == "Airport"));
 
 			home.CreateOrderCommand.Execute(null);
-			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
-			var order = app.Server.Store.Orders.Single();
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Count == 2));
+			var order = app.Server.Store.Orders.Last();
 			Assert.Equal(4, order.VehicleTypeId);
 			Assert.Equal(45.4706, order.DropOffLatitude);
 		}

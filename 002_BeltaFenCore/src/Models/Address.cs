@@ -70,11 +70,6 @@ namespace BeltaFen.Core.Models
 
         public bool HasLatLng => Latitude != 0 && Longitude != 0;
 
-        public bool HasValidCoordinate()
-        {
-            return HasLatLng && Math.Abs(Latitude) <= 90 && Math.Abs(Longitude) <= 180;
-        }
-
         public Address Copy()
         {
             return (Address)MemberwiseClone();
@@ -83,6 +78,17 @@ namespace BeltaFen.Core.Models
         static string Join(string separator, params string[] parts)
         {
             return string.Join(separator, parts.Where(p => !string.IsNullOrWhiteSpace(p)));
+        }
+    }
+
+    public static class AddressExtensions
+    {
+        /// <summary>
+        /// A missing address has no valid coordinate.
+        /// </summary>
+        public static bool HasValidCoordinate(this Address address)
+        {
+            return address != null && address.HasLatLng && Math.Abs(address.Latitude) <= 90 && Math.Abs(address.Longitude) <= 180;
         }
     }
 }
