@@ -397,8 +397,8 @@ namespace BeltaFen.Tests
 			home.DriverMessageText = "I am at the side door";
 			home.MessageDriverCommand.Execute(null);
 
-			Assert.True(app.RunUntil(() => order.DriverMessages.Contains("I am at the side door")));
-			Assert.Equal("", home.DriverMessageText);
+			Assert.True(app.RunUntil(() => home.DriverMessageText == ""));
+			Assert.Contains("I am at the side door", order.DriverMessages);
 		}
 
 		[Fact]

@@ -43,8 +43,8 @@ namespace BeltaFen.Tests
 			app.WaitFor<TermsAndConditionsView>();
 			Assert.Equal(app.Server.Store.Sessions.Single().Key, Settings.SessionIdSetting);
 			var token = Xamarin.Essentials.Preferences.Get("NewPushDeviceToken", "");
-			Assert.True(app.RunUntil(() => account.PushTokens.ContainsKey(token)));
-			Assert.Equal(token, Settings.PushDeviceTokenSetting);
+			Assert.True(app.RunUntil(() => Settings.PushDeviceTokenSetting == token));
+			Assert.True(account.PushTokens.ContainsKey(token));
 		}
 
 		[Fact]
