@@ -102,11 +102,15 @@ namespace BeltaFen.Core.Bootstrap
             _container = builder.Build();
         }
 
+        /// <summary>
+        /// Adds what the builder registers to the container in use, keeping every registration
+        /// it already holds.
+        /// </summary>
         public static void UpdateDependencies()
         {
             var builder = new ContainerBuilder();
 
-            _container = builder.Build();
+            builder.Update(_container);
         }
 
         public static object Resolve(Type typeName)

@@ -11,7 +11,7 @@ namespace BeltaFen.Core.Constants
         public const string DeleteCreditCardEndPoint = "/SyvoRio/api/account/creditcards/{0}";
         public const string CreditCardInfoEndPoint = "/SyvoRio/api/account/creditcardinfo/{0}";
         public const string DeleteTokenizedCreditcardEndPoint = "/SyvoRio/api/payments/deleteToken/{0}";
-        public const string DeleteCreditCardsWithAccountEndPoint = "/SyvoRioDeleteCreditCardsWithAccount/{0}";
+        public const string DeleteCreditCardsWithAccountEndPoint = "/SyvoRio/api/account/DeleteCreditCardsWithAccount/{0}";
         /// <summary>
         /// These three update paths have no slot, so the card is not identified in the path.
         /// </summary>

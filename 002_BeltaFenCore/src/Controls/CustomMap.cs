@@ -17,26 +17,30 @@ namespace BeltaFen.Core.Controls
         }
 
         /// <summary>
-        /// The default collection is created once and shared by every map that never assigns
-        /// CustomPins.
+        /// Each map that never assigns CustomPins gets a default collection of its own.
         /// </summary>
-        public static readonly BindableProperty CustomPinsProperty = BindableProperty.Create(nameof(CustomPins), typeof(ObservableCollection<MapPin>), typeof(ObservableCollection<MapPin>), defaultValue: new ObservableCollection<MapPin>(), defaultBindingMode: BindingMode.OneWay);
+        public static readonly BindableProperty CustomPinsProperty = BindableProperty.Create(nameof(CustomPins), typeof(ObservableCollection<MapPin>), typeof(ObservableCollection<MapPin>), defaultValueCreator: bindable => new ObservableCollection<MapPin>(), defaultBindingMode: BindingMode.OneWay, propertyChanged: OnCustomPinsChanged);
+
+        /// <summary>
+        /// Runs for every change, from either accessor or from a binding.
+        /// </summary>
+        static void OnCustomPinsChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var map = (CustomMap)bindable;
+
+            // Notifies under the name Pins while updating CustomPins, since both read the same
+            // property.
+            map.OnPropertyChanged(nameof(Pins));
+
+            // Any replacement of the collection is reported as a vehicle position update;
+            // changes inside the collection raise nothing here.
+            map.VehiclePostionUpdated?.Invoke(map, new EventArgs());
+        }
 
         public ObservableCollection<MapPin> CustomPins
         {
             get => GetValue(CustomPinsProperty) as ObservableCollection<MapPin>;
-            set
-            {
-                SetValue(CustomPinsProperty, value);
-
-                // Notifies under the name Pins while updating CustomPins, since both read the same
-                // property.
-                OnPropertyChanged(nameof(Pins));
-
-                // Any replacement of the collection is reported as a vehicle position update;
-                // changes inside the collection raise nothing here.
-                VehiclePostionUpdated?.Invoke(this, new EventArgs());
-            }
+            set => SetValue(CustomPinsProperty, value);
         }
 
         /// <summary>
@@ -46,14 +50,7 @@ namespace BeltaFen.Core.Controls
         public ObservableCollection<MapPin> Pins
         {
             get => GetValue(CustomPinsProperty) as ObservableCollection<MapPin>;
-            set
-            {
-                SetValue(CustomPinsProperty, value);
-
-                OnPropertyChanged(nameof(Pins));
-
-                VehiclePostionUpdated?.Invoke(this, new EventArgs());
-            }
+            set => SetValue(CustomPinsProperty, value);
         }
 
         public event EventHandler<MapEventArgs> TouchBegin;

@@ -100,7 +100,7 @@ namespace BeltaFen.Core.Controls
         string _locationCode;
         public string LocationCode
         {
-            get { return _locationCode; }
+            get { return (string)GetValue(LocationCodeProperty); }
             set
             {
                 _locationCode = value;

@@ -35,11 +35,11 @@ namespace BeltaFen.Core.Controls
             => (bindable as RatingControl).GroupName = (string)newValue;
 
         /// <summary>
-        /// Routes every property change through the RatingScore setter, so ValueChanged also fires
-        /// when the value comes from a binding or a style.
+        /// Raises ValueChanged once for every property change, so it also fires when the value
+        /// comes from a binding or a style.
         /// </summary>
         private static void OnRatingtScoreChanged(BindableObject bindable, object oldValue, object newValue)
-            => (bindable as RatingControl).RatingScore = (int)newValue;
+            => (bindable as RatingControl).OnValueChanged(new ValueChangedEventArgs((int)oldValue, (int)newValue));
 
         /// <summary>
         /// A string that is used to group the star buttons together; it is passed on to every star.
@@ -90,11 +90,7 @@ namespace BeltaFen.Core.Controls
             }
             set
             {
-                // Read before SetValue so the event carries the value it replaces.
-                var oldValue = (int)GetValue(RatingScoreProperty);
-
                 SetValue(RatingScoreProperty, value);
-                OnValueChanged(new ValueChangedEventArgs(oldValue,value));
             }
         }
 

@@ -85,29 +85,37 @@ namespace BeltaFen.Core.ViewModels
             await NavigationService.NavigateToAsync<EditAddressViewModel>(a);
         }
         /// <summary>
-        /// The loading page is hidden only after the delete, the account update and the reload all
-        /// succeed; a failure in any of them leaves it shown.
+        /// The loading page is hidden after the delete, the account update and the reload all
+        /// succeed; a failure in any of them hides it and says so.
         /// </summary>
         private async void OnDelete(object obj)
         {
             DependencyService.Get<ILoadingPageService>().InitLoadingPage(new Views.PleaseWaitPage());
             DependencyService.Get<ILoadingPageService>().ShowLoadingPage();
 
-            var address = obj as Address;
-            var userSettings = await _userSettingsDataService.GetUserSettingsAsync();
-            
-            // The address is deleted before the account is told about it, and the list is reloaded
-            // only after both calls finish, so the shown list reflects both changes.
-            await _addressService.DeleteAddress(address.Id);
-            
-            await _addressService.UpdateAccountAddresses(userSettings.Id, address.Id, "2");
+            try
+            {
+                var address = obj as Address;
+                var userSettings = await _userSettingsDataService.GetUserSettingsAsync();
 
-            await OnUserSettingsChangedReceived();
+                // The address is deleted before the account is told about it, and the list is reloaded
+                // only after both calls finish, so the shown list reflects both changes.
+                await _addressService.DeleteAddress(address.Id);
 
-            DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-            // Sent after the reload so other subscribers see the settings as they are after the
-            // delete.
-            MessagingCenter.Send(this, "UserSettingsChanged");
+                await _addressService.UpdateAccountAddresses(userSettings.Id, address.Id, "2");
+
+                await OnUserSettingsChangedReceived();
+
+                DependencyService.Get<ILoadingPageService>().HideLoadingPage();
+                // Sent after the reload so other subscribers see the settings as they are after the
+                // delete.
+                MessagingCenter.Send(this, "UserSettingsChanged");
+            }
+            catch (Exception)
+            {
+                DependencyService.Get<ILoadingPageService>().HideLoadingPage();
+                await DialogService.ShowDialog("Error occured while deleting the address. Please try again later.", "Error", "OK");
+            }
         }
         private async void OnAdd(object obj)
         {

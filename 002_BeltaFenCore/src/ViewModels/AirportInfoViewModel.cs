@@ -182,9 +182,8 @@ namespace BeltaFen.Core.ViewModels
             // name; the name is null when no point is selected.
             sb.AppendFormat(AppResources.BookingAirportDetails, _fullAddress, Airline.Name, FlightNumber,SelectedPickupPoint?.Name);
 
-            // The fee line is added only for a selected point whose AdditionalFee is not empty; a
-            // null fee still passes this check.
-            if (SelectedPickupPoint != null && SelectedPickupPoint.AdditionalFee != string.Empty)
+            // The fee line is added only for a selected point with an AdditionalFee.
+            if (SelectedPickupPoint != null && !string.IsNullOrEmpty(SelectedPickupPoint.AdditionalFee))
             {
                 sb.AppendFormat(AppResources.BookingAirportDetailsFee, SelectedPickupPoint.AdditionalFee);
             }

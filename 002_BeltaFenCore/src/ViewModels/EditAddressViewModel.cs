@@ -127,10 +127,13 @@ namespace BeltaFen.Core.ViewModels
             // the radius.
             radius = await _systemSettingsDataService.GetSettingValueAsync<int>("NearbyPlacesService.DefaultRadius");
 
-            Location location = await Geolocation.GetLastKnownLocationAsync();
+            Location location = null;
 
             try
             {
+                // A phone that gives no location, as when permission is denied, leaves it null.
+                location = await Geolocation.GetLastKnownLocationAsync();
+
                 _firebaseAnalyticsService.SendMapsAPIEvent("Geolocation", "EditAddressVM_OnSearch", apiKey);
             }
             catch (Exception)
@@ -172,9 +175,10 @@ namespace BeltaFen.Core.ViewModels
 
             var eventArgs = obj as SelectedItemChangedEventArgs;
 
-            // Selecting a result replaces _address, including its Id. Saving then treats it
-            // according to that Id rather than the address the page was opened with.
+            // Selecting a result replaces _address but keeps the Id of the address the page was
+            // opened with, so saving or deleting still acts on that address.
             _address = eventArgs.SelectedItem as Address;
+            _address.Id = _id;
 
             try
             {
@@ -333,12 +337,19 @@ namespace BeltaFen.Core.ViewModels
                 }
 
                 // The account's home, work or other link is updated only when the save or update
-                // returns OK. The screen still notifies listeners and navigates back whatever the
-                // response.
+                // returns OK. Any other response keeps the edit on the page and says so.
                 if (response == AddressResult.OK.ToString())
                 {
                     await _addressService.UpdateAccountAddresses(userSettings.Id, saveAddress.Address.Id, saveAddress.Address.AddressType);
                     await _userSettingsDataService.ClearCache();
+                }
+                else
+                {
+                    _address.Id = _id;
+                    IsBusy = false;
+                    DependencyService.Get<ILoadingPageService>().HideLoadingPage();
+                    await DialogService.ShowDialog("An error occured saving your address. Please try again.", "Save Error", "OK");
+                    return;
                 }
 
                 MessagingCenter.Send(this, "UserSettingsChanged");

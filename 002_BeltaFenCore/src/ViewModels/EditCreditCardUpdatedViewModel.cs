@@ -470,10 +470,10 @@ namespace BeltaFen.Core.ViewModels
 			}
 
 			var creditCard = new CreditCard();
-			var userSettings = await _userSettingsDataService.GetUserSettingsAsync();
 			
 			try
 			{
+				var userSettings = await _userSettingsDataService.GetUserSettingsAsync();
 				creditCard.CreditCardCompany = CreditCardCompanies.Find(x => x.Id == CreditCardType).Display;
 				// With "MM/YY" input, "03/27" splits into month "03" (index 0) and year "27"
 				// (index 1).
@@ -536,9 +536,10 @@ namespace BeltaFen.Core.ViewModels
 			}
 			catch (Exception)
 			{
-				// Any exception from tokenizing or saving ends here without a message to the
-				// rider; the screen stays open.
+				// Any exception from reading the account, tokenizing or saving ends here with a
+				// message to the rider; the screen stays open.
 				DependencyService.Get<ILoadingPageService>().HideLoadingPage();
+				await _dialogService.ShowDialog("Error adding credit card. Please try again later.", "Credit Card Error", "OK");
 			}
 			
 			DependencyService.Get<ILoadingPageService>().HideLoadingPage();

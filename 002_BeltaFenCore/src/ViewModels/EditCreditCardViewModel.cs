@@ -289,6 +289,12 @@ namespace BeltaFen.Core.ViewModels
         public ICommand SaveCommand => new Command(OnSave);
         private async void OnSave(object obj)
         {
+            // A new card is saved only with a valid card number; the error shows on the page.
+            if (_isNew && !ValidateCardNumber())
+            {
+                return;
+            }
+
             DependencyService.Get<ILoadingPageService>().ShowLoadingPage();
             
             // An existing card only has its label changed. The local copy is updated before the
@@ -312,8 +318,6 @@ namespace BeltaFen.Core.ViewModels
                    CreditCardCompany = "",
                    Token = Guid.NewGuid().ToString()
                }; 
-
-               DependencyService.Get<ILoadingPageService>().HideLoadingPage();
 
                await _creditCardDataService.AddCreditCard(newCreditCard);
             }
@@ -447,6 +451,7 @@ namespace BeltaFen.Core.ViewModels
             {
                 _phone.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = "A phone number is required." });
                 _phone.Validations.Add(new PhoneNumberRule<string> { ValidationMessage = "Invalid phone number format." });
+                _cardNumber.Validations.Add(new CreditCardNumberRule<string> { ValidationMessage = "Invalid card number." });
                 
                 _streetNumber.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = "A street number is required."});
                 _streetName.Validations.Add(new IsNotNullOrEmptyRule<string> { ValidationMessage = "A street name is required."});
@@ -480,6 +485,8 @@ namespace BeltaFen.Core.ViewModels
             // Address fields appear only when adding a card and the payment settings ask for
             // address verification.
             ShowAdditioninalInfo = _isNew && _clientPaymentSettings.EnableAddressVerification;
+
+            AddValidations();
         }
     }
 }

@@ -162,8 +162,8 @@ namespace BeltaFen.Core.ViewModels
                     {
                         PaymentReceiptModel receipt = (result.Response as PaymentReceiptModel);
                         // The gateway's card type is mapped to CardNetwork by its enum name. If a
-                        // name has no match, Enum.Parse throws, the empty catch swallows it, and
-                        // no card is added.
+                        // name has no match, Enum.Parse throws, no card is added and the catch
+                        // says so.
                         CardNetwork cardType = (CardNetwork)Enum.Parse(typeof(CardNetwork), receipt.CardDetails.CardType.ToString());
                         TokenPaymentViewModel success = new TokenPaymentViewModel
                         {
@@ -182,8 +182,7 @@ namespace BeltaFen.Core.ViewModels
                         AddCreditCard addCreditCard = new AddCreditCard();
                         addCreditCard.Last4Digits = success.LastFour;
                         // EndDate is read as MMYY. For example, "0927" becomes month "09" and year
-                        // "2027". A value shorter than four characters throws, and the catch
-                        // swallows it.
+                        // "2027". A value shorter than four characters throws into the catch.
                         addCreditCard.ExpirationMonth = success.ExpiryDate.Substring(0, 2);
                         addCreditCard.ExpirationYear = "20" + success.ExpiryDate.Substring(2, 2);
                         // VISA and VISA_DEBIT map to "Visa", MASTERCARD maps to "MasterCard", and
@@ -206,7 +205,10 @@ namespace BeltaFen.Core.ViewModels
                     }
                 }
             }
-            catch {}
+            catch
+            {
+                await _dialogService.ShowDialog("Error occured while adding credit card. Please try again later.", "Error adding card", "OK");
+            }
             DependencyService.Get<ILoadingPageService>()?.HideLoadingPage();
         }
 

@@ -291,7 +291,7 @@ namespace BeltaFen.Core.ViewModels
 
         /// <summary>
         /// Runs as async void from InitializeAsync, so AddValidations runs before this method
-        /// finishes. Any exception thrown after the first await here is not seen by the caller.
+        /// finishes. A failure while loading is shown here and leaves the page.
         /// </summary>
         private async void SetupSettingView()
         {
@@ -301,73 +301,82 @@ namespace BeltaFen.Core.ViewModels
             ShowPasswordEntry = false;
             ShowNumOfPass = false;
 
-            _refDataSetting = await _systemSettingsDataService.GetReferenceSettingsAsync();
-
-            if (Setting.SettingType == SettingType.VehicleType)
+            try
             {
-                _vehicleTypes = await _vehicleDataService.GetVehicleTypesAsync();
-                int passengers = 0;
-                // If the value does not parse, passengers stays 0 and the lookup below compares
-                // against id 0. With no match, SettingValue becomes null and no vehicle is
-                // preselected.
-                int.TryParse(Setting.Value.ToString(), out passengers);
-                // The stored setting value is matched against ReferenceDataVehicleId, not against
-                // a passenger count, despite the local name.
-                var vehicleType = _vehicleTypes.Where(vt => vt.ReferenceDataVehicleId == passengers)
-                    .FirstOrDefault();
+                _refDataSetting = await _systemSettingsDataService.GetReferenceSettingsAsync();
 
-                ShowPicker = true;
-                ShowNumOfPass = true;
-
-                Values = Setting.Values;
-                ValueTitle = Setting.Text;
-                MaxValue = Setting.MaxValue;
-
-                // The picker binds to names. OnValueSelected and OnSave map the chosen name back
-                // to a VehicleType, so names must be unique or FirstOrDefault picks the first
-                // match.
-                StringValues = _vehicleTypes
-                    .Select(vt => vt.Name).ToList();
-                RangeValue = Setting.RangeValue;
-                SettingValue.Value = vehicleType?.Name;
-            }
-            else if (Setting.SettingType == SettingType.Password)
-            {
-                ShowPasswordEntry = true;
-            }
-            else if (Setting.SettingType == SettingType.Tip)
-            {
-                ShowPicker = true;
-                ValueTitle = "Default tip";
-                // OnSave strips the "%" and parses what remains, so every entry here must be
-                // digits followed by "%". For example, "12%" saves as 12.
-                StringValues = new List<string>()
+                if (Setting.SettingType == SettingType.VehicleType)
                 {
-                    "0%", "5%", "8%", "10%", "12%", "15%", "18%", "20%", "25%", "30%"
-                };
-                SettingValue.Value = Setting.Value.ToString();
-            }
-            else if (Setting.SettingType == SettingType.Text)
-            {
-                ShowEntry = true;
-                // A direct cast: it throws if a Text setting holds a non-string value, where the
-                // other branches call ToString.
-                SettingValue.Value = (string)Setting.Value;
-            }
-            else
-            {
-                ShowEntry = true;
-                SettingValue.Value = Setting.Value.ToString();
-            }
+                    _vehicleTypes = await _vehicleDataService.GetVehicleTypesAsync();
+                    int passengers = 0;
+                    // If the value does not parse, passengers stays 0 and the lookup below compares
+                    // against id 0. With no match, SettingValue becomes null and no vehicle is
+                    // preselected.
+                    int.TryParse(Setting.Value.ToString(), out passengers);
+                    // The stored setting value is matched against ReferenceDataVehicleId, not against
+                    // a passenger count, despite the local name.
+                    var vehicleType = _vehicleTypes.Where(vt => vt.ReferenceDataVehicleId == passengers)
+                        .FirstOrDefault();
 
-            // Checked separately from the chain above, so a phone number still gets the generic
-            // entry and also shows the warning.
-            if (Setting.SettingType == SettingType.PhoneNumber ) {
-                ShowPhoneWarning = true;
-            }
+                    ShowPicker = true;
+                    ShowNumOfPass = true;
+
+                    Values = Setting.Values;
+                    ValueTitle = Setting.Text;
+                    MaxValue = Setting.MaxValue;
+
+                    // The picker binds to names. OnValueSelected and OnSave map the chosen name back
+                    // to a VehicleType, so names must be unique or FirstOrDefault picks the first
+                    // match.
+                    StringValues = _vehicleTypes
+                        .Select(vt => vt.Name).ToList();
+                    RangeValue = Setting.RangeValue;
+                    SettingValue.Value = vehicleType?.Name;
+                }
+                else if (Setting.SettingType == SettingType.Password)
+                {
+                    ShowPasswordEntry = true;
+                }
+                else if (Setting.SettingType == SettingType.Tip)
+                {
+                    ShowPicker = true;
+                    ValueTitle = "Default tip";
+                    // OnSave strips the "%" and parses what remains, so every entry here must be
+                    // digits followed by "%". For example, "12%" saves as 12.
+                    StringValues = new List<string>()
+                    {
+                        "0%", "5%", "8%", "10%", "12%", "15%", "18%", "20%", "25%", "30%"
+                    };
+                    SettingValue.Value = Setting.Value.ToString();
+                }
+                else if (Setting.SettingType == SettingType.Text)
+                {
+                    ShowEntry = true;
+                    // A direct cast: it throws if a Text setting holds a non-string value, where the
+                    // other branches call ToString.
+                    SettingValue.Value = (string)Setting.Value;
+                }
+                else
+                {
+                    ShowEntry = true;
+                    SettingValue.Value = Setting.Value.ToString();
+                }
+
+                // Checked separately from the chain above, so a phone number still gets the generic
+                // entry and also shows the warning.
+                if (Setting.SettingType == SettingType.PhoneNumber ) {
+                    ShowPhoneWarning = true;
+                }
             
-            Icon = Setting.Icon;
-            Note = Setting.Note;
+                Icon = Setting.Icon;
+                Note = Setting.Note;
+            }
+            catch (Exception)
+            {
+                // Without the reference data or vehicle types there is nothing to edit.
+                await DialogService.ShowDialog("An error occured loading your setting. Please try again or contact support.", "Load Error", "OK");
+                await NavigationService.NavigateBackAsync();
+            }
         }
 
         /// <summary>
@@ -437,6 +446,10 @@ namespace BeltaFen.Core.ViewModels
                 if (Setting.SettingType == SettingType.CreditCardWarning)
                 {
                     _settingsService.WarnAboutCreditCard = true;
+
+                    IsBusy = false;
+                    loadingService.HideLoadingPage();
+                    await NavigationService.NavigateBackAsync();
                 }
                 else if (Setting.SettingType == SettingType.Password)
                 {
@@ -447,13 +460,17 @@ namespace BeltaFen.Core.ViewModels
                         NewPassword = Password.Value
                     });
 
-                    // The loader is hidden and the message sent only for the exact string "OK".
-                    // Any other response leaves the loading page up and the view in place.
+                    // The message is sent only for the exact string "OK". Any other response keeps
+                    // the view in place and says the password was not changed.
+                    IsBusy = false;
+                    loadingService.HideLoadingPage();
                     if (response == "OK")
                     {
-                        loadingService.HideLoadingPage();
-
                         MessagingCenter.Send(this, "PasswordChanged");
+                    }
+                    else
+                    {
+                        await DialogService.ShowDialog("An error occured saving your setting. Please try again or contact support.", "Save Error", "OK");
                     }
                 }
                 else
@@ -543,6 +560,7 @@ namespace BeltaFen.Core.ViewModels
             {
                 // Every failure, including reflection and conversion errors, hides the loading
                 // page, shows one generic dialog and leaves the page.
+                IsBusy = false;
                 loadingService.HideLoadingPage();
                 await DialogService.ShowDialog("An error occured saving your setting. Please try again or contact support.", "Save Error", "OK");
                 await NavigationService.NavigateBackAsync();
@@ -594,6 +612,10 @@ namespace BeltaFen.Core.ViewModels
                 {
                     ValidationMessage = "A confirm password is required."
                 });
+                _confirmPassword.Validations.Add(new Validations.ConfirmPasswordRule<string>
+                {
+                    ValidationMessage = "Passwords must match."
+                });
             }
         }
 
@@ -626,7 +648,8 @@ namespace BeltaFen.Core.ViewModels
 
         bool OnValidateConfirmPassword()
         {
-            return _confirmPassword.Validate();
+            _confirmPassword.CompareValue = _password.Value;
+            return _confirmPassword.ValidateConfirmationPassword();
         }
 
         /// <summary>

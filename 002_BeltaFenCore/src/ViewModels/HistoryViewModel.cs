@@ -161,7 +161,15 @@ namespace BeltaFen.Core.ViewModels
         {
             var historyItem = obj as Order;
 
-            await _orderService.DeleteOrderAsync(historyItem.Id);
+            try
+            {
+                await _orderService.DeleteOrderAsync(historyItem.Id);
+            }
+            catch (Exception)
+            {
+                await DialogService.ShowDialog("Error occured while deleting the ride. Please try again later.", "Error", "OK");
+                return;
+            }
 
             // After the server delete, the list is cleared and reloaded from the first page.
             Data.Remove(historyItem);
@@ -249,6 +257,9 @@ namespace BeltaFen.Core.ViewModels
             }
             catch (Exception ex)
             {
+                // The page that failed is asked for again on the next load.
+                _pageNumber--;
+                await DialogService.ShowDialog("Error occured while loading your rides. Please try again later.", "Error", "OK");
             }
             finally
             {
@@ -282,12 +293,11 @@ namespace BeltaFen.Core.ViewModels
 
         public override async Task InitializeAsync(object data)
         {
-            // Each open lists from the first page again, as a delete does. Blocks the calling
-            // thread until the first page's handler returns. Because OnLoadMoreCommand is async
-            // void, the wait ends at its first await, not when loading completes.
+            // Each open lists from the first page again, as a delete does. The load runs on the
+            // calling thread without blocking it; OnLoadMoreCommand is async void.
             Data.Clear();
             _pageNumber = 0;
-            Task.Run(() => OnLoadMoreCommand()).Wait();
+            OnLoadMoreCommand();
         }
         #endregion
     }

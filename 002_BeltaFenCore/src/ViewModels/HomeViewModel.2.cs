@@ -75,6 +75,7 @@ namespace BeltaFen.Core.ViewModels
                 System.Console.WriteLine("Refresh avaialble vehicles user location hit.");
                 Thread tcheckarea = new Thread(RefreshavailableVehicles);
                 tcheckarea.IsBackground = true;
+                tcheckarea.Start();
             }
         }
 
@@ -1205,7 +1206,8 @@ namespace BeltaFen.Core.ViewModels
                 Order.PromoCode = orderRequest.PromoCode;
                 Order.FutureBookingMinutesAway = orderRequest.FutureBookingMinutesAway;
 
-                CheckForQuestion();
+                // The answers go into the request, which is what gets sent.
+                await CheckForQuestion();
 
                 // Create the order now
                 Order = await _orderService.GetOrder((await _orderService.CreateOrder(orderRequest)).OrderId);
@@ -1224,10 +1226,9 @@ namespace BeltaFen.Core.ViewModels
                         // The unpairing timer starts only for immediate rides. OnConfirmCOF stops
                         // it once the user answers the card-on-file question.
                         UnpairingTimer.Start();
-
-                        DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-
                     }
+
+                    DependencyService.Get<ILoadingPageService>().HideLoadingPage();
                 }
                 else
                 {

@@ -51,11 +51,9 @@ namespace BeltaFen.Core.ViewModels
                     Longitude = DropoffAddress.Longitude
                 };
 
-                // CalculateDistance returns kilometres or miles depending on the DistanceFormat
-                // setting; multiplying by 1000 turns kilometres into metres for the 250 check.
-                // With the miles setting the product is thousandths of a mile, so 0.3 mi becomes
-                // 300 and passes even though it is about 483 m.
-                var distance = Location.CalculateDistance(pickupLocation, dropOffLocation, distanceFormat == DistanceFormat.Km ? DistanceUnits.Kilometers : DistanceUnits.Miles) * 1000;
+                // The limit is in metres whatever the DistanceFormat setting, so the distance is
+                // taken in kilometres and multiplied by 1000.
+                var distance = Location.CalculateDistance(pickupLocation, dropOffLocation, DistanceUnits.Kilometers) * 1000;
 
                 // Both checks run even after one fails, so the user can see more than one dialog
                 // per call; IsValid only ever moves from true to false after the reset above.
@@ -198,8 +196,8 @@ namespace BeltaFen.Core.ViewModels
 
 
             // A zero latitude or longitude counts as a missing pickup, so it is replaced with the
-            // order's own pickup. This dereferences Order even when it is null.
-            if (PickupAddress.Latitude == 0.0 || PickupAddress.Longitude == 0.0)
+            // order's own pickup when the order was found.
+            if (Order != null && (PickupAddress.Latitude == 0.0 || PickupAddress.Longitude == 0.0))
             {
                 PickupAddress = Order.PickupAddress;
             }
@@ -235,8 +233,8 @@ namespace BeltaFen.Core.ViewModels
                 }
 
                 Console.WriteLine("Driver Photo URL: {0}", _orderStatusDetail.DriverInfos.DriverPhotoUrl);
-                // The photo is built only once per ride, while DriverPhoto is null. On later polls
-                // the else branch hides it even though the image is already set.
+                // The photo is built only once per ride, while DriverPhoto is null, and stays shown
+                // on later polls; it is hidden only while the driver has no photo.
                 if (_orderStatusDetail.DriverInfos.DriverPhotoUrl != null && DriverPhoto == null)
                 {
                     DriverPhoto = new UriImageSource
@@ -247,7 +245,7 @@ namespace BeltaFen.Core.ViewModels
                     };
                     ShowDriverPhoto = true;
                 }
-                else
+                else if (_orderStatusDetail.DriverInfos.DriverPhotoUrl == null)
                 {
                     ShowDriverPhoto = false;
                 }
@@ -383,12 +381,12 @@ namespace BeltaFen.Core.ViewModels
                             if (!((Order.DropOffAddress.Latitude.NearlyEqual(0) ||
                                   Order.DropOffAddress.Longitude.NearlyEqual(0))))
                             {
-                                // The distance is always computed in kilometres even when the unit
-                                // label below says miles.
+                                // The distance is computed in the unit the label below names.
                                 distance = _locationService.CalculateDistance
                                     (
                                     new Location(_orderStatusDetail.VehicleLatitude.Value, _orderStatusDetail.VehicleLongitude.Value),
-                                    new Location(Order.DropOffAddress.Latitude, Order.DropOffAddress.Longitude), DistanceUnits.Kilometers
+                                    new Location(Order.DropOffAddress.Latitude, Order.DropOffAddress.Longitude),
+                                    _distanceUnits == DistanceFormat.Km ? DistanceUnits.Kilometers : DistanceUnits.Miles
                                     );
 
                                 VisibleRegionChangedEvent?.Invoke(this,
@@ -446,7 +444,7 @@ namespace BeltaFen.Core.ViewModels
                     else if (OrderStatus != null && OrderStatus.ToLower() == "wossched")
                     {
                         // The notification is built from Order before the reset. This throws if
-                        // the order or its drop-off is null.
+                        // the order is null.
                         CreateScheduledNotification(Order);
                         ResetOrderInfo();
                         MessagingCenter.Send(this, "RideScheduled", 1);
@@ -565,7 +563,7 @@ namespace BeltaFen.Core.ViewModels
             string pickupLocation = order.PickupAddress.AddressLine;
             string  pickUpDate = order.PickupDate.ToShortDateString();
             string pickupTIme = order.PickupDate.ToShortTimeString();
-            string destination = order.DropOffAddress.AddressLine;
+            string destination = order.DropOffAddress?.AddressLine;
             string title = "You have scheduled a ride";
             string message = "A ride has been scheduled to pick you up from " + pickupLocation + "\nYour driver will arrive at " + pickupTIme + " on " + pickUpDate + " \nAnd will be dropping you off at "+ destination;
 

@@ -75,11 +75,12 @@ namespace BeltaFen.Core.ViewModels
 		        }
 
 		        // Judopay always needs a CVV for card on file, whatever AskForCVVAtBooking says.
-		        // If the prompt is cancelled, whatever ShowPrompt returns is still sent as the
-		        // CVV.
+		        // Cancelling the prompt cancels the booking.
 		        if (useCardOnFile && (_paymentSettings.AskForCVVAtBooking || _paymentSettings.PaymentMode == PaymentMethod.Judopay))
 		        {
 			        cvv = await UserDialogs.ShowPrompt($"Please provide the CVV for the following credit card ending with: {userSettings.DefaultCreditCard.Last4Digits}", "Credit Card Validation", AppResources.OkButtonText, AppResources.Cancel, InputType.Number);
+			        if (cvv == null)
+				        return;
 		        }
 
 		        if (useCardOnFile && _paymentSettings.PaymentMode == PaymentMethod.Judopay && userSettings.DefaultCreditCard.ZipCode.IsNullOrEmpty())
@@ -271,6 +272,9 @@ namespace BeltaFen.Core.ViewModels
 	        }
 	        catch (ResponseStatusException)
 	        {
+		        // A refused payment settings or validation call resets the order and says so.
+		        ResetOrderInfo();
+		        await UserDialogs.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 	        }
 	        catch (Exception e)
 	        {

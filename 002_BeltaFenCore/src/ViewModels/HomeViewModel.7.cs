@@ -493,37 +493,45 @@ namespace BeltaFen.Core.ViewModels
             }
 
             _loadVehiclesTimerActive = true;
-            refreshavailableVehiclesThread = new Thread(RefreshavailableVehicles) { IsBackground = true };
+            refreshavailableVehiclesThread = new Thread(KeepAvailableVehiclesUpToDate) { IsBackground = true };
             refreshavailableVehiclesThread.Start();
         }
 
         /// <summary>
-        /// Every 10 seconds, reads the vehicles available around the pickup (or the user) and
-        /// updates the closest vehicle's time. Interrupting the thread ends the loop.
+        /// Reads the vehicles available around the pickup (or the user) and updates the closest
+        /// vehicle's time.
         /// </summary>
         void RefreshavailableVehicles()
         {
             try
             {
+                var location = PickupAddress != null && PickupAddress.HasLatLng
+                    ? new Location(PickupAddress.Latitude, PickupAddress.Longitude)
+                    : UserLocation;
+
+                if (location != null)
+                {
+                    _availableVehicles = _vehicleDataService.GetAvailableVehiclesForLocation(location.Latitude, location.Longitude, SelectedVehicle?.ReferenceDataVehicleId).Result;
+                    UpdateNaiveETA();
+                }
+            }
+            catch (Exception ex) when (!(ex is ThreadInterruptedException))
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the available vehicles every 10 seconds. Interrupting the thread ends the
+        /// loop.
+        /// </summary>
+        void KeepAvailableVehiclesUpToDate()
+        {
+            try
+            {
                 while (_loadVehiclesTimerActive)
                 {
-                    try
-                    {
-                        var location = PickupAddress != null && PickupAddress.HasLatLng
-                            ? new Location(PickupAddress.Latitude, PickupAddress.Longitude)
-                            : UserLocation;
-
-                        if (location != null)
-                        {
-                            _availableVehicles = _vehicleDataService.GetAvailableVehiclesForLocation(location.Latitude, location.Longitude, SelectedVehicle?.ReferenceDataVehicleId).Result;
-                            UpdateNaiveETA();
-                        }
-                    }
-                    catch (Exception ex) when (!(ex is ThreadInterruptedException))
-                    {
-                        Console.WriteLine(ex.Message);
-                    }
-
+                    RefreshavailableVehicles();
                     Thread.Sleep(TimeSpan.FromSeconds(10));
                 }
             }

@@ -180,10 +180,8 @@ namespace BeltaFen.Core.ViewModels
                                 // A stored old token that differs from the new one is replaced on
                                 // the server. Otherwise a new token is registered on its own. With
                                 // no new token nothing is sent.
-                                if (!string.IsNullOrEmpty(pushDeviceToken) && newpushDeviceToken != pushDeviceToken)
+                                if (!string.IsNullOrEmpty(pushDeviceToken) && !string.IsNullOrEmpty(newpushDeviceToken) && newpushDeviceToken != pushDeviceToken)
                                 {
-                                    // When both tokens are set and differ, this branch is taken
-                                    // even if the new token is empty.
                                     await _userSettingsDataService.ReplaceForPushNotification(newpushDeviceToken, pushDeviceToken,
                                     DeviceInfo.Platform == DevicePlatform.iOS ? PushNotificationServicePlatform.Apple : PushNotificationServicePlatform.Android);
                                 }
@@ -247,7 +245,7 @@ namespace BeltaFen.Core.ViewModels
                                 else if (await _systemSettingsDataService.GetSettingValueAsync<bool>("EmailConfirmationEnabled"))
                                     await _dialogService.ShowDialog("Your account is not confirmed. Please check your email for an activation link and then try again.", "Error logging you in", "OK");
                                 else
-                                    await _dialogService.ShowDialog("Your account is not confirmed. Please contact us @ " + _systemSettingsDataService.GetSettingValueAsync<string>("DefaultPhoneNumberDisplay").Result + "", "Error logging you in", "OK");
+                                    await _dialogService.ShowDialog("Your account is not confirmed. Please contact us @ " + (await _systemSettingsDataService.GetSettingValueAsync<string>("DefaultPhoneNumberDisplay")) + "", "Error logging you in", "OK");
                             }
                             else if (authenticationResult.InvalidUserNamePassword)
                             {

@@ -226,12 +226,12 @@ namespace BeltaFen.Core.ViewModels
                         string appName = await _systemSettingsDataService.GetSettingValueAsync<string>("BeltaFen.ApplicationName");
 
                         DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                        // Server error body is expected to carry ResponseStatus.ErrorCode; a body
-                        // without it leaves errors or ResponseStatus null.
-                        var errors = JsonConvert.DeserializeObject<ErrorResponse>(ex.Content);
+                        // The exception has read ResponseStatus from the error body; a body without
+                        // it, or without an ErrorCode, leaves the generic message.
+                        var errors = ex.ResponseStatus;
 
                         var message = "An error occurred.";
-                        switch (errors.ResponseStatus.ErrorCode)
+                        switch (errors?.ErrorCode)
                         {
                             case "CreateAccount_EmailAgeScoreTooHigh":
                                 message = AppResources.CreateAccount_EmailAgeScoreTooHigh;
@@ -249,9 +249,9 @@ namespace BeltaFen.Core.ViewModels
                         }
                         // The phone-format error comes back as the full message text in ErrorCode,
                         // so it is shown verbatim.
-                        if (errors.ResponseStatus.ErrorCode.Contains("The phone number is invalid. It must have format "))
+                        if (errors?.ErrorCode?.Contains("The phone number is invalid. It must have format ") == true)
                         {
-                            message = errors.ResponseStatus.ErrorCode;
+                            message = errors.ErrorCode;
                         }
 
                         // Messages may contain {0} for the application name and {1} for the

@@ -161,8 +161,16 @@ namespace BeltaFen.Core.ViewModels
                 catch (ResponseStatusException ex)
                 {
                     DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                    var errors = JsonConvert.DeserializeObject<ResponseStatus>(ex.Content);
-                    await DialogService.ShowDialog(errors.ErrorCode, "Cancel Order Error", "OK");
+                    // A body that is empty or not the expected JSON gives no error code.
+                    ResponseStatus errors = null;
+                    try
+                    {
+                        errors = JsonConvert.DeserializeObject<ResponseStatus>(ex.Content);
+                    }
+                    catch (JsonException)
+                    {
+                    }
+                    await DialogService.ShowDialog(errors?.ErrorCode, "Cancel Order Error", "OK");
                 }
                 finally
                 {

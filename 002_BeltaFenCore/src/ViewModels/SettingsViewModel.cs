@@ -136,9 +136,9 @@ namespace BeltaFen.Core.ViewModels
             await _systemSettingsDataService.GetServerSettingsAsync();
             var vehicleTypes = await _vehicleDataService.GetVehicleTypesAsync();
             List<Address> addresses = await _addressService.GetFavoriteAddresses();
-            // The preferred vehicle may be missing from the list, in which case this is null and
-            // building the vehicle item below throws, which the catch block swallows.
-            var userPrefVehicle = vehicleTypes.Where(vt => vt.ReferenceDataVehicleId == userSettings.Settings.VehicleTypeId).FirstOrDefault();
+            // The preferred vehicle may be missing from the list; the vehicle item then shows no
+            // name and the default passenger range.
+            var userPrefVehicle = vehicleTypes.Where(vt => vt.ReferenceDataVehicleId == userSettings.Settings.VehicleTypeId).FirstOrDefault() ?? new VehicleType();
             var defaultTipPercent = await _systemSettingsDataService.GetSettingValueAsync<int>("DefaultTipPercentage");
             var vehicles = refData.VehiclesList;
             var chargeTypes = new List<SystemSetting>();
@@ -206,9 +206,10 @@ namespace BeltaFen.Core.ViewModels
                                                     new SettingsItem { SettingName = "Phone",
                               Icon = "mobile-alt",
                               SettingDisplayType = SettingDisplayType.Standard,
-                               Text =string.Format(
+                               // A phone that is not all digits is shown as stored.
+                               Text = double.TryParse(userSettings.Phone, out var phone) ? string.Format(
         "{0:(###) ###-####}",
-        double.Parse(userSettings.Phone)),
+        phone) : userSettings.Phone,
                               Detail = "",
                               Required = true,
                               ViewModelToLoad = typeof(EditSettingViewModel),
@@ -468,23 +469,28 @@ KeyBoard = Keyboard.Text,
         /// <summary>
         /// Shows the loading page while the user settings, the favourite addresses, the settings
         /// list and the subscriptions run together. If any of these tasks fails, the await throws
-        /// and the loading page is not hidden.
+        /// after the loading page is hidden.
         /// </summary>
         public override async Task InitializeAsync(object data)
         {
             DependencyService.Get<ILoadingPageService>().InitLoadingPage(new LoadingPage());
             DependencyService.Get<ILoadingPageService>().ShowLoadingPage();
-            await Task.WhenAll(
-                new Task[]
-                {
-                    _userSettingsDataService.GetUserSettingsAsync(),
-                    _addressService.GetFavoriteAddresses(),
-                    LoadSettings(),
-                   
-                    InitializeMessenger()
-                });
-          DependencyService.Get<ILoadingPageService>().HideLoadingPage();
+            try
+            {
+                await Task.WhenAll(
+                    new Task[]
+                    {
+                        _userSettingsDataService.GetUserSettingsAsync(),
+                        _addressService.GetFavoriteAddresses(),
+                        LoadSettings(),
 
+                        InitializeMessenger()
+                    });
+            }
+            finally
+            {
+                DependencyService.Get<ILoadingPageService>().HideLoadingPage();
+            }
         }
     }
 }

@@ -331,12 +331,14 @@ namespace BeltaFen.Core.Views
         private void LocateTimerElapsed(object sender, ElapsedEventArgs e)
         {
             // While a finger is still down, the locate check keeps rescheduling itself in 200 ms
-            // steps, so the pickup address is only looked up after the touch ends.
+            // steps, so the pickup address is only looked up after the touch ends. The timer
+            // fires on a pool thread; the locate reads the map and the view, so it runs on the
+            // main thread.
             if(_userTouch){
                 ResetLocateTimer();
                 return;
             }
-            Locate();
+            Device.BeginInvokeOnMainThread(Locate);
         }
 
         private void Map_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -514,8 +516,8 @@ namespace BeltaFen.Core.Views
             animation.Add(0.5, 1, drawerAnimation);
             animation.Add(0.5, 1, new Animation((v) => AddressCancelButton.Opacity = v, 1, 0));
 
-            // The skip button is restored only when the "DestinationIsRequired" setting is true.
-            if (_systemSettingsDataService.GetSettingValue<bool>("DestinationIsRequired"))
+            // The skip button is restored only when the "DestinationIsRequired" setting is false.
+            if (!_systemSettingsDataService.GetSettingValue<bool>("DestinationIsRequired"))
             {
                 AddressSkipButton.IsVisible = true;
                 animation.Add(0.5, 1, new Animation((v) => AddressSkipButton.Opacity = v,0, 1));

@@ -55,7 +55,7 @@ namespace BeltaFen.Core.Views
                     {
                         AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, layoutProp));
 
-                        if (direction > 1)
+                        if (direction > 0)
                         {
                             DestinationSearchResults.IsVisible = (layoutProp > 0.75d);
                             // This maps 0.75 to 1.0 onto opacity 0 to 1. For example, 0.85 gives
@@ -189,8 +189,8 @@ namespace BeltaFen.Core.Views
                                     AddressCancelButton.IsVisible = false;
 
                                     // The skip button is shown here only when the
-                                    // DestinationIsRequired setting is true.
-                                    if (_systemSettingsDataService.GetSettingValue<bool>(SettingsKey.DestinationIsRequired.ToString()))
+                                    // DestinationIsRequired setting is false.
+                                    if (!_systemSettingsDataService.GetSettingValue<bool>(SettingsKey.DestinationIsRequired.ToString()))
                                     {
                                         AddressSkipButton.IsVisible = true;
                                         AddressSkipButton.Opacity = 1d;

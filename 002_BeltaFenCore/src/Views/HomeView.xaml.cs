@@ -42,27 +42,24 @@ namespace BeltaFen.Core.Views
             {
                 //The pinch has begun.
                 case GestureStatus.Started:
-                    // StartScale holds the latitude span at pinch start; the Running step
-                    // multiplies the pinch delta by it.
+                    // StartScale holds the latitude span at pinch start; the Running step zooms
+                    // from it.
                     StartScale = map.VisibleRegion.LatitudeDegrees;
                     AnchorX = map.VisibleRegion.LatitudeDegrees;
                     AnchorY = map.VisibleRegion.LongitudeDegrees;
                     break;
                 //The user is changing the pinch.
                 case GestureStatus.Running:
-                    // The new span size comes from the pinch delta scaled by the span at pinch
-                    // start, then is treated as a zoom level. At zoom 10 a span is 360 / 2^10,
-                    // about 0.35 degrees.
-                    double zoom = Scale + (e.Scale - 1) * StartScale;
-                    // Scale is reused as both the zoom input and the resulting span in degrees, so
-                    // each Running event feeds the previous span back into the next zoom
-                    // calculation.
-                    Scale = 360 / Math.Pow(2, zoom);
+                    // The span at pinch start, as a zoom level, moves by the pinch delta; the new
+                    // span comes from that level. At zoom 10 a span is 360 / 2^10, about 0.35
+                    // degrees. The page itself is never scaled.
+                    double zoom = Math.Log(360 / StartScale, 2) + (e.Scale - 1);
+                    double span = 360 / Math.Pow(2, zoom);
                     Device.BeginInvokeOnMainThread(() =>
                     {
                        // The map is always re-centred on the pickup address rather than the pinch
                        // point, so the pickup pin stays in the middle while zooming.
-                       map.MoveToRegion(new MapSpan(new Position(ViewModel.PickupAddress.Latitude, ViewModel.PickupAddress.Longitude), Scale, Scale));
+                       map.MoveToRegion(new MapSpan(new Position(ViewModel.PickupAddress.Latitude, ViewModel.PickupAddress.Longitude), span, span));
                     });
                     break;
 

@@ -58,7 +58,7 @@ namespace BeltaFen.Core.Services.Data
               {
 				// Icons are recomputed even on a cache hit because home and work assignments can
 				// change without the favourites list changing.
-				SetFavoriteAddressIcons(addresses);
+				await SetFavoriteAddressIcons(addresses);
 				return addresses;
 			}
 
@@ -69,7 +69,7 @@ namespace BeltaFen.Core.Services.Data
 			var favAddresses = await _genericRepository.GetAsync<List<Address>>(baseUrl.ToString(), _settingsService.SessionIdSetting);
 			if ( favAddresses != null )
 			{
-				SetFavoriteAddressIcons(favAddresses);
+				await SetFavoriteAddressIcons(favAddresses);
 			}
 
 			// A null server result is cached too. GetFromCache then returns null, which counts as
@@ -80,11 +80,11 @@ namespace BeltaFen.Core.Services.Data
 		}
 
 		/// <summary>
-		/// async void: the caller does not wait, so icons may be set after the list is returned,
-		/// and an exception here is not seen by the caller. The Id is compared against home first,
-		/// so an address that is both home and work gets "home".
+		/// Awaited by the caller, so the list is returned with its icons set and a failure reaches
+		/// the caller. The Id is compared against home first, so an address that is both home and
+		/// work gets "home".
 		/// </summary>
-		async void SetFavoriteAddressIcons(List<Address> addresses)
+		async Task SetFavoriteAddressIcons(List<Address> addresses)
 		{
 			var userSettings = await _userSettingsDataService.GetUserSettingsAsync();
 			foreach (var address in addresses)

@@ -50,9 +50,9 @@ namespace BeltaFen.Core.Services.Data
 
             // Add the query string 
             const int serviceType = 0; 
-            // Coordinates are interpolated with the current culture's number format. The date uses
-            // a 12-hour clock with an AM/PM marker, for example "3/05/2024 02:30:00 PM".
-            ub.Query = $"format=json&PickupLatitude={originLat}&PickupLongitude={originLng}&DropoffLatitude={destinationLat}&DropoffLongitude={destinationLng}&PickupZipCode={pickupPostalCode}&DropoffZipCode={dropoffPostalCode}&AccountNumber={accountNumber ?? ""}&CustomerNumber={0}&TripDurationInSeconds={tripDuration.Value}&vehicleType={vehicleTypeId}&serviceType={serviceType}&pickupDateTime={pickupDate:M/dd/yyyy hh:mm:ss tt}";
+            // Coordinates and the date are written in the invariant culture, whatever the phone's.
+            // The date uses a 12-hour clock with an AM/PM marker, for example "3/05/2024 02:30:00 PM".
+            ub.Query = FormattableString.Invariant($"format=json&PickupLatitude={originLat}&PickupLongitude={originLng}&DropoffLatitude={destinationLat}&DropoffLongitude={destinationLng}&PickupZipCode={pickupPostalCode}&DropoffZipCode={dropoffPostalCode}&AccountNumber={accountNumber ?? ""}&CustomerNumber={customerNumber}&TripDurationInSeconds={tripDuration.Value}&vehicleType={vehicleTypeId}&serviceType={serviceType}&pickupDateTime={pickupDate:M/dd/yyyy hh:mm:ss tt}");
 
             // Always use fetch because the fare estimates are volatile and cannot be cached
             return await _genericRepository.GetAsync<DirectionInfo>(ub.ToString(), _settingsService.SessionIdSetting);
@@ -124,7 +124,7 @@ namespace BeltaFen.Core.Services.Data
             if (estimate != null)
                 estimate.ValidationResult = validationResult;
 
-            return new DirectionInfo { ValidationResult = validationResult };
+            return estimate ?? new DirectionInfo { ValidationResult = validationResult };
         }
 
         /// <summary>

@@ -109,14 +109,14 @@ namespace BeltaFen.Core.Services.Data
         /// <summary>
         /// Takes the first status whose airport code matches, comparing with SoftEqual. A pickup
         /// reads the arrival terminal and a drop-off reads the departure terminal. Returns null
-        /// when nothing matches.
+        /// when nothing matches or the status has no terminal data.
         /// </summary>
         string GetTerminal(IEnumerable<FlightStatus> flightStatuses, bool isPickup, string airportId)
         {
             if (isPickup)
-                return flightStatuses.Where(fs => fs.arrivalAirportFsCode.SoftEqual(airportId)).Select(fs => fs.airportResources.arrivalTerminal).FirstOrDefault();
+                return flightStatuses.Where(fs => fs.arrivalAirportFsCode.SoftEqual(airportId)).Select(fs => fs.airportResources?.arrivalTerminal).FirstOrDefault();
 
-            return flightStatuses.Where(fs => fs.departureAirportFsCode.SoftEqual(airportId)).Select(fs => fs.airportResources.departureTerminal).FirstOrDefault();
+            return flightStatuses.Where(fs => fs.departureAirportFsCode.SoftEqual(airportId)).Select(fs => fs.airportResources?.departureTerminal).FirstOrDefault();
         }
     }
 }

@@ -48,10 +48,11 @@ namespace BeltaFen.Core.Services.Data
             // empty result set instead.
             if (addressString.Trim().Length > 3)
             {
+                // The text is escaped so characters such as & or # stay part of the search.
                 var url = string.Format(URI, 
                     ApiKey, 
-                    addressString, 
-                    $"{lat},{lng}", 
+                    Uri.EscapeDataString(addressString), 
+                    FormattableString.Invariant($"{lat},{lng}"), 
                     range, 
                     maxResults);
 
@@ -139,7 +140,7 @@ namespace BeltaFen.Core.Services.Data
                 address.StreetNumber = place.Location.Address.House;
                 address.Street = place.Location.Address.Street;
                 address.City = place.Location.Address.City;
-                address.State = place.Location.Address.StateCode.IsNullOrEmpty() ? place.Location.Address.State : place.Location.Address.State ;
+                address.State = place.Location.Address.StateCode.IsNullOrEmpty() ? place.Location.Address.State : place.Location.Address.StateCode;
                 address.ZipCode = place.Location.Address.PostalCode;
                 address.Icon = "map";
             }

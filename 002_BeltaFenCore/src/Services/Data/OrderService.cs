@@ -98,7 +98,7 @@ namespace BeltaFen.Core.Services.Data
         public async Task<bool> CallDriver(Guid orderId)
         {
             var url = new UriBuilder(ApiConstants.BaseApiUrl);
-            url.Path = $"/SyvoRio/api/account/orders/{ orderId.ToString() }/pairing/tip";
+            url.Path = $"/SyvoRio/api/account/orders/{ orderId.ToString() }/calldriver";
 
             return await _genericRepository.GetAsync<bool>(url.ToString(), _settingsService.SessionIdSetting);
         }

@@ -31,8 +31,8 @@ namespace BeltaFen.Core.Services.Data
 
         public async Task<List<RatingTypesResponse>> GetVehicleTypes(string language)
         {
-            // The cache key does not include the language.
-            var cachedResult = await GetFromCache<List<RatingTypesResponse>>("RatingTypes");
+            // Each language is cached under its own key.
+            var cachedResult = await GetFromCache<List<RatingTypesResponse>>($"RatingTypes/{language}");
             if (cachedResult != null)
                 return cachedResult;
 
@@ -45,7 +45,7 @@ namespace BeltaFen.Core.Services.Data
                 outcallUrl.ToString(), _settingsService.SessionIdSetting);
 
             // Cache the response for 5 minutes
-            Cache.InsertObject("RatingTypes", result, DateTimeOffset.Now.AddMinutes(5));
+            Cache.InsertObject($"RatingTypes/{language}", result, DateTimeOffset.Now.AddMinutes(5));
 
             // Unlike promotions, a null response is returned as null.
             return result;

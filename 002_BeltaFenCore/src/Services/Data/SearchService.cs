@@ -86,8 +86,9 @@ namespace BeltaFen.Core.Services.Data
                 // The user must be typing an address so listen for location results
                 else
                 {
-                    // Each Search that takes this branch adds another subscription and none is
-                    // removed, so one update can raise UpdatedFindLocationResults several times.
+                    // The handler is removed before it is added, so repeated searches keep one
+                    // subscription and each update raises UpdatedFindLocationResults once.
+                    Xamarin.Forms.DependencyService.Get<IFindLocations>().UpdatedResults -= FindLocations_UpdatedResults;
                     Xamarin.Forms.DependencyService.Get<IFindLocations>().UpdatedResults += FindLocations_UpdatedResults;
                 }
 
@@ -100,12 +101,11 @@ namespace BeltaFen.Core.Services.Data
         }
 
         /// <summary>
-        /// Always raises UpdatedFindLocationResults with a new empty collection; the addresses in e
-        /// are not passed on.
+        /// Passes the addresses found on to UpdatedFindLocationResults.
         /// </summary>
         private void FindLocations_UpdatedResults(object sender, AddressSearchEventArgs e)
         {
-            var tempAddress = new ObservableCollection<Address>();
+            var tempAddress = e.SearchResults.ToObservableCollection();
 
             if (UpdatedFindLocationResults != null)
                 UpdatedFindLocationResults(this, tempAddress);

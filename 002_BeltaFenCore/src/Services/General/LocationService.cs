@@ -149,18 +149,20 @@ namespace BeltaFen.Core.Services.General
         }
 
         /// <summary>
-        /// Distance over the earth's surface in the given units, kilometres by default; neither
-        /// location may be null.
+        /// Distance over the earth's surface in the given units, kilometres by default. A missing
+        /// location, such as the user's when no fix is available, is infinitely far.
         /// </summary>
         public double CalculateDistance(Xamarin.Essentials.Location startingLocation, Xamarin.Essentials.Location endingLocation, Xamarin.Essentials.DistanceUnits units = Xamarin.Essentials.DistanceUnits.Kilometers)
         {
+            if (startingLocation == null || endingLocation == null)
+                return double.PositiveInfinity;
+
             return Xamarin.Essentials.Location.CalculateDistance(startingLocation, endingLocation, units);
 
         }
 
         /// <summary>
-        /// If no fix is available, userLocation is null and is passed straight to
-        /// CalculateDistance.
+        /// If no fix is available, userLocation is null and the distance is infinite.
         /// </summary>
         public async Task<double> CalculateDistanceFromUserAsync(Xamarin.Essentials.Location location, Xamarin.Essentials.DistanceUnits units = Xamarin.Essentials.DistanceUnits.Kilometers)
         {
@@ -168,13 +170,9 @@ namespace BeltaFen.Core.Services.General
             return CalculateDistance(userLocation, location, units);
         }
 
-        /// <summary>
-        /// Despite the Async name this blocks on .Result, so it completes synchronously and holds
-        /// the calling thread while the location is fetched.
-        /// </summary>
         public async Task<double> CalculateDistanceToUserAsync(Xamarin.Essentials.Location location, Xamarin.Essentials.DistanceUnits units = Xamarin.Essentials.DistanceUnits.Kilometers)
         {
-            return CalculateDistance(location, GetUserCurrentLocation().Result, units);
+            return CalculateDistance(location, await GetUserCurrentLocation(), units);
         }
 
         /// <summary>
@@ -190,12 +188,12 @@ namespace BeltaFen.Core.Services.General
         }
 
         /// <summary>
-        /// Blocks on .Result without Task.Run; calling this from the UI thread can stall while the
-        /// location request completes.
+        /// As CalculateDistanceFromUser, the location is fetched through Task.Run, so its
+        /// continuations do not need the thread that waits here.
         /// </summary>
         public double CalculateDistanceToUser(Xamarin.Essentials.Location location, Xamarin.Essentials.DistanceUnits units = Xamarin.Essentials.DistanceUnits.Kilometers)
         {
-            return CalculateDistance(location, GetUserCurrentLocation().Result, units);
+            return CalculateDistance(location, Task.Run(() => GetUserCurrentLocation()).Result, units);
         }
 
         /// <summary>
