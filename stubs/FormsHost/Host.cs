@@ -1,12 +1,14 @@
 // Stand-in for what a phone's Xamarin.Forms platform (Forms.Init on Android) gives the shared code:
 // platform services with RuntimePlatform "Android", system resources, a main thread with its queue
-// and timers, named font sizes and animations that finish at once. It renders nothing; it prints
+// and timers, named font sizes, animations that finish at once and the app's file store. It renders nothing; it prints
 // each page that becomes the current page, so a run can be followed.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -239,7 +241,26 @@ namespace FormsHost
 
 		public System.Threading.Tasks.Task<System.IO.Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
 
-		public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+		public IIsolatedStorageFile GetUserStoreForApplication() => new UserStore();
+	}
+
+	/// <summary>The app's own file store (where Forms caches downloaded images): a folder in BELTAFEN_DATA.</summary>
+	class UserStore : IIsolatedStorageFile
+	{
+		static string Full(string path) => Path.Combine(Environment.GetEnvironmentVariable("BELTAFEN_DATA")
+			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BeltaFen"), "UserStore", path);
+
+		public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+		public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+		public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+		public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+		public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.None);
+
+		public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
 	}
 
 	class SystemResources : ISystemResourcesProvider

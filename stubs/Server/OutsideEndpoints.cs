@@ -62,7 +62,8 @@ namespace BeltaFen.Server
                     departureDate = new { dateLocal = LocalTime(date, f.DepartureTime) },
                     arrivalDate = new { dateLocal = LocalTime(date, f.ArrivalTime) },
                     status = "S",
-                    airportResources = new { departureTerminal = f.DepartureTerminal, arrivalTerminal = f.ArrivalTerminal },
+                    // A flight without terminal data has no airport resources block.
+                    airportResources = f.DepartureTerminal == null && f.ArrivalTerminal == null ? null : new { departureTerminal = f.DepartureTerminal, arrivalTerminal = f.ArrivalTerminal },
                 });
                 return Json(new { FlightStatuses = statuses.ToList() });
             });

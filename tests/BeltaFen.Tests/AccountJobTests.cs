@@ -134,6 +134,11 @@ namespace BeltaFen.Tests
 			Assert.Equal("No show", Text(cells[11], "orderStatus"));
 			Assert.Equal("N/A", Text(cells[11], "fareAmount"));
 
+			// A ride the server no longer holds can't be deleted, and the app says so.
+			app.Server.Store.Orders.RemoveAll(o => o.Id == rides[9]);
+			ButtonIn(cells[1], "Delete").SendClicked();
+			Assert.True(app.RunUntil(() => app.Said("Error occured while deleting the ride")));
+
 			ButtonIn(cells[0], "Delete").SendClicked();
 			Assert.True(app.RunUntil(() => history.Data.Count == 10 && history.Data.All(o => o.Id != rides[10])));
 			Assert.DoesNotContain(app.Server.Store.Orders, o => o.Id == rides[10]);
@@ -259,6 +264,21 @@ namespace BeltaFen.Tests
 		}
 
 		[Fact]
+		public void SettingsShowAPhoneStoredWithSpacesAndAVehicleTypeNoLongerOffered()
+		{
+			using var app = new AppDriver().Start();
+			var account = app.CreateAccount();
+			account.Phone = "514 555 0100";
+			account.Settings.VehicleTypeId = 99;
+			app.SignIn();
+			app.OpenFromMenu(MenuItemType.Settings);
+			app.WaitFor<SettingsView>();
+
+			Assert.True(app.RunUntil(() => Row(app, "Phone")?.Text == "514 555 0100"));
+			Assert.Equal(" Passengers: 1", Row(app, "VehicleTypeId").Text);
+		}
+
+		[Fact]
 		public void PasswordChangeWithTheCurrentPasswordSignsOutAndTheNewOneSignsIn()
 		{
 			using var app = new AppDriver().Start();
@@ -269,6 +289,12 @@ namespace BeltaFen.Tests
 			var edit = EditSetting(app, "Change Password");
 			edit.OldPassword.Value = "Secret123";
 			edit.Password.Value = "Better456";
+			// A confirmation that differs from the new password is refused on the page.
+			edit.ConfirmPassword.Value = "Better465";
+			edit.SaveCommand.Execute(null);
+			app.Idle();
+			Assert.Equal(new[] { "Passwords must match." }, edit.ConfirmPassword.Errors);
+			Assert.Equal("Secret123", account.Password);
 			edit.ConfirmPassword.Value = "Better456";
 			edit.SaveCommand.Execute(null);
 
@@ -457,9 +483,18 @@ namespace BeltaFen.Tests
 			var edit = app.ViewModel<EditAddressViewModel>();
 			Assert.True(app.RunUntil(() => edit.AddressType == (int)AddressTypes.Work));
 			edit.FriendlyName.Value = "Arena";
+			// A place picked from the search moves this address; it adds no other. (The page has
+			// searched its own address first.)
+			Assert.True(app.RunUntil(() => edit.Addresses.Any()));
+			AppDriver.Within<Entry>(app.Page).ElementAt(1).Text = "Atwater";
+			Assert.True(app.RunUntil(() => edit.Addresses.Any(a => a.FriendlyName == "Atwater Market")));
+			AppDriver.Within<ListView>(app.Page).Single().SelectedItem = edit.Addresses.Single(a => a.FriendlyName == "Atwater Market");
+			Assert.True(app.RunUntil(() => !edit.IsBusy && edit.FullAddress.IsValid));
 			// The list reloads from the server (the edit changed the row's own address at once).
 			SaveAddress(app, settings, _ => list.Addresses.Any(a => a.FriendlyName == "Arena" && a != office));
+			Assert.Equal(2, account.Addresses.Count);
 			Assert.Equal("Arena", account.Addresses.Single(a => a.Guid("Id") == office.Id).Str("FriendlyName"));
+			Assert.Equal("Atwater Market", account.Addresses.Single(a => a.Guid("Id") == office.Id).Str("FullAddress"));
 
 			var delete = listView.TemplatedItems.First(c => ((Address)c.BindingContext).Id == home.Id).ContextActions.Single();
 			((IMenuItemController)delete).Activate();

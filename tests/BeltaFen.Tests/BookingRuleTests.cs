@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using BeltaFen.Core.Bootstrap;
 using BeltaFen.Core.LocalIzation;
+using BeltaFen.Core.Models;
+using BeltaFen.Core.Models.FlightStats;
 using BeltaFen.Core.ViewModels;
 using Xamarin.Forms;
 using Xunit;
@@ -99,6 +101,27 @@ namespace BeltaFen.Tests
 			Assert.True(order.Request.ContainsKey("PickupDate"));
 			Assert.Null(order.Request["PickupDate"]);
 			Assert.False(order.IsScheduled);
+		}
+
+		[Fact]
+		public void AFlightWithoutTerminalDataIsBookedWithTheTerminalUnknown()
+		{
+			_app.CreateAccount();
+			_app.SignIn();
+			var flight = _app.Server.Store.Seed.Flights.Single(f => f.FlightNumber == "870");
+			flight.ArrivalTerminal = flight.DepartureTerminal = null;
+			var airport = AppContainer.Resolve<AirportInfoViewModel>();
+			airport.InitializeAsync(new PointOfInterest { Order = new CreateOrderRequest(), LocationBasedBookingCode = "YUL", FullAddress = "Montreal International Airport" });
+			airport.Airline = new Airline { fs = "AC", Name = "Air Canada" };
+			airport.FlightNumber = "870";
+			string notes = null;
+			MessagingCenter.Subscribe<AirportInfoViewModel, string>(this, "AirlineOrderNotes", (sender, text) => notes = text);
+
+			airport.BookCommand.Execute(null);
+
+			Assert.True(_app.RunUntil(() => notes != null));
+			Assert.EndsWith("N/A", notes);
+			MessagingCenter.Unsubscribe<AirportInfoViewModel, string>(this, "AirlineOrderNotes");
 		}
 	}
 }

@@ -85,11 +85,25 @@ namespace BeltaFen.Tests
 			Assert.Contains("Atwater Market", offered);
 			Assert.Contains("Montreal International Airport", offered);
 
+			// Leaving the destination search puts Skip back, as the company needs no destination.
+			var skip = app.Page.FindByName<Button>("AddressSkipButton");
+			((IElementController)app.Page.FindByName<StackLayout>("Destination").Children.OfType<SearchBar>().Single()).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+			Assert.False(skip.IsVisible);
+			((IButtonController)app.Page.FindByName<Button>("AddressCancelButton")).SendClicked();
+			Assert.True(skip.IsVisible);
+
 			home.PickupAddressText = "Basilica";
 			home.PickupSearchCommand.Execute(null);
 			Assert.True(app.RunUntil(() => home.PickupAddressSearchResults.Any(a => a.FriendlyName == "Notre-Dame Basilica")));
 			home.SelectedPickupAddressCommand.Execute(new SelectedItemChangedEventArgs(home.PickupAddressSearchResults.First(), 0));
 			Assert.True(app.RunUntil(() => home.PickupAddress.FriendlyName == "Notre-Dame Basilica"));
+
+			// Text with an ampersand is searched as typed.
+			app.Server.Store.Seed.Places.Add(new Place { Id = "olimpico", Name = "Cafe Olimpico & Co", StreetNumber = "124", Street = "Rue Saint-Viateur O", City = "Montreal", StateCode = "QC", PostalCode = "H2T 2L1", Latitude = 45.5235, Longitude = -73.6001 });
+			home.DropoffAddressText = "Co & Olimpico";
+			home.DropoffSearchCommand.Execute(null);
+			Assert.True(app.RunUntil(() => home.DropoffAddressSearchResults.Any(a => a.FriendlyName == "Cafe Olimpico & Co")));
+			Assert.Single(home.DropoffAddressSearchResults);
 
 			home.DropoffAddressText = "Market";
 			home.DropoffSearchCommand.Execute(null);
@@ -249,7 +263,10 @@ namespace BeltaFen.Tests
 		[Fact]
 		public void RideBookedWithAPromoCodeIsPaidWithTheCardOnFile()
 		{
-			using var app = new AppDriver().Start();
+			using var app = new AppDriver();
+			// The company asks for the card's CVV at booking.
+			app.Server.Store.Seed.PaymentSettings["AskForCVVAtBooking"] = true;
+			app.Start();
 			var card = CreateAccountWithCard(app).CreditCards.Single();
 			var home = app.SignIn();
 			home.TogglePromoCommand.Execute(null);
@@ -261,6 +278,12 @@ namespace BeltaFen.Tests
 			Assert.Contains(AppDriver.Within(app.Page).OfType<Label>(), l => l.Text == "WELCOME10");
 
 			ChooseAirportAndVehicle(app, home);
+			// Cancelling the CVV prompt books nothing; with the CVV given, the ride is booked.
+			home.ConfirmOrderCommand.Execute(null);
+			Assert.True(app.RunUntil(() => app.Said("Please provide the CVV")));
+			app.Idle();
+			Assert.Empty(app.Server.Store.Orders);
+			app.Answer = request => request.Kind == Acr.UserDialogs.DialogKind.Prompt ? "123" : "OK";
 			home.ConfirmOrderCommand.Execute(null);
 
 			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Any()));
@@ -316,6 +339,16 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => notifications.Scheduled.Any()));
 			Assert.Contains("scheduled a ride", notifications.Scheduled.Single().Title);
 			Assert.True(app.RunUntil(() => home.Count == 1 && !home.ShowVehicleSelection));
+
+			// A ride for later without a destination gets its reminder too.
+			Press(app.Page, "Skip");
+			Assert.True(app.RunUntil(() => home.ShowVehicleSelection && home.VehicleTypes.Any()));
+			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
+			app.Page.FindByName<CustomDateTimePicker>("pckDate").Date = day.AddDays(1);
+			home.ConfirmOrderCommand.Execute(null);
+			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Count == 2));
+			Assert.Null(app.Server.Store.Orders.Last().DropOffLatitude);
+			Assert.True(app.RunUntil(() => notifications.Scheduled.Count == 2));
 		}
 
 		[Fact]
@@ -343,8 +376,12 @@ namespace BeltaFen.Tests
 		[Fact]
 		public void TheRideIsFollowedStepByStepAndTheRatingOpensWhenItIsDone()
 		{
-			using var app = new AppDriver().Start();
-			app.CreateAccount();
+			using var app = new AppDriver();
+			// The company counts distances in miles; its drivers have photos.
+			app.Server.Store.ServerSettings["DistanceFormat"] = "Mile";
+			foreach (var driver in app.Server.Store.Vehicles.Select(v => v.Driver).Where(d => d != null))
+				driver.DriverPhotoUrl = "https://photos.example/driver.png";
+			app.Start().CreateAccount();
 			var home = app.SignIn();
 
 			var order = BookUntilAssigned(app, home);
@@ -353,9 +390,13 @@ namespace BeltaFen.Tests
 			Assert.Equal($"{vehicle.Driver.VehicleMake} {vehicle.Driver.VehicleModel} - {vehicle.Driver.VehicleColor}", home.VehicleDetail);
 			Assert.Equal(vehicle.Driver.VehicleRegistration, home.RegistrationPlates);
 			Assert.True(home.IsMessageTaxiVisible);
+			Assert.True(home.ShowDriverPhoto);
 
 			Assert.True(app.RunUntil(() => home.OrderStatusText == "Arrived"));
+			Assert.True(home.ShowDriverPhoto);
 			Assert.True(app.RunUntil(() => home.OrderStatusText == "In vehicle"));
+			var miles = Xamarin.Essentials.Location.CalculateDistance(order.PickupLatitude, order.PickupLongitude, order.DropOffLatitude.Value, order.DropOffLongitude.Value, Xamarin.Essentials.DistanceUnits.Miles);
+			Assert.Equal(($"{miles:0.0}", "miles to destination"), (home.DistanceFromUser, home.OrderStatusUnit));
 			app.WaitFor<RatingView>();
 			Assert.Equal("", home.DriverName);
 			Assert.False(home.ShowOrderStatus);
@@ -462,9 +503,16 @@ namespace BeltaFen.Tests
 			var rating = app.ViewModel<RatingViewModel>();
 			Assert.True(app.RunUntil(() => rating.Ratings.Count == 3));
 			Assert.Equal(new[] { "Driver courtesy", "Vehicle cleanliness", "Punctuality" }, rating.Ratings.Select(r => r.Prompt));
-			rating.Ratings[0].Score = 5;
-			rating.Ratings[1].Score = 4;
-			rating.Ratings[2].Score = 3;
+			// The rider taps a star of each rating; each control reports its change once.
+			var controls = AppDriver.Within<ListView>(app.Page).Single().TemplatedItems.Select(c => AppDriver.Within<RatingControl>(((ViewCell)c).View).Single()).ToList();
+			var changes = new List<(double, double)>();
+			controls.ForEach(c => c.ValueChanged += (sender, e) => changes.Add((e.OldValue, e.NewValue)));
+			foreach (var (control, star) in controls.Zip(new[] { 5, 4, 3 }))
+			{
+				var grid = AppDriver.Within<Grid>(control).ElementAt(star - 1);
+				((TapGestureRecognizer)grid.GestureRecognizers.Single()).SendTapped(grid);
+			}
+			Assert.Equal(new[] { (0d, 5d), (0d, 4d), (0d, 3d) }, changes);
 			rating.Notes = "Smooth ride";
 			rating.SaveCommand.Execute(null);
 
