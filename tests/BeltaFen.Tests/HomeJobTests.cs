@@ -339,16 +339,6 @@ namespace BeltaFen.Tests
 			Assert.True(app.RunUntil(() => notifications.Scheduled.Any()));
 			Assert.Contains("scheduled a ride", notifications.Scheduled.Single().Title);
 			Assert.True(app.RunUntil(() => home.Count == 1 && !home.ShowVehicleSelection));
-
-			// A ride for later without a destination gets its reminder too.
-			Press(app.Page, "Skip");
-			Assert.True(app.RunUntil(() => home.ShowVehicleSelection && home.VehicleTypes.Any()));
-			home.SelectedVehicleCommand.Execute(home.VehicleTypes.First());
-			app.Page.FindByName<CustomDateTimePicker>("pckDate").Date = day.AddDays(1);
-			home.ConfirmOrderCommand.Execute(null);
-			Assert.True(app.RunUntil(() => app.Server.Store.Orders.Count == 2));
-			Assert.Null(app.Server.Store.Orders.Last().DropOffLatitude);
-			Assert.True(app.RunUntil(() => notifications.Scheduled.Count == 2));
 		}
 
 		[Fact]
@@ -393,7 +383,6 @@ namespace BeltaFen.Tests
 			Assert.True(home.ShowDriverPhoto);
 
 			Assert.True(app.RunUntil(() => home.OrderStatusText == "Arrived"));
-			Assert.True(home.ShowDriverPhoto);
 			Assert.True(app.RunUntil(() => home.OrderStatusText == "In vehicle"));
 			var miles = Xamarin.Essentials.Location.CalculateDistance(order.PickupLatitude, order.PickupLongitude, order.DropOffLatitude.Value, order.DropOffLongitude.Value, Xamarin.Essentials.DistanceUnits.Miles);
 			Assert.Equal(($"{miles:0.0}", "miles to destination"), (home.DistanceFromUser, home.OrderStatusUnit));

@@ -233,8 +233,8 @@ namespace BeltaFen.Core.ViewModels
                 }
 
                 Console.WriteLine("Driver Photo URL: {0}", _orderStatusDetail.DriverInfos.DriverPhotoUrl);
-                // The photo is built only once per ride, while DriverPhoto is null, and stays shown
-                // on later polls; it is hidden only while the driver has no photo.
+                // The photo is built only once per ride, while DriverPhoto is null. On later polls
+                // the else branch hides it even though the image is already set.
                 if (_orderStatusDetail.DriverInfos.DriverPhotoUrl != null && DriverPhoto == null)
                 {
                     DriverPhoto = new UriImageSource
@@ -245,7 +245,7 @@ namespace BeltaFen.Core.ViewModels
                     };
                     ShowDriverPhoto = true;
                 }
-                else if (_orderStatusDetail.DriverInfos.DriverPhotoUrl == null)
+                else
                 {
                     ShowDriverPhoto = false;
                 }
