@@ -234,7 +234,8 @@ namespace BeltaFen.Core.ViewModels
 
                 Console.WriteLine("Driver Photo URL: {0}", _orderStatusDetail.DriverInfos.DriverPhotoUrl);
                 // The photo is built only once per ride, while DriverPhoto is null. On later polls
-                // the else branch hides it even though the image is already set.
+                // the else branch only raises ShowDriverPhoto's change; that follows DriverPhoto,
+                // so a photo already set stays shown.
                 if (_orderStatusDetail.DriverInfos.DriverPhotoUrl != null && DriverPhoto == null)
                 {
                     DriverPhoto = new UriImageSource
