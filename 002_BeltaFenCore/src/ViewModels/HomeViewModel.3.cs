@@ -29,7 +29,6 @@ namespace BeltaFen.Core.ViewModels
         {
 
             UserSettingsResponse userSettings = await _userSettingsDataService.GetUserSettingsAsync();
-            DistanceFormat distanceFormat = await _systemSettingsDataService.GetSettingValueAsync<DistanceFormat>("DistanceFormat");
 
 
 

@@ -88,8 +88,9 @@ namespace BeltaFen.Core.Services.Data
                 {
                     // The handler is removed before it is added, so repeated searches keep one
                     // subscription and each update raises UpdatedFindLocationResults once.
-                    Xamarin.Forms.DependencyService.Get<IFindLocations>().UpdatedResults -= FindLocations_UpdatedResults;
-                    Xamarin.Forms.DependencyService.Get<IFindLocations>().UpdatedResults += FindLocations_UpdatedResults;
+                    var findLocations = Xamarin.Forms.DependencyService.Get<IFindLocations>();
+                    findLocations.UpdatedResults -= FindLocations_UpdatedResults;
+                    findLocations.UpdatedResults += FindLocations_UpdatedResults;
                 }
 
             }
