@@ -1,4 +1,4 @@
-// Stand-in for the parts of Mono.Android (the Android SDK binding) that 001_GetDroidModel calls:
+// Stand-in for the parts of Mono.Android (the Android SDK binding) that GetDroidModel calls:
 // the application's assets and the device's model code. Assets are read from the Assets folder
 // beside the running program; the model code comes from the BELTAFEN_DEVICE_MODEL setting.
 using System;
