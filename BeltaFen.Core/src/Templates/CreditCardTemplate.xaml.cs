@@ -5,5 +5,10 @@ namespace BeltaFen.Core.Templates
 {
     public partial class CreditCardTemplate : ContentView
     {
+        public CreditCardTemplate()
+        {
+            // CardToIcon must exist in application resources, or loading this XAML throws.
+            InitializeComponent();
+        }
     }
 }

@@ -11,7 +11,7 @@ using Xamarin.Forms.Xaml;
 
 namespace BeltaFen.Core.Views
 {
-    public partial class EditCreditCardView
+    public partial class EditCreditCardView : ContentPage
     {
         public EditCreditCardView()
         {
