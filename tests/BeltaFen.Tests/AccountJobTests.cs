@@ -21,7 +21,7 @@ using Store = BeltaFen.Server.Store;
 
 namespace BeltaFen.Tests
 {
-	// The account and information jobs (J21 to J31), each driven as a user would, from the
+	// The account and information jobs, each driven as a user would, from the
 	// program's own start against the Server stand-in.
 	public class AccountJobTests
 	{

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace BeltaFen.Tests
 {
-	// The home screen's jobs (J9 to J20), each driven as a user would, from the program's own
+	// The home screen's jobs, each driven as a user would, from the program's own
 	// start against the Server stand-in.
 	public class HomeJobTests
 	{

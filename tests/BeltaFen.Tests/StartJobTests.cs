@@ -12,7 +12,7 @@ using Xunit;
 
 namespace BeltaFen.Tests
 {
-	// The jobs from the start to the menu (J1 to J8), each driven as a user would, from the
+	// The jobs from the start to the menu, each driven as a user would, from the
 	// program's own start against the Server stand-in.
 	public class StartJobTests
 	{
