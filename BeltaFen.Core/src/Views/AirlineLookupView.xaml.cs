@@ -64,7 +64,7 @@ namespace BeltaFen.Core.Views
             {
                 // The match ignores case, and the results are sorted by Name before grouping, so
                 // each group keeps alphabetical order. Groups are keyed by NameSort.
-                var searchList = (await _flightStatsDataService.GetAirlines()).Where(airline => airline.Name.ToLower().Contains(e.NewTextValue.ToLower())).OrderBy(airline => airline.Name).GroupBy(airline => airline.NameSort).Select(monkeyGroup => new Grouping(monkeyGroup.Key, monkeyGroup));
+                var searchList = (await _flightStatsDataService.GetAirlines()).Where(airline => airline.Name.ToLower().Contains(e.NewTextValue.ToLower())).OrderBy(airline => airline.Name).GroupBy(airline => airline.NameSort).Select(airlineGroup => new Grouping(airlineGroup.Key, airlineGroup));
 
                 GroupedView.ItemsSource = new ObservableCollection<Grouping>(searchList);
             }
