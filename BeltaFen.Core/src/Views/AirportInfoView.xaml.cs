@@ -14,7 +14,7 @@ namespace BeltaFen.Core.Views {
 			if (DesignMode.IsDesignModeEnabled) return;
 			NavigationPage.SetHasNavigationBar (this, true);
 			// Throws if MainPage is not a MasterDetailPage.
-			var Page = (Application.Current.MainPage as MasterDetailPage).Detail;
+			var detailPage = (Application.Current.MainPage as MasterDetailPage).Detail;
 		}
 	}
 }
