@@ -21,8 +21,8 @@ namespace BeltaFen.Core.Views
 
             // The as casts give null when MainPage is not a MasterDetailPage or Detail is not a
             // NavigationPage, and the next lines then throw.
-            var detailPage = Application.Current.MainPage as MasterDetailPage;
-            var navigationPage = detailPage.Detail as NavigationPage;
+            var masterDetailPage = Application.Current.MainPage as MasterDetailPage;
+            var navigationPage = masterDetailPage.Detail as NavigationPage;
             navigationPage.BackgroundColor = Color.White;
             navigationPage.BarTextColor = Color.FromHex("#000000");
             navigationPage.BarBackgroundColor = Color.FromHex("#1b335f");
