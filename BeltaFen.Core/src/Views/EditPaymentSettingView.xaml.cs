@@ -32,7 +32,7 @@ namespace BeltaFen.Core.Views
         async void AddCreditCard_Click(object sender, EventArgs e)
         {
             var paymentService = AppContainer.Resolve<IPaymentSettingsService>();
-            var _paymentSettings = await paymentService.GetPaymentSettingsAsync();
+            var paymentSettings = await paymentService.GetPaymentSettingsAsync();
             var userService = AppContainer.Resolve<IUserSettingsDataService>();
             var settings = await userService.GetUserSettingsAsync();
 
@@ -41,15 +41,15 @@ namespace BeltaFen.Core.Views
             // country code other than "CA" gets "USD".
             var judo = new Judo()
             {
-                JudoId = _paymentSettings.JudopayPaymentSettings.JudoId,
-                Token = _paymentSettings.JudopayPaymentSettings.AppToken,
-                Secret = _paymentSettings.JudopayPaymentSettings.AppSecret,
-                Environment = _paymentSettings.JudopayPaymentSettings.IsSandbox ? JudoPayDotNet.Enums.JudoEnvironment.Sandbox : JudoPayDotNet.Enums.JudoEnvironment.Live,
+                JudoId = paymentSettings.JudopayPaymentSettings.JudoId,
+                Token = paymentSettings.JudopayPaymentSettings.AppToken,
+                Secret = paymentSettings.JudopayPaymentSettings.AppSecret,
+                Environment = paymentSettings.JudopayPaymentSettings.IsSandbox ? JudoPayDotNet.Enums.JudoEnvironment.Sandbox : JudoPayDotNet.Enums.JudoEnvironment.Live,
                 MaestroAccepted = false,
-                Currency = _paymentSettings.DriverCountryCode.Code == "CA" ? "CAD" : _paymentSettings.DriverCountryCode.Code == "US" ? "USD" : "USD",
+                Currency = paymentSettings.DriverCountryCode.Code == "CA" ? "CAD" : paymentSettings.DriverCountryCode.Code == "US" ? "USD" : "USD",
                 Amount = 1.50M,
-                AmexAccepted = !_paymentSettings.DisableAMEX,
-                AvsEnabled = _paymentSettings.EnableAddressVerification,
+                AmexAccepted = !paymentSettings.DisableAMEX,
+                AvsEnabled = paymentSettings.EnableAddressVerification,
                 ConsumerReference = settings.Id.ToString(),
                 Theme = new Theme
                 {
