@@ -101,22 +101,22 @@ namespace BeltaFen.Core.Views
         {
             // First() throws when no charge type's Display matches the picker text, and
             // SelectedItem.ToString() throws when nothing is selected.
-            var value = ChargeTypes.GetList().Where(x => x.Display == ValuePicker.SelectedItem.ToString()).First().Id;
+            var chargeTypeId = ChargeTypes.GetList().Where(x => x.Display == ValuePicker.SelectedItem.ToString()).First().Id;
 
             // Exactly one section is shown per charge type: none for payment in car, the account
             // entry for account, the card list for card on file. An unmatched Id leaves visibility
             // unchanged.
-            if (ChargeTypes.PaymentInCar.Id == value)
+            if (ChargeTypes.PaymentInCar.Id == chargeTypeId)
             {
                 CreditCards.IsVisible = false;
                 ChargeAccounts.IsVisible = false;
             }
-            else if (ChargeTypes.Account.Id == value)
+            else if (ChargeTypes.Account.Id == chargeTypeId)
             {
                 CreditCards.IsVisible = false;
                 ChargeAccounts.IsVisible = true;
             }
-            else if (ChargeTypes.CardOnFile.Id == value)
+            else if (ChargeTypes.CardOnFile.Id == chargeTypeId)
             {
                 CreditCards.IsVisible = true;
                 ChargeAccounts.IsVisible = false;
