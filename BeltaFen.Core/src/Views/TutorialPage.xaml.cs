@@ -30,12 +30,12 @@ namespace BeltaFen.Core.Views
             // The ?. skips the call when no ITutorialPageService is registered.
             DependencyService.Resolve<ITutorialPageService>()?.HideTutorialPage();
 
-            var SettingsService = AppContainer.Resolve<ISettingsService>();
+            var settingsService = AppContainer.Resolve<ISettingsService>();
             var view = TutorialStack.FindByName(this._screenType.ToString()) as AbsoluteLayout;
             view.IsVisible = false;
             view.FadeTo(0, 250);
             // Storing true under this screen type is how the dismissal is remembered.
-            SettingsService.AddItem(_screenType, true);
+            settingsService.AddItem(_screenType, true);
         }
     }
 }
