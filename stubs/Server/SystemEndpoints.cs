@@ -83,10 +83,10 @@ namespace BeltaFen.Server
         /// <summary>DirectionInfo: great-circle distance, its duration at the seeded speed (unless given), and the vehicle type's tariff.</summary>
         static IResult Direction(Store store, string lat1, string lng1, string lat2, string lng2, string vehicleType, double? seconds)
         {
-            double? a = ParseNumber(lat1), b = ParseNumber(lng1), c = ParseNumber(lat2), d = ParseNumber(lng2);
-            if (!Geo.Valid(a, b) || !Geo.Valid(c, d))
+            double? fromLat = ParseNumber(lat1), fromLng = ParseNumber(lng1), toLat = ParseNumber(lat2), toLng = ParseNumber(lng2);
+            if (!Geo.Valid(fromLat, fromLng) || !Geo.Valid(toLat, toLng))
                 return Error("InvalidCoordinates", "Both ends need a latitude and a longitude.");
-            var trip = store.Trip(a.Value, b.Value, c.Value, d.Value, (int?)ParseNumber(vehicleType), seconds is > 0 ? (int)seconds : null);
+            var trip = store.Trip(fromLat.Value, fromLng.Value, toLat.Value, toLng.Value, (int?)ParseNumber(vehicleType), seconds is > 0 ? (int)seconds : null);
             return Json(new
             {
                 Distance = Math.Round(trip.Metres), trip.Price, TripDurationInSeconds = trip.Seconds,
