@@ -19,18 +19,6 @@ namespace BeltaFen.Core.ViewModels
 {
     public partial class HomeViewModel : ViewModelBase
     {
-        #region Services
-
-        // The pieces call the dialog and navigation services of the base under these names.
-        IDialogService _messageService => _dialogService;
-        IDialogService dialogs => _dialogService;
-        IDialogService dialogService => _dialogService;
-        IDialogService UserDialogs => _dialogService;
-        INavigationService navigationService => _navigationService;
-        INavigationService BottomNavigation => _navigationService;
-
-        #endregion
-
         private bool _isValid;
         private bool _showTripDetails;
 

@@ -58,14 +58,14 @@ namespace BeltaFen.Core.ViewModels
                 // per call; IsValid only ever moves from true to false after the reset above.
                 if (distance <= 250)
                 {
-                    await dialogs.ShowDialog("Pickup and Destination address must be greater that 250 meters apart.", AppResources.ErrorCreatingOrderTitle, "Ok");
+                    await _dialogService.ShowDialog("Pickup and Destination address must be greater that 250 meters apart.", AppResources.ErrorCreatingOrderTitle, "Ok");
                     IsValid = false;
                 }
 
                 if (!await ValidatePickupDate())
                 {
                     int futureBookingDelay = await _systemSettingsDataService.GetSettingValueAsync<int>("BeltaFen.FutureBookingDelay");
-                    await dialogs.ShowDialog(string.Format("Future booking time must be {0} min greater than now.", futureBookingDelay), AppResources.ErrorCreatingOrderTitle, "Ok");
+                    await _dialogService.ShowDialog(string.Format("Future booking time must be {0} min greater than now.", futureBookingDelay), AppResources.ErrorCreatingOrderTitle, "Ok");
                     IsValid = false;
                 }
             }
@@ -413,16 +413,16 @@ namespace BeltaFen.Core.ViewModels
 
                         if (!string.IsNullOrEmpty(orderId)
                         && _systemSettingsDataService.GetSettingValue<bool>("RatingEnabled")
-                        && this.BottomNavigation.GetTopViewType() != typeof(Views.RatingView))
+                        && this._navigationService.GetTopViewType() != typeof(Views.RatingView))
                         {
                             CrossLocalNotifications.Current.Show("Notice", "Please rate your ride");
-                            await this.BottomNavigation.NavigateToAsync<RatingViewModel>(orderId);
+                            await this._navigationService.NavigateToAsync<RatingViewModel>(orderId);
                         }
                     }
                     else if (OrderStatus != null && OrderStatus.ToLower() == "woscancelled_done")
                     {
                         ResetOrderInfo();
-                        await dialogs.ShowDialog
+                        await _dialogService.ShowDialog
                             (
                                 string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage,
                                 _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")),
@@ -452,7 +452,7 @@ namespace BeltaFen.Core.ViewModels
                     else if (OrderStatus != null && OrderStatus.ToLower() == "wosnoshow")
                     {
                         ResetOrderInfo();
-                        await dialogs.ShowDialog(
+                        await _dialogService.ShowDialog(
                             _orderStatusDetail.IBSStatusDescription + " " +
                             string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage,
                                 _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay"))
@@ -659,7 +659,7 @@ namespace BeltaFen.Core.ViewModels
                     return;
                 }
 
-                await dialogs.ShowDialog(AppResources.StatusConfirmCancelRideError,
+                await _dialogService.ShowDialog(AppResources.StatusConfirmCancelRideError,
                 AppResources.StatusConfirmCancelRideErrorTitle,
                  AppResources.OkButtonText);
 
@@ -671,7 +671,7 @@ namespace BeltaFen.Core.ViewModels
                 // The exception content is expected to be a JSON ResponseStatus; its ErrorCode is
                 // shown as the dialog message.
                 var responseStatus = JsonConvert.DeserializeObject<ResponseStatus>(exception.Content);
-                await dialogs.ShowDialog(
+                await _dialogService.ShowDialog(
                                         responseStatus.ErrorCode, 
                                         "Cancel Order Error", 
                                         AppResources.OkButtonText);
@@ -827,13 +827,13 @@ namespace BeltaFen.Core.ViewModels
         {
             if (!ChangeFromText.HasValue())
             {
-                dialogs.ShowDialog("Could not resolve the pickup location.", "Cannot Provide Booking", AppResources.OkButtonText);
+                _dialogService.ShowDialog("Could not resolve the pickup location.", "Cannot Provide Booking", AppResources.OkButtonText);
                 return;
             }
 
              if (!ChangeToText.HasValue())
              {
-                 dialogs.ShowDialog("Could not resolve the destionation location.", "Cannot Provide Booking", AppResources.OkButtonText);
+                 _dialogService.ShowDialog("Could not resolve the destionation location.", "Cannot Provide Booking", AppResources.OkButtonText);
                  return;
              }
              UpdateAddresses();
