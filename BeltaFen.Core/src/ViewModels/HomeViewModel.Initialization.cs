@@ -27,13 +27,13 @@ namespace BeltaFen.Core.ViewModels
     {
         public override async Task InitializeAsync(object data)
         {
-            var referenceRequest = await _systemSettingsDataService.GetReferenceSettingsAsync();
+            var referenceSettings = await _systemSettingsDataService.GetReferenceSettingsAsync();
             var noData = false;
-            if (referenceRequest != null)
+            if (referenceSettings != null)
             {
                 // The home screen needs at least one vehicle type, payment type and company. Any
                 // empty list is treated the same as a failed request.
-                if ((referenceRequest.VehiclesList.Count == 0) || (referenceRequest.PaymentsList.Count == 0) || (referenceRequest.CompaniesList.Count == 0))
+                if ((referenceSettings.VehiclesList.Count == 0) || (referenceSettings.PaymentsList.Count == 0) || (referenceSettings.CompaniesList.Count == 0))
                 {
                     noData = true;
                 }
@@ -92,11 +92,11 @@ namespace BeltaFen.Core.ViewModels
                         Xamarin.Forms.MessagingCenter.Send(this, "RideScheduled", schedRidesCount);
                         Count = schedRidesCount;
                     }
-                    var acTORDER = activeOrders.Where(o => o.IBSStatusId != null && o.IBSStatusId.ToLower() != "wossched").FirstOrDefault();
-                    if (acTORDER != null)
+                    var activeOrder = activeOrders.Where(o => o.IBSStatusId != null && o.IBSStatusId.ToLower() != "wossched").FirstOrDefault();
+                    if (activeOrder != null)
                     {
                         
-                        OrderStatusUpdater(acTORDER);
+                        OrderStatusUpdater(activeOrder);
                     }
                     else
                     {
@@ -131,9 +131,9 @@ namespace BeltaFen.Core.ViewModels
 
                         _analyticsManager.TrackScreen(ScreenName.HomeScreen);
                        await CheckPaymentSettings(userSettings);
-                       var clientInfo = await _systemSettingsDataService.GetSettingValueAsync<bool>("BeltaFen.UseServiceMenu");
+                       var useServiceMenu = await _systemSettingsDataService.GetSettingValueAsync<bool>("BeltaFen.UseServiceMenu");
                         
-                        IsServiceClient = clientInfo;
+                        IsServiceClient = useServiceMenu;
 
                         bool showUserLocation = await _systemSettingsDataService.GetSettingValueAsync<bool>("ShowUserLocationOnMapBlueDot");
 
@@ -475,12 +475,12 @@ namespace BeltaFen.Core.ViewModels
                         closestDistance = Location.CalculateDistance(this.PickupAddress.Latitude, this.PickupAddress.Longitude, closest.Latitude, closest.Longitude, DistanceUnits.Kilometers);
                         return;
                     }
-                    double nextV = Location.CalculateDistance(this.PickupAddress.Latitude, this.PickupAddress.Longitude, v.Latitude, v.Longitude, DistanceUnits.Kilometers);
+                    double vehicleDistance = Location.CalculateDistance(this.PickupAddress.Latitude, this.PickupAddress.Longitude, v.Latitude, v.Longitude, DistanceUnits.Kilometers);
 
-                    if (nextV < closestDistance)
+                    if (vehicleDistance < closestDistance)
                     {
                         closest = v;
-                        closestDistance = nextV;
+                        closestDistance = vehicleDistance;
                     }
 
                 });
