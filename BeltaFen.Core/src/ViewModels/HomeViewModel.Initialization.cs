@@ -496,7 +496,7 @@ namespace BeltaFen.Core.ViewModels
                 // etaCoefficient, then padded by a quarter. With etaCoefficient 0.1, 2 km gives
                 // 2000 * 0.1 * 1.25 = 250 s.
                 var eta = closestDistance /* km*/ * 1000/* to get m*/ * etaCoefficient * 1.25;
-                TimeSpan time = TimeSpan.FromSeconds(Convert.ToDouble(eta));
+                TimeSpan time = TimeSpan.FromSeconds(eta);
 
 
                 // ClosestVehicleText is bound to the UI, so it is set on the main thread.
