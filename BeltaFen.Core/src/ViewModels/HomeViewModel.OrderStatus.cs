@@ -183,7 +183,7 @@ namespace BeltaFen.Core.ViewModels
             Order = await _orderService.GetOrder(_orderId);
             // Charge type ids 3 and 7 are treated as credit card; this decides whether the tip can
             // be changed in the switch below.
-            bool isCreditCard = Order?.Settings.ChargeTypeId == 3
+            bool isCreditCard = Order?.Settings.ChargeTypeId == ChargeTypes.CardOnFile.Id
                 || Order?.Settings.ChargeTypeId == 7;
 
             if(Order != null)
