@@ -73,9 +73,9 @@ namespace BeltaFen.Core.ViewModels
                 OnPropertyChanged();
 
                 System.Console.WriteLine("Refresh avaialble vehicles user location hit.");
-                Thread tcheckarea = new Thread(RefreshavailableVehicles);
-                tcheckarea.IsBackground = true;
-                tcheckarea.Start();
+                Thread refreshThread = new Thread(RefreshavailableVehicles);
+                refreshThread.IsBackground = true;
+                refreshThread.Start();
             }
         }
 
@@ -844,11 +844,11 @@ namespace BeltaFen.Core.ViewModels
             // way, the Cancel texts are used, otherwise the PayInCar texts, each with a WithPromo
             // variant when the order has a promo code. An example key is
             // "UnpairCancelWarningMessageWithPromo".
-            string auxResource = _paymentSettings.IsPaymentOutOfAppDisabled != OutOfAppPaymentDisabled.None ? "UnpairCancel" : "UnpairPayInCar";
+            string resourceKeyPrefix = _paymentSettings.IsPaymentOutOfAppDisabled != OutOfAppPaymentDisabled.None ? "UnpairCancel" : "UnpairPayInCar";
 
             string message = Order.PromoCode.HasValue()
-                ? LocalIzation.AppResources.ResourceManager.GetString($"{auxResource}WarningMessageWithPromo")
-                : LocalIzation.AppResources.ResourceManager.GetString($"{auxResource}WarningMessage");
+                ? LocalIzation.AppResources.ResourceManager.GetString($"{resourceKeyPrefix}WarningMessageWithPromo")
+                : LocalIzation.AppResources.ResourceManager.GetString($"{resourceKeyPrefix}WarningMessage");
 
             var title = LocalIzation.AppResources.ResourceManager.GetString("WarningTitle");
             var okButton = LocalIzation.AppResources.ResourceManager.GetString("UnpairWarningOkButton");
