@@ -175,7 +175,7 @@ namespace BeltaFen.Core.ViewModels
                 }
             });
                 
-                MessagingCenter.Subscribe<EditPaymentSettingViewModel>(this, "ChargeTypeChanged", (EditPaymentSettingViewModel sender) => { ResetTheScreen(); });
+                MessagingCenter.Subscribe<EditPaymentSettingViewModel>(this, "ChargeTypeChanged", (EditPaymentSettingViewModel sender) => { ResetMapScreen(); });
 
 
 
@@ -191,11 +191,6 @@ namespace BeltaFen.Core.ViewModels
         }
 
         
-
-        public void ResetTheScreen()
-        {
-            ResetMapScreen();
-        }
 
         public void CloseApp()
         {
