@@ -27,13 +27,13 @@ namespace BeltaFen.Core.ViewModels
     {
         public override async Task InitializeAsync(object data)
         {
-            var referenceRequest = await _systemSettingsDataService.GetReferenceSettingsAsync();
+            var referenceSettings = await _systemSettingsDataService.GetReferenceSettingsAsync();
             var noData = false;
-            if (referenceRequest != null)
+            if (referenceSettings != null)
             {
                 // The home screen needs at least one vehicle type, payment type and company. Any
                 // empty list is treated the same as a failed request.
-                if ((referenceRequest.VehiclesList.Count == 0) || (referenceRequest.PaymentsList.Count == 0) || (referenceRequest.CompaniesList.Count == 0))
+                if ((referenceSettings.VehiclesList.Count == 0) || (referenceSettings.PaymentsList.Count == 0) || (referenceSettings.CompaniesList.Count == 0))
                 {
                     noData = true;
                 }
@@ -45,7 +45,7 @@ namespace BeltaFen.Core.ViewModels
             // Both error paths show their dialog before asking the platform to close the app.
             if (noData)
             {
-                await dialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
+                await _dialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
                 CloseApp();
             }
 
@@ -60,7 +60,7 @@ namespace BeltaFen.Core.ViewModels
             if(!isLocationAllowed)
             {
                 string indicateLocAllowText = "Sorry you need to allow location to use this application.";
-                await dialogService.ShowDialog(indicateLocAllowText, "Connection Issue", "OK");
+                await _dialogService.ShowDialog(indicateLocAllowText, "Connection Issue", "OK");
                 CloseApp();
             }
             CheckMinimumAppVersionEnforcement();
@@ -92,11 +92,11 @@ namespace BeltaFen.Core.ViewModels
                         Xamarin.Forms.MessagingCenter.Send(this, "RideScheduled", schedRidesCount);
                         Count = schedRidesCount;
                     }
-                    var acTORDER = activeOrders.Where(o => o.IBSStatusId != null && o.IBSStatusId.ToLower() != "wossched").FirstOrDefault();
-                    if (acTORDER != null)
+                    var activeOrder = activeOrders.Where(o => o.IBSStatusId != null && o.IBSStatusId.ToLower() != "wossched").FirstOrDefault();
+                    if (activeOrder != null)
                     {
                         
-                        OrderStatusUpdater(acTORDER);
+                        OrderStatusUpdater(activeOrder);
                     }
                     else
                     {
@@ -131,9 +131,9 @@ namespace BeltaFen.Core.ViewModels
 
                         _analyticsManager.TrackScreen(ScreenName.HomeScreen);
                        await CheckPaymentSettings(userSettings);
-                       var clientInfo = await _systemSettingsDataService.GetSettingValueAsync<bool>("BeltaFen.UseServiceMenu");
+                       var useServiceMenu = await _systemSettingsDataService.GetSettingValueAsync<bool>("BeltaFen.UseServiceMenu");
                         
-                        IsServiceClient = clientInfo;
+                        IsServiceClient = useServiceMenu;
 
                         bool showUserLocation = await _systemSettingsDataService.GetSettingValueAsync<bool>("ShowUserLocationOnMapBlueDot");
 
@@ -175,7 +175,7 @@ namespace BeltaFen.Core.ViewModels
                 }
             });
                 
-                MessagingCenter.Subscribe<EditPaymentSettingViewModel>(this, "ChargeTypeChanged", (EditPaymentSettingViewModel sender) => { ResetTheScreen(); });
+                MessagingCenter.Subscribe<EditPaymentSettingViewModel>(this, "ChargeTypeChanged", (EditPaymentSettingViewModel sender) => { ResetMapScreen(); });
 
 
 
@@ -191,11 +191,6 @@ namespace BeltaFen.Core.ViewModels
         }
 
         
-
-        public void ResetTheScreen()
-        {
-            ResetMapScreen();
-        }
 
         public void CloseApp()
         {
@@ -269,9 +264,9 @@ namespace BeltaFen.Core.ViewModels
             {
                 if (userSettings.Settings.ChargeTypeId.HasValue && userSettings.Settings.ChargeTypeId.Value == ChargeTypes.CardOnFile.Id && userSettings.DefaultCreditCard == null)
                 {
-                    await dialogService.ShowDialog("Please register a credit card before proceeding.", "Payment Method", AppResources.OkButtonText);
+                    await _dialogService.ShowDialog("Please register a credit card before proceeding.", "Payment Method", AppResources.OkButtonText);
 
-                    await navigationService.NavigateToAsync<SettingsViewModel>();
+                    await _navigationService.NavigateToAsync<SettingsViewModel>();
                 }
             }
 
@@ -475,12 +470,12 @@ namespace BeltaFen.Core.ViewModels
                         closestDistance = Location.CalculateDistance(this.PickupAddress.Latitude, this.PickupAddress.Longitude, closest.Latitude, closest.Longitude, DistanceUnits.Kilometers);
                         return;
                     }
-                    double nextV = Location.CalculateDistance(this.PickupAddress.Latitude, this.PickupAddress.Longitude, v.Latitude, v.Longitude, DistanceUnits.Kilometers);
+                    double vehicleDistance = Location.CalculateDistance(this.PickupAddress.Latitude, this.PickupAddress.Longitude, v.Latitude, v.Longitude, DistanceUnits.Kilometers);
 
-                    if (nextV < closestDistance)
+                    if (vehicleDistance < closestDistance)
                     {
                         closest = v;
-                        closestDistance = nextV;
+                        closestDistance = vehicleDistance;
                     }
 
                 });
@@ -496,7 +491,7 @@ namespace BeltaFen.Core.ViewModels
                 // etaCoefficient, then padded by a quarter. With etaCoefficient 0.1, 2 km gives
                 // 2000 * 0.1 * 1.25 = 250 s.
                 var eta = closestDistance /* km*/ * 1000/* to get m*/ * etaCoefficient * 1.25;
-                TimeSpan time = TimeSpan.FromSeconds(Convert.ToDouble(eta));
+                TimeSpan time = TimeSpan.FromSeconds(eta);
 
 
                 // ClosestVehicleText is bound to the UI, so it is set on the main thread.
