@@ -165,7 +165,7 @@ namespace BeltaFen.Core.Services.General {
                             navigationPage2.BackgroundColor = Color.White;
 
                             mainPage.Detail = navigationPage2;
-                            await (((Page)homeView).BindingContext as ViewModelBase).InitializeAsync(parameter);
+                            await (homeView.BindingContext as ViewModelBase).InitializeAsync(parameter);
                         }
                         else
                         {
@@ -269,7 +269,7 @@ namespace BeltaFen.Core.Services.General {
                 }
                 // Runs for every path that did not return early, with the same parameter given to
                 // the navigation call.
-                await (((Page)page).BindingContext as ViewModelBase).InitializeAsync(parameter);
+                await (page.BindingContext as ViewModelBase).InitializeAsync(parameter);
             }
             catch (Exception ex) {
                 Console.WriteLine(ex.Message);
