@@ -147,34 +147,34 @@ namespace BeltaFen.Core.Services.General {
                     MainView mainPage = CurrentApplication.MainPage as MainView;
                    // Assumes MainPage is a MainView whenever homeView exists; otherwise mainPage
                    // is null and the exception is caught by the outer handler.
-                   BeltaFenNavigationPage navigationPage2 = mainPage.Detail as BeltaFenNavigationPage;
-                    if (navigationPage2 != null)
+                   BeltaFenNavigationPage navigationPage = mainPage.Detail as BeltaFenNavigationPage;
+                    if (navigationPage != null)
                     {
                         // Home is already the root with no parameter, so it only pops to root and
                         // does not call InitializeAsync again.
-                        if (navigationPage2.RootPage == homeView && parameter == null)
+                        if (navigationPage.RootPage == homeView && parameter == null)
                         {
                             await PopToRootAsync();
                         }
                         else if (parameter != null)
                         {
                             await PopToRootAsync();
-                            navigationPage2 = new BeltaFenNavigationPage(homeView);
-                            navigationPage2.BarBackgroundColor = Color.FromHex("#1b335f");
-                            navigationPage2.BarTextColor = Color.FromHex("#000000");
-                            navigationPage2.BackgroundColor = Color.White;
+                            navigationPage = new BeltaFenNavigationPage(homeView);
+                            navigationPage.BarBackgroundColor = Color.FromHex("#1b335f");
+                            navigationPage.BarTextColor = Color.FromHex("#000000");
+                            navigationPage.BackgroundColor = Color.White;
 
-                            mainPage.Detail = navigationPage2;
+                            mainPage.Detail = navigationPage;
                             await (homeView.BindingContext as ViewModelBase).InitializeAsync(parameter);
                         }
                         else
                         {
-                            navigationPage2 = new BeltaFenNavigationPage(homeView);
-                            navigationPage2.BarBackgroundColor = Color.FromHex("#1b335f");
-                            navigationPage2.BarTextColor = Color.FromHex("#000000");
-                            navigationPage2.BackgroundColor = Color.White;
+                            navigationPage = new BeltaFenNavigationPage(homeView);
+                            navigationPage.BarBackgroundColor = Color.FromHex("#1b335f");
+                            navigationPage.BarTextColor = Color.FromHex("#000000");
+                            navigationPage.BackgroundColor = Color.White;
 
-                            mainPage.Detail = navigationPage2;
+                            mainPage.Detail = navigationPage;
                         }
                         mainPage.IsPresented = false;
                         return;
@@ -217,36 +217,36 @@ namespace BeltaFen.Core.Services.General {
                 {
                     MainView mainPage = CurrentApplication.MainPage as MainView;
 
-                    BeltaFenNavigationPage navigationPage2 = mainPage.Detail as BeltaFenNavigationPage;
-                    if (navigationPage2 != null)
+                    BeltaFenNavigationPage navigationPage = mainPage.Detail as BeltaFenNavigationPage;
+                    if (navigationPage != null)
                     {
-                        Page currentPage = navigationPage2.CurrentPage;
+                        Page currentPage = navigationPage.CurrentPage;
 
                         // These pages are pushed onto the current Detail stack so Back returns to
                         // the previous screen. Any other page replaces the Detail with a fresh
                         // stack.
                         if (page is EditPaymentSettingView || page is EditSettingView || page is AirportInfoView || page is NotificationSettingsView || page is PickupPointInfoView || page is EditAddressView || page is EditCreditCardView || page is ComingSoonView || page is RatingView || page is AddressListView || page is AirlineLookupView || page is ScheduledRideDetailView || page is EditCreditCardUpdatedView)
                         {
-                            await navigationPage2.PushAsync(page);
+                            await navigationPage.PushAsync(page);
                         }
                         else if (currentPage.GetType() != page.GetType())
                         {
-                            navigationPage2 = new BeltaFenNavigationPage(page);
-                            navigationPage2.BarBackgroundColor = Color.FromHex("#1b335f");
-                            navigationPage2.BarTextColor = Color.FromHex("#000000");
-                            navigationPage2.BackgroundColor = Color.White;
+                            navigationPage = new BeltaFenNavigationPage(page);
+                            navigationPage.BarBackgroundColor = Color.FromHex("#1b335f");
+                            navigationPage.BarTextColor = Color.FromHex("#000000");
+                            navigationPage.BackgroundColor = Color.White;
 
-                            mainPage.Detail = navigationPage2;
+                            mainPage.Detail = navigationPage;
                         }
                     }
                     else
                     {
-                        navigationPage2 = new BeltaFenNavigationPage(page);
-                        navigationPage2.BarBackgroundColor = Color.FromHex("#1b335f");
-                        navigationPage2.BarTextColor = Color.FromHex("#000000");
-                        navigationPage2.BackgroundColor = Color.White;
+                        navigationPage = new BeltaFenNavigationPage(page);
+                        navigationPage.BarBackgroundColor = Color.FromHex("#1b335f");
+                        navigationPage.BarTextColor = Color.FromHex("#000000");
+                        navigationPage.BackgroundColor = Color.White;
 
-                        mainPage.Detail = navigationPage2;
+                        mainPage.Detail = navigationPage;
                     }
 
                     // Closes the flyout menu after every Detail change.
