@@ -197,8 +197,7 @@ namespace BeltaFen.Core.Services.General {
                 {
                     // Skips re-creating the login screen when it is already MainPage, and also
                     // skips InitializeAsync.
-                    var mainPage = CurrentApplication.MainPage.GetType();
-                    if (mainPage != page.GetType()) {
+                    if (CurrentApplication.MainPage.GetType() != page.GetType()) {
                         CurrentApplication.MainPage = page;
                     } else {
                         return;
@@ -206,8 +205,7 @@ namespace BeltaFen.Core.Services.General {
                 }
                 else if (page is RegistrationView || page is ConfirmView || page is ForgotPasswordView || page is TermsAndConditionsView)
                     {
-                    var mainPage = CurrentApplication.MainPage.GetType();
-                    if (mainPage == page.GetType())
+                    if (CurrentApplication.MainPage.GetType() == page.GetType())
                     {
                         return;
                     }
