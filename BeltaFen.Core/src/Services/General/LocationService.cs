@@ -181,9 +181,9 @@ namespace BeltaFen.Core.Services.General
         /// </summary>
         public double CalculateDistanceFromUser(Xamarin.Essentials.Location location, Xamarin.Essentials.DistanceUnits units = Xamarin.Essentials.DistanceUnits.Kilometers)
         {
-            Task<Xamarin.Essentials.Location> listLoc = Task.Run(() => GetUserCurrentLocation());
-            listLoc.Wait();
-            Xamarin.Essentials.Location userLocation = listLoc.Result;
+            Task<Xamarin.Essentials.Location> locationTask = Task.Run(() => GetUserCurrentLocation());
+            locationTask.Wait();
+            Xamarin.Essentials.Location userLocation = locationTask.Result;
             return CalculateDistance(userLocation, location, units);
         }
 
