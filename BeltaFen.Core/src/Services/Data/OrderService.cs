@@ -152,12 +152,12 @@ namespace BeltaFen.Core.Services.Data
         {
 
             // A cached empty list counts as a miss, so it is fetched again.
-            var cachedClients = await GetFromCache<List<Order>>("OrderHistory");
-            if (cachedClients != null && cachedClients.Count > 0)
+            var cachedOrders = await GetFromCache<List<Order>>("OrderHistory");
+            if (cachedOrders != null && cachedOrders.Count > 0)
             {
                 // Newest first, then paged from zero: pageIndex 2 with pageSize 10 skips 20 orders
                 // and returns up to 10.
-                return cachedClients.OrderByDescending((o) => o.CreatedDate).Skip(pageIndex * pageSize).Take(pageSize).ToList();
+                return cachedOrders.OrderByDescending((o) => o.CreatedDate).Skip(pageIndex * pageSize).Take(pageSize).ToList();
             }
 
 
