@@ -189,9 +189,7 @@ namespace BeltaFen.Core.Services.Data
             var url = new UriBuilder(ApiConstants.BaseApiUrl);
             url.Path = $"/SyvoRio/api/account/orders/{orderId}/status";
 
-            var result = await _genericRepository.GetAsync<OrderStatusDetail>(url.ToString(), _settingsService.SessionIdSetting);
-
-            return result;
+            return await _genericRepository.GetAsync<OrderStatusDetail>(url.ToString(), _settingsService.SessionIdSetting);
         }
 
         public async Task<OrderValidationResult> ValidateOrder(CreateOrderRequest orderRequest, bool forError = true)
