@@ -106,8 +106,7 @@ namespace BeltaFen.Core.Services.Data
                     VehicleTags = vehicleTags
                 };
 
-                var availableVehicles = await _genericRepository.PostAsync<AvailableVehicleRequest, List<AvailableVehicle>>(urlBuilder.ToString(), request, _settingsService.SessionIdSetting);
-                return availableVehicles;
+                return await _genericRepository.PostAsync<AvailableVehicleRequest, List<AvailableVehicle>>(urlBuilder.ToString(), request, _settingsService.SessionIdSetting);
             }
             catch (ResponseStatusException exception)
             {
