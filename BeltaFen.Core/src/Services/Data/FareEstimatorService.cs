@@ -74,8 +74,7 @@ namespace BeltaFen.Core.Services.Data
                 // and the fare endpoint is never called.
                 if (tarifMode == TarifMode.Ibs_Distance)
                 {
-                    var vehicletype = vehicleTypeId;
-                     directionInfo = await _directionService.GetDirectionInfo(originLat, originLng, destinationLat, destinationLng, vehicletype, pickupDate);
+                     directionInfo = await _directionService.GetDirectionInfo(originLat, originLng, destinationLat, destinationLng, vehicleTypeId, pickupDate);
                 }
                 else if (tarifMode != TarifMode.Ibs_Zone)
                 {
@@ -95,8 +94,7 @@ namespace BeltaFen.Core.Services.Data
                     directionInfo = await _directionService.GetDirectionInfo(originLat, originLng, destinationLat, destinationLng, vehicletype.ReferenceDataVehicleId, pickupDate, vehicleTypeSurcharge: vehicletype.VehicleTypeSurcharge);
                 }
 
-                directionInfo = directionInfo ?? new DirectionInfo();  
-                return directionInfo;
+                return directionInfo ?? new DirectionInfo();
             }
 
             catch (Exception)
