@@ -31,10 +31,10 @@ namespace BeltaFen.Core.Services.Data
         {
             // Runs the async load on the thread pool and blocks until it ends, so it does not
             // resume on the caller's context; it still blocks the calling thread.
-            Task<ClientPaymentSettings> result = Task.Run(() => GetPaymentSettingsAsync());
-            result.Wait();
+            Task<ClientPaymentSettings> task = Task.Run(() => GetPaymentSettingsAsync());
+            task.Wait();
          
-            return result.Result;
+            return task.Result;
         }
 
         public async Task<ClientPaymentSettings> GetPaymentSettingsAsync()

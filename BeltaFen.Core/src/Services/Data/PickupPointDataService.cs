@@ -40,20 +40,20 @@ namespace BeltaFen.Core.Services.Data
         public List<PickupPoint> GetPickupPointsForCode(string code)
         {
             // Blocks the calling thread until the async load ends, running it on the thread pool.
-            var result = Task.Run(() => GetPickupPointsAsync());
-            result.Wait();
+            var task = Task.Run(() => GetPickupPointsAsync());
+            task.Wait();
 
             // Filters by exact, case-sensitive code match; no match gives an empty list.
-            return result.Result.Where(p => p.LocationBasedBookingCode == code).ToList();
+            return task.Result.Where(p => p.LocationBasedBookingCode == code).ToList();
         }
 
         public List<PickupPoint> GetPickupPoints()
         {
             // Blocks the calling thread until the async load ends; the result is never null.
-            var result = Task.Run(() => GetPickupPointsAsync());
-            result.Wait();
+            var task = Task.Run(() => GetPickupPointsAsync());
+            task.Wait();
             
-            return result.Result;
+            return task.Result;
         }
 
         public async Task<List<PickupPoint>> GetPickupPointsAsync()
