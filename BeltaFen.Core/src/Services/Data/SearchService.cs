@@ -52,7 +52,7 @@ namespace BeltaFen.Core.Services.Data
         public async void Search(string searchPhrase, Location location,
             PlacesRetrievedEventHandler placesRetrievedEventHandler, CancellationToken ct)
         {
-            var tempAddress = new ObservableCollection<Address>();
+            var addresses = new ObservableCollection<Address>();
             await _systemSettingsDataService.GetSettingValueAsync<DistanceFormat>("DistanceFormat");
 
             _eventHandler = placesRetrievedEventHandler;
@@ -76,7 +76,7 @@ namespace BeltaFen.Core.Services.Data
                 // Biases place results toward the given location within the configured radius.
                 _placeMarkSearch.Bias = new LocationBias(location.Latitude, location.Longitude, radius);
 
-                tempAddress.Clear();
+                addresses.Clear();
 
                 // If the search phrase doesn't begin with a number, search for places
                 if (!searchPhrase.StartsWithNumber())
@@ -106,10 +106,10 @@ namespace BeltaFen.Core.Services.Data
         /// </summary>
         private void FindLocations_UpdatedResults(object sender, AddressSearchEventArgs e)
         {
-            var tempAddress = e.SearchResults.ToObservableCollection();
+            var addresses = e.SearchResults.ToObservableCollection();
 
             if (UpdatedFindLocationResults != null)
-                UpdatedFindLocationResults(this, tempAddress);
+                UpdatedFindLocationResults(this, addresses);
         }
     }
 }
