@@ -44,14 +44,14 @@ namespace BeltaFen.Core.Services.Data
         /// </summary>
         private async Task<List<Service>> LoadServiceSelection()
         {
-            var _services = new List<Service>();
+            var services = new List<Service>();
             var vehicleTypes = await _vehicleDataService.GetVehicleTypesAsync();
 
             vehicleTypes.ForEach(vt =>
             {
                 // The name lookups below compare lowercased names, so "Airport" and "AIRPORT" get
                 // the same settings. A null VehicleTags gives an empty sub-type list.
-                _services.Add(new Service
+                services.Add(new Service
                 {
                     DisplayName = $"{vt.Name}",
                     Code = $"{vt.Name.ToLower()}",
@@ -66,7 +66,7 @@ namespace BeltaFen.Core.Services.Data
                 });
             });
 
-            return _services;
+            return services;
         }
 
         /// <summary>
