@@ -71,24 +71,24 @@ namespace BeltaFen.Core.Services.Data
                     // so the whole batch is reported as empty.
                     foreach (var res in result.Results)
                     {
-                        Address add = new Address();
-                        add.FriendlyName = res.Title;
-                        add.FullAddress = res.Vicinity.Replace("\n", " ");
-                        add.AddressType = "here-autocomplete";
-                        add.Icon = "map-pin";
+                        Address address = new Address();
+                        address.FriendlyName = res.Title;
+                        address.FullAddress = res.Vicinity.Replace("\n", " ");
+                        address.AddressType = "here-autocomplete";
+                        address.Icon = "map-pin";
                         // The Href is kept as PlaceId so GetAddressDetails can request it directly
                         // as a URL.
-                        add.PlaceId = res.Href;
+                        address.PlaceId = res.Href;
 
                         // Position is read as latitude then longitude; any other shape leaves the
                         // coordinates at their defaults.
                         if (res.Position != null && res.Position.Length == 2)
                         {
-                            add.Latitude = res.Position[0];
-                            add.Longitude = res.Position[1];
+                            address.Latitude = res.Position[0];
+                            address.Longitude = res.Position[1];
                         }
 
-                        addressList.Add(add);
+                        addressList.Add(address);
                     }
 
                     UpdatedResults?.Invoke(this, new AddressSearchEventArgs { SearchResults = addressList.ToArray(), SearchType = addressSearchType });
