@@ -113,11 +113,11 @@ namespace BeltaFen.Core.Bootstrap
             builder.Update(_container);
         }
 
-        public static object Resolve(Type typeName)
+        public static object Resolve(Type type)
         {
             // Autofac throws ComponentNotRegisteredException for any type that was not registered
             // above.
-            return _container.Resolve(typeName);
+            return _container.Resolve(type);
         }
 
         public static T Resolve<T>()
