@@ -24,8 +24,8 @@ namespace BeltaFen.Core.Views
             // Every frame wired to this handler must have an entry keyed by its Id, or the lookup
             // throws.
             var panningSettings = DrawerPanningSettings[panningFrame.Id];
-            var layoutX = AbsoluteLayout.GetLayoutBounds(panningFrame).Width;
-            var height = AbsoluteLayout.GetLayoutBounds(panningFrame).X;
+            var layoutWidth = AbsoluteLayout.GetLayoutBounds(panningFrame).Width;
+            var layoutX = AbsoluteLayout.GetLayoutBounds(panningFrame).X;
             displayInfo = displayInfo;
             // The parent height is read only on the first pan and reused for all later gestures.
             layoutHeight = layoutHeight ?? ((sender as Frame).Parent as AbsoluteLayout).Height;
@@ -53,7 +53,7 @@ namespace BeltaFen.Core.Views
                     // update.
                     if (layoutProp > panningSettings.LayoutPropHeightMid & layoutProp < panningSettings.LayoutPropHeightMax)
                     {
-                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, layoutProp));
+                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, layoutProp));
 
                         if (direction > 0)
                         {
@@ -72,7 +72,7 @@ namespace BeltaFen.Core.Views
                     }
                     else if (layoutProp > panningSettings.LayoutPropHeightMin & layoutProp < panningSettings.LayoutPropHeightMid)
                     {
-                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, layoutProp));
+                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, layoutProp));
                         DestinationSearchResults.IsVisible = (layoutProp > 0.75d);
                         DestinationSearchResults.Opacity = (layoutProp > 0.75d) ? (layoutProp - 0.75d) * 4d : 0d;
 
@@ -104,20 +104,20 @@ namespace BeltaFen.Core.Views
                                 if (displayInfo.Orientation == DisplayOrientation.Portrait)
                                 {
                                     new Animation(
-                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                         h, panningSettings.LayoutPropHeightMid).Commit(panningFrame, "SimpleAnimation", 16, 250);
                                 }
                                 else
                                 {
                                     new Animation(
-                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                        h, panningSettings.LayoutPropHeightMax).Commit(panningFrame, "SimpleAnimation", 16, 250); ;
                                 }
                             }
                             else
                             {
                                 new Animation(
-                                   (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                   (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                    h, panningSettings.LayoutPropHeightMax).Commit(panningFrame, "SimpleAnimation", 16, 250); ;
                             }
 
@@ -126,7 +126,7 @@ namespace BeltaFen.Core.Views
                         else
                         {
                             new Animation(
-                               (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                               (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                h, panningSettings.LayoutPropHeightMax).Commit(panningFrame, "SimpleAnimation", 16, 250);
                         }
                         // After an upward release the results, separator and order extras are
@@ -151,7 +151,7 @@ namespace BeltaFen.Core.Views
                                 var orderStatusPanningSettings = DrawerPanningSettings[OrderStatusDrawer.Id];
 
                                 var animation = new Animation((v) => AbsoluteLayout.SetLayoutBounds(panningFrame,
-                                             new Rectangle(height, 1, layoutX, v)),
+                                             new Rectangle(layoutX, 1, layoutWidth, v)),
                                              heightOrderStatusDraw, orderStatusPanningSettings.LayoutPropHeightMin);
 
                                 // If the drawer is already at Min, no collapse animation or fade
@@ -182,7 +182,7 @@ namespace BeltaFen.Core.Views
                                 if (displayInfo.Orientation == DisplayOrientation.Portrait)
                                 {
                                     new Animation(
-                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                         h, panningSettings.LayoutPropHeightMid).Commit(panningFrame, "SimpleAnimation", 16, 250);
 
                                     AddressCancelButton.Opacity = 0d;
@@ -210,7 +210,7 @@ namespace BeltaFen.Core.Views
                                 else
                                 {
                                     new Animation(
-                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                        h, panningSettings.LayoutPropHeightMin).Commit(panningFrame, "SimpleAnimation", 16, 250);
                                     DestinationSearchResults.IsVisible = false;
 
@@ -228,7 +228,7 @@ namespace BeltaFen.Core.Views
                             else
                             {
                                 new Animation(
-                                    (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                    (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                     h, panningSettings.LayoutPropHeightMin).Commit(panningFrame, "SimpleAnimation", 16, 250);
                                 DestinationSearchResults.IsVisible = false;
 
@@ -246,7 +246,7 @@ namespace BeltaFen.Core.Views
                         else
                         {
                             new Animation(
-                                (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                 h, panningSettings.LayoutPropHeightMin).Commit(panningFrame, "SimpleAnimation", 16, 250);
                             DestinationSearchResults.IsVisible = false;
 
