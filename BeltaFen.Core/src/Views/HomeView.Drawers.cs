@@ -395,9 +395,7 @@ namespace BeltaFen.Core.Views
 
             // Passing null for the sender and arguments only triggers the cancel logic.
             DropoffAddressCancel_Click(null, null);
-            var zz = DependencyService.Get<IKeyboardHelper>();
-
-            zz?.HideKeyboard();
+            DependencyService.Get<IKeyboardHelper>()?.HideKeyboard();
 
 
             var vehiclePanningSettings = DrawerPanningSettings[VehicleDrawer.Id];
@@ -555,8 +553,7 @@ namespace BeltaFen.Core.Views
             await Task.WhenAll(
                 selectedButton.FadeTo(0, 5, Easing.CubicInOut));
 
-            var dds = DependencyService.Get<IKeyboardHelper>();
-            dds?.HideKeyboard();
+            DependencyService.Get<IKeyboardHelper>()?.HideKeyboard();
 
             var animation = new Animation();
             SelectedVehicleType.IsVisible = true;
