@@ -308,11 +308,11 @@ namespace BeltaFen.Core.Views
 
         void MessageDriver_Clicked(object sender, EventArgs e)
         {
-            var panxLayoutWidthHeight = AbsoluteLayout.GetLayoutBounds(MessageDriverDrawer);
+            var messageDriverBounds = AbsoluteLayout.GetLayoutBounds(MessageDriverDrawer);
 
             // A height of exactly 0 is treated as closed, and any other height as open, so this
             // handler toggles the panel.
-            if (panxLayoutWidthHeight.Height == 0)
+            if (messageDriverBounds.Height == 0)
             {
                 Animation animation = new Animation();
                 double animationMaxHeight = 0.21;
@@ -561,9 +561,9 @@ namespace BeltaFen.Core.Views
             var vehiclePanningSettings = DrawerPanningSettings[VehicleDrawer.Id];
             // The vehicle drawer moves to its Mid height during the first half, while the list
             // fades out and the selected type fades in.
-            var avblanimation = CreateDrawerAnimation(VehicleDrawer, vehiclePanningSettings.LayoutPropHeightMid, easing: Easing.Linear);
+            var drawerAnimation = CreateDrawerAnimation(VehicleDrawer, vehiclePanningSettings.LayoutPropHeightMid, easing: Easing.Linear);
 
-            animation.Add(0, 0.5, avblanimation);
+            animation.Add(0, 0.5, drawerAnimation);
             animation.Add(0, 0.5, new Animation((v) => VehicleList.Opacity = v, 1, 0));
             animation.Add(0.5, 1, new Animation((v) => SelectedVehicleType.Opacity = v, 0, 1));
 
