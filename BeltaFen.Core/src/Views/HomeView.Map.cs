@@ -125,11 +125,11 @@ namespace BeltaFen.Core.Views
             if (e.ShowOrderStatus && OrderStatusDrawer.Opacity == 0)
             {
                 var animation = new Animation();
-                var orderStatusDrawer = CreateDrawerAnimation(OrderStatusDrawer, orderStatusSettings.LayoutPropHeightMin, Easing.Linear);
+                var orderStatusAnimation = CreateDrawerAnimation(OrderStatusDrawer, orderStatusSettings.LayoutPropHeightMin, Easing.Linear);
                 // During the first half of the 1000 ms run, the order status drawer slides to its
                 // minimum height. During the second half it fades in, while the start card and
                 // address drawer fade out.
-                animation.Add(0, 0.5, orderStatusDrawer);
+                animation.Add(0, 0.5, orderStatusAnimation);
                 animation.Add(0.5, 1, new Animation((v) => OrderStatusDrawer.Opacity = v,0, opacityValue));
                 animation.Add(0, 0.5, new Animation((v) => OrderStatusExtraInfo.Opacity = v, opacityValue, 0));
                 animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v, opacityValue, 0));
@@ -141,12 +141,12 @@ namespace BeltaFen.Core.Views
             else if (!e.ShowOrderStatus && OrderStatusDrawer.Opacity > 0)
             {
                 var animation = new Animation();
-                var orderStatus = CreateDrawerAnimation(OrderStatusDrawer, 0, Easing.Linear);
+                var orderStatusAnimation = CreateDrawerAnimation(OrderStatusDrawer, 0, Easing.Linear);
                 // Closing is the reverse: first the status drawer collapses to height 0, then the
                 // address drawer returns to its minimum height and fades back to 0.9.
-                var address = CreateDrawerAnimation(AddressDrawer, panningSettings.LayoutPropHeightMin, Easing.Linear);
-                animation.Add(0, 0.5, orderStatus);
-                animation.Add(0.5, 1, address);
+                var addressAnimation = CreateDrawerAnimation(AddressDrawer, panningSettings.LayoutPropHeightMin, Easing.Linear);
+                animation.Add(0, 0.5, orderStatusAnimation);
+                animation.Add(0.5, 1, addressAnimation);
                 animation.Add(0.5, 1, new Animation((v) => AddressDrawer.Opacity = v, 0, 0.9));
                 animation.Add(0.5, 1, new Animation((v) => OrderStatusDrawer.Opacity = v, opacityValue, 0));
                 animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v,  0, opacityValue));
