@@ -115,7 +115,7 @@ namespace BeltaFen.Core.Views
 
         private void OnStatusChange(object sender, StatusChangedEventArgs e)
         {
-            var test = StartPinImage.FadeTo(0, 250);
+            StartPinImage.FadeTo(0, 250);
             StartPinImage.IsVisible = false;
             var panningSettings = DrawerPanningSettings[AddressDrawer.Id];
             var orderStatusSettings = DrawerPanningSettings[OrderStatusDrawer.Id];
@@ -360,7 +360,6 @@ namespace BeltaFen.Core.Views
         private async void MapSearchTimeElapsed(object sender, ElapsedEventArgs e)
         {
             Console.WriteLine("-------------Hit search timer!");
-            var test = StartInfoCard.Scale;
             _userMoving = false;
         }
 
