@@ -147,7 +147,7 @@ namespace BeltaFen.Core.Views
                 var addressAnimation = CreateDrawerAnimation(AddressDrawer, panningSettings.LayoutPropHeightMin, Easing.Linear);
                 animation.Add(0, 0.5, orderStatusAnimation);
                 animation.Add(0.5, 1, addressAnimation);
-                animation.Add(0.5, 1, new Animation((v) => AddressDrawer.Opacity = v, 0, 0.9));
+                animation.Add(0.5, 1, new Animation((v) => AddressDrawer.Opacity = v, 0, opacityValue));
                 animation.Add(0.5, 1, new Animation((v) => OrderStatusDrawer.Opacity = v, opacityValue, 0));
                 animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v,  0, opacityValue));
                 animation.Add(0, 0.25, new Animation((v) => DestinationSearchResults.Opacity = v, opacityValue, 0));
@@ -486,7 +486,7 @@ namespace BeltaFen.Core.Views
             // The skip button is hidden at once, even though its fade runs later in the second
             // half of the animation.
             AddressSkipButton.IsVisible = false;
-            animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v, 0.9, 0));
+            animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v, opacityValue, 0));
             animation.Add(0, 0.25, new Animation((v) => DestinationSearchResults.Opacity = v, 0, 1));
             animation.Add(0, 0.5, new Animation((v) => VehicleList.Opacity = v, 0, 1));
             // Committing on AddressDrawer under "SimpleAnimation" replaces any open or cancel
