@@ -137,9 +137,9 @@ namespace BeltaFen.Core.Views
         {
             // Opens the vehicle drawer to its full height so the notes field stays visible above
             // the keyboard.
-            FramePanningSettings settingsToClose = DrawerPanningSettings[VehicleDrawer.Id];
+            FramePanningSettings vehicleDrawerSettings = DrawerPanningSettings[VehicleDrawer.Id];
             Animation parentAnimation = new Animation();
-            var openDrawerAnimation = CreateDrawerAnimation(VehicleDrawer, settingsToClose.LayoutPropHeightMax);
+            var openDrawerAnimation = CreateDrawerAnimation(VehicleDrawer, vehicleDrawerSettings.LayoutPropHeightMax);
 
             parentAnimation.Add(0, 1, openDrawerAnimation);
 
@@ -613,11 +613,11 @@ namespace BeltaFen.Core.Views
             // Clears any dropoff edit in progress and hides the keyboard before the drawers move.
             DropoffAddressCancel_Click(null,null);
             DependencyService.Get<IKeyboardHelper>()?.HideKeyboard();
-            FramePanningSettings addressDrawerSettings = DrawerPanningSettings[VehicleDrawer.Id];
+            FramePanningSettings vehicleDrawerSettings = DrawerPanningSettings[VehicleDrawer.Id];
             Animation parentAnimation;
             // Closes the address drawer and opens the vehicle drawer to its mid height in a single
             // animation.
-            PrepareDrawerAnnimations(AddressDrawer, VehicleDrawer, addressDrawerSettings.LayoutPropHeightMid, out parentAnimation);
+            PrepareDrawerAnnimations(AddressDrawer, VehicleDrawer, vehicleDrawerSettings.LayoutPropHeightMid, out parentAnimation);
 
             // The fades run in the second half of the animation, after the address drawer has
             // closed.
