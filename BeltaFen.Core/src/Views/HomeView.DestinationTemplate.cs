@@ -108,9 +108,7 @@ namespace BeltaFen.Core.Views
 
 				};
 
-				var viewCell = new ViewCell { View = stackContainer };
-
-				return viewCell;
+				return new ViewCell { View = stackContainer };
 
 			});
 		}
