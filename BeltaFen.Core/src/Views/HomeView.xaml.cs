@@ -19,7 +19,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
 using System.Timers;
-using AddressType = BeltaFen.Core.Enumerations.OrderAddressType;
 using System.Threading.Tasks;
 using System.Reactive.Linq;
 using Plugin.Messaging;
@@ -640,7 +639,7 @@ namespace BeltaFen.Core.Views
                 }, null);
 
             AbsoluteLayout.SetLayoutBounds(map, new Rectangle(0, 0, 1, 1));
-            ViewModel.AddressType = AddressType.ChangePickup;
+            ViewModel.AddressType = OrderAddressType.ChangePickup;
         }
 
         private void PrepareDrawerAnnimations(Frame frameToClose, Frame frameToOpen, double openHeight,  out Animation parentAnimation)
