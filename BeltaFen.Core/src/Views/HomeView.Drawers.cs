@@ -24,8 +24,8 @@ namespace BeltaFen.Core.Views
             // Every frame wired to this handler must have an entry keyed by its Id, or the lookup
             // throws.
             var panningSettings = DrawerPanningSettings[panningFrame.Id];
-            var layoutX = AbsoluteLayout.GetLayoutBounds(panningFrame).Width;
-            var height = AbsoluteLayout.GetLayoutBounds(panningFrame).X;
+            var layoutWidth = AbsoluteLayout.GetLayoutBounds(panningFrame).Width;
+            var layoutX = AbsoluteLayout.GetLayoutBounds(panningFrame).X;
             displayInfo = displayInfo;
             // The parent height is read only on the first pan and reused for all later gestures.
             layoutHeight = layoutHeight ?? ((sender as Frame).Parent as AbsoluteLayout).Height;
@@ -53,7 +53,7 @@ namespace BeltaFen.Core.Views
                     // update.
                     if (layoutProp > panningSettings.LayoutPropHeightMid & layoutProp < panningSettings.LayoutPropHeightMax)
                     {
-                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, layoutProp));
+                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, layoutProp));
 
                         if (direction > 0)
                         {
@@ -72,7 +72,7 @@ namespace BeltaFen.Core.Views
                     }
                     else if (layoutProp > panningSettings.LayoutPropHeightMin & layoutProp < panningSettings.LayoutPropHeightMid)
                     {
-                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, layoutProp));
+                        AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, layoutProp));
                         DestinationSearchResults.IsVisible = (layoutProp > 0.75d);
                         DestinationSearchResults.Opacity = (layoutProp > 0.75d) ? (layoutProp - 0.75d) * 4d : 0d;
 
@@ -104,20 +104,20 @@ namespace BeltaFen.Core.Views
                                 if (displayInfo.Orientation == DisplayOrientation.Portrait)
                                 {
                                     new Animation(
-                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                         h, panningSettings.LayoutPropHeightMid).Commit(panningFrame, "SimpleAnimation", 16, 250);
                                 }
                                 else
                                 {
                                     new Animation(
-                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                        h, panningSettings.LayoutPropHeightMax).Commit(panningFrame, "SimpleAnimation", 16, 250); ;
                                 }
                             }
                             else
                             {
                                 new Animation(
-                                   (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                   (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                    h, panningSettings.LayoutPropHeightMax).Commit(panningFrame, "SimpleAnimation", 16, 250); ;
                             }
 
@@ -126,7 +126,7 @@ namespace BeltaFen.Core.Views
                         else
                         {
                             new Animation(
-                               (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                               (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                h, panningSettings.LayoutPropHeightMax).Commit(panningFrame, "SimpleAnimation", 16, 250);
                         }
                         // After an upward release the results, separator and order extras are
@@ -151,7 +151,7 @@ namespace BeltaFen.Core.Views
                                 var orderStatusPanningSettings = DrawerPanningSettings[OrderStatusDrawer.Id];
 
                                 var animation = new Animation((v) => AbsoluteLayout.SetLayoutBounds(panningFrame,
-                                             new Rectangle(height, 1, layoutX, v)),
+                                             new Rectangle(layoutX, 1, layoutWidth, v)),
                                              heightOrderStatusDraw, orderStatusPanningSettings.LayoutPropHeightMin);
 
                                 // If the drawer is already at Min, no collapse animation or fade
@@ -182,7 +182,7 @@ namespace BeltaFen.Core.Views
                                 if (displayInfo.Orientation == DisplayOrientation.Portrait)
                                 {
                                     new Animation(
-                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                        (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                         h, panningSettings.LayoutPropHeightMid).Commit(panningFrame, "SimpleAnimation", 16, 250);
 
                                     AddressCancelButton.Opacity = 0d;
@@ -210,7 +210,7 @@ namespace BeltaFen.Core.Views
                                 else
                                 {
                                     new Animation(
-                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                       (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                        h, panningSettings.LayoutPropHeightMin).Commit(panningFrame, "SimpleAnimation", 16, 250);
                                     DestinationSearchResults.IsVisible = false;
 
@@ -228,7 +228,7 @@ namespace BeltaFen.Core.Views
                             else
                             {
                                 new Animation(
-                                    (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                    (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                     h, panningSettings.LayoutPropHeightMin).Commit(panningFrame, "SimpleAnimation", 16, 250);
                                 DestinationSearchResults.IsVisible = false;
 
@@ -246,7 +246,7 @@ namespace BeltaFen.Core.Views
                         else
                         {
                             new Animation(
-                                (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(height, 1, layoutX, v)),
+                                (v) => AbsoluteLayout.SetLayoutBounds(panningFrame, new Rectangle(layoutX, 1, layoutWidth, v)),
                                 h, panningSettings.LayoutPropHeightMin).Commit(panningFrame, "SimpleAnimation", 16, 250);
                             DestinationSearchResults.IsVisible = false;
 
@@ -308,11 +308,11 @@ namespace BeltaFen.Core.Views
 
         void MessageDriver_Clicked(object sender, EventArgs e)
         {
-            var panxLayoutWidthHeight = AbsoluteLayout.GetLayoutBounds(MessageDriverDrawer);
+            var messageDriverBounds = AbsoluteLayout.GetLayoutBounds(MessageDriverDrawer);
 
             // A height of exactly 0 is treated as closed, and any other height as open, so this
             // handler toggles the panel.
-            if (panxLayoutWidthHeight.Height == 0)
+            if (messageDriverBounds.Height == 0)
             {
                 Animation animation = new Animation();
                 double animationMaxHeight = 0.21;
@@ -395,9 +395,7 @@ namespace BeltaFen.Core.Views
 
             // Passing null for the sender and arguments only triggers the cancel logic.
             DropoffAddressCancel_Click(null, null);
-            var zz = DependencyService.Get<IKeyboardHelper>();
-
-            zz?.HideKeyboard();
+            DependencyService.Get<IKeyboardHelper>()?.HideKeyboard();
 
 
             var vehiclePanningSettings = DrawerPanningSettings[VehicleDrawer.Id];
@@ -555,8 +553,7 @@ namespace BeltaFen.Core.Views
             await Task.WhenAll(
                 selectedButton.FadeTo(0, 5, Easing.CubicInOut));
 
-            var dds = DependencyService.Get<IKeyboardHelper>();
-            dds?.HideKeyboard();
+            DependencyService.Get<IKeyboardHelper>()?.HideKeyboard();
 
             var animation = new Animation();
             SelectedVehicleType.IsVisible = true;
@@ -564,9 +561,9 @@ namespace BeltaFen.Core.Views
             var vehiclePanningSettings = DrawerPanningSettings[VehicleDrawer.Id];
             // The vehicle drawer moves to its Mid height during the first half, while the list
             // fades out and the selected type fades in.
-            var avblanimation = CreateDrawerAnimation(VehicleDrawer, vehiclePanningSettings.LayoutPropHeightMid, easing: Easing.Linear);
+            var drawerAnimation = CreateDrawerAnimation(VehicleDrawer, vehiclePanningSettings.LayoutPropHeightMid, easing: Easing.Linear);
 
-            animation.Add(0, 0.5, avblanimation);
+            animation.Add(0, 0.5, drawerAnimation);
             animation.Add(0, 0.5, new Animation((v) => VehicleList.Opacity = v, 1, 0));
             animation.Add(0.5, 1, new Animation((v) => SelectedVehicleType.Opacity = v, 0, 1));
 

@@ -115,7 +115,7 @@ namespace BeltaFen.Core.Views
 
         private void OnStatusChange(object sender, StatusChangedEventArgs e)
         {
-            var test = StartPinImage.FadeTo(0, 250);
+            StartPinImage.FadeTo(0, 250);
             StartPinImage.IsVisible = false;
             var panningSettings = DrawerPanningSettings[AddressDrawer.Id];
             var orderStatusSettings = DrawerPanningSettings[OrderStatusDrawer.Id];
@@ -125,11 +125,11 @@ namespace BeltaFen.Core.Views
             if (e.ShowOrderStatus && OrderStatusDrawer.Opacity == 0)
             {
                 var animation = new Animation();
-                var orderStatusDrawer = CreateDrawerAnimation(OrderStatusDrawer, orderStatusSettings.LayoutPropHeightMin, Easing.Linear);
+                var orderStatusAnimation = CreateDrawerAnimation(OrderStatusDrawer, orderStatusSettings.LayoutPropHeightMin, Easing.Linear);
                 // During the first half of the 1000 ms run, the order status drawer slides to its
                 // minimum height. During the second half it fades in, while the start card and
                 // address drawer fade out.
-                animation.Add(0, 0.5, orderStatusDrawer);
+                animation.Add(0, 0.5, orderStatusAnimation);
                 animation.Add(0.5, 1, new Animation((v) => OrderStatusDrawer.Opacity = v,0, opacityValue));
                 animation.Add(0, 0.5, new Animation((v) => OrderStatusExtraInfo.Opacity = v, opacityValue, 0));
                 animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v, opacityValue, 0));
@@ -141,13 +141,13 @@ namespace BeltaFen.Core.Views
             else if (!e.ShowOrderStatus && OrderStatusDrawer.Opacity > 0)
             {
                 var animation = new Animation();
-                var orderStatus = CreateDrawerAnimation(OrderStatusDrawer, 0, Easing.Linear);
+                var orderStatusAnimation = CreateDrawerAnimation(OrderStatusDrawer, 0, Easing.Linear);
                 // Closing is the reverse: first the status drawer collapses to height 0, then the
                 // address drawer returns to its minimum height and fades back to 0.9.
-                var address = CreateDrawerAnimation(AddressDrawer, panningSettings.LayoutPropHeightMin, Easing.Linear);
-                animation.Add(0, 0.5, orderStatus);
-                animation.Add(0.5, 1, address);
-                animation.Add(0.5, 1, new Animation((v) => AddressDrawer.Opacity = v, 0, 0.9));
+                var addressAnimation = CreateDrawerAnimation(AddressDrawer, panningSettings.LayoutPropHeightMin, Easing.Linear);
+                animation.Add(0, 0.5, orderStatusAnimation);
+                animation.Add(0.5, 1, addressAnimation);
+                animation.Add(0.5, 1, new Animation((v) => AddressDrawer.Opacity = v, 0, opacityValue));
                 animation.Add(0.5, 1, new Animation((v) => OrderStatusDrawer.Opacity = v, opacityValue, 0));
                 animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v,  0, opacityValue));
                 animation.Add(0, 0.25, new Animation((v) => DestinationSearchResults.Opacity = v, opacityValue, 0));
@@ -360,7 +360,6 @@ namespace BeltaFen.Core.Views
         private async void MapSearchTimeElapsed(object sender, ElapsedEventArgs e)
         {
             Console.WriteLine("-------------Hit search timer!");
-            var test = StartInfoCard.Scale;
             _userMoving = false;
         }
 
@@ -487,7 +486,7 @@ namespace BeltaFen.Core.Views
             // The skip button is hidden at once, even though its fade runs later in the second
             // half of the animation.
             AddressSkipButton.IsVisible = false;
-            animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v, 0.9, 0));
+            animation.Add(0.5, 1, new Animation((v) => StartInfoCard.Opacity = v, opacityValue, 0));
             animation.Add(0, 0.25, new Animation((v) => DestinationSearchResults.Opacity = v, 0, 1));
             animation.Add(0, 0.5, new Animation((v) => VehicleList.Opacity = v, 0, 1));
             // Committing on AddressDrawer under "SimpleAnimation" replaces any open or cancel

@@ -19,7 +19,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
 using System.Timers;
-using AddressType = BeltaFen.Core.Enumerations.OrderAddressType;
 using System.Threading.Tasks;
 using System.Reactive.Linq;
 using Plugin.Messaging;
@@ -137,9 +136,9 @@ namespace BeltaFen.Core.Views
         {
             // Opens the vehicle drawer to its full height so the notes field stays visible above
             // the keyboard.
-            FramePanningSettings settingsToClose = DrawerPanningSettings[VehicleDrawer.Id];
+            FramePanningSettings vehicleDrawerSettings = DrawerPanningSettings[VehicleDrawer.Id];
             Animation parentAnimation = new Animation();
-            var openDrawerAnimation = CreateDrawerAnimation(VehicleDrawer, settingsToClose.LayoutPropHeightMax);
+            var openDrawerAnimation = CreateDrawerAnimation(VehicleDrawer, vehicleDrawerSettings.LayoutPropHeightMax);
 
             parentAnimation.Add(0, 1, openDrawerAnimation);
 
@@ -613,11 +612,11 @@ namespace BeltaFen.Core.Views
             // Clears any dropoff edit in progress and hides the keyboard before the drawers move.
             DropoffAddressCancel_Click(null,null);
             DependencyService.Get<IKeyboardHelper>()?.HideKeyboard();
-            FramePanningSettings addressDrawerSettings = DrawerPanningSettings[VehicleDrawer.Id];
+            FramePanningSettings vehicleDrawerSettings = DrawerPanningSettings[VehicleDrawer.Id];
             Animation parentAnimation;
             // Closes the address drawer and opens the vehicle drawer to its mid height in a single
             // animation.
-            PrepareDrawerAnnimations(AddressDrawer, VehicleDrawer, addressDrawerSettings.LayoutPropHeightMid, out parentAnimation);
+            PrepareDrawerAnnimations(AddressDrawer, VehicleDrawer, vehicleDrawerSettings.LayoutPropHeightMid, out parentAnimation);
 
             // The fades run in the second half of the animation, after the address drawer has
             // closed.
@@ -640,7 +639,7 @@ namespace BeltaFen.Core.Views
                 }, null);
 
             AbsoluteLayout.SetLayoutBounds(map, new Rectangle(0, 0, 1, 1));
-            ViewModel.AddressType = AddressType.ChangePickup;
+            ViewModel.AddressType = OrderAddressType.ChangePickup;
         }
 
         private void PrepareDrawerAnnimations(Frame frameToClose, Frame frameToOpen, double openHeight,  out Animation parentAnimation)
