@@ -74,7 +74,7 @@ namespace BeltaFen.Core.ViewModels
             // airline by name.
             var list = (await _flightStatsDataService.GetAirlines()).OrderBy(airline => airline.Name)
                 .GroupBy(airline => airline.NameSort)
-                .Select(monkeyGroup => new Grouping<string, Airline>(monkeyGroup.Key, monkeyGroup));
+                .Select(airlineGroup => new Grouping<string, Airline>(airlineGroup.Key, airlineGroup));
             
             Airlines = new ObservableCollection<Grouping<string, Airline>>(list);
         }
