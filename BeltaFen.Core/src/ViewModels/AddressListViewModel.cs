@@ -80,9 +80,9 @@ namespace BeltaFen.Core.ViewModels
         }
         private async void OnEdit(object obj)
         {
-            var a = obj as Address;
+            var address = obj as Address;
             
-            await NavigationService.NavigateToAsync<EditAddressViewModel>(a);
+            await NavigationService.NavigateToAsync<EditAddressViewModel>(address);
         }
         /// <summary>
         /// The loading page is hidden after the delete, the account update and the reload all
