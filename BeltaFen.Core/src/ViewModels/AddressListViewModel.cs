@@ -102,7 +102,7 @@ namespace BeltaFen.Core.ViewModels
                 // only after both calls finish, so the shown list reflects both changes.
                 await _addressService.DeleteAddress(address.Id);
 
-                await _addressService.UpdateAccountAddresses(userSettings.Id, address.Id, "2");
+                await _addressService.UpdateAccountAddresses(userSettings.Id, address.Id, ((int)AddressTypes.Address).ToString());
 
                 await OnUserSettingsChangedReceived();
 
