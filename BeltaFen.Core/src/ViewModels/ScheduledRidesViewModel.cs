@@ -152,8 +152,7 @@ namespace BeltaFen.Core.ViewModels
                 DependencyService.Get<ILoadingPageService>().ShowLoadingPage();
                 try
                 {
-                    var result = await _orderService.CancelOrder(orderStatusDetail.OrderId);
-                    if (!result)
+                    if (!await _orderService.CancelOrder(orderStatusDetail.OrderId))
                     {
                         await DialogService.ShowDialog(AppResources.StatusConfirmCancelRideError, AppResources.StatusConfirmCancelRideErrorTitle, AppResources.OkButtonText);
                     }
