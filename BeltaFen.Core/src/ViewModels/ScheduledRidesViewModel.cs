@@ -98,7 +98,7 @@ namespace BeltaFen.Core.ViewModels
         {
             // Subscribes on every initialization; repeated calls can register the handler more
             // than once and reload several times.
-            MessagingCenter.Subscribe<ScheduledRideDetailViewModel>(this, "ScheduledRideCancelled", (ScheduledRideDetailViewModel) =>
+            MessagingCenter.Subscribe<ScheduledRideDetailViewModel>(this, "ScheduledRideCancelled", (sender) =>
             {
                 OnScheduledRideCancelled();
             });

@@ -416,23 +416,23 @@ KeyBoard = Keyboard.Text,
         /// </summary>
         public Task InitializeMessenger()
         {
-            MessagingCenter.Subscribe(this, "UserSettingsChanged", (EditSettingViewModel EditSettingViewModel) =>
+            MessagingCenter.Subscribe(this, "UserSettingsChanged", (EditSettingViewModel sender) =>
             {
                 OnUserSettingsChangedReceived();
             });
-            MessagingCenter.Subscribe(this, "UserSettingsChanged", (EditPaymentSettingViewModel EditPaymentSettingViewModel) =>
+            MessagingCenter.Subscribe(this, "UserSettingsChanged", (EditPaymentSettingViewModel sender) =>
             {
                 OnUserSettingsChangedReceived();
             });
-            MessagingCenter.Subscribe(this, "UserSettingsChanged", (EditAddressViewModel EditAddressViewModel) =>
+            MessagingCenter.Subscribe(this, "UserSettingsChanged", (EditAddressViewModel sender) =>
             {
                 OnUserSettingsChangedReceived();
             });
-            MessagingCenter.Subscribe(this, "UserSettingsChanged", (AddressListViewModel AddressListViewModel) =>
+            MessagingCenter.Subscribe(this, "UserSettingsChanged", (AddressListViewModel sender) =>
             {
                 OnUserSettingsChangedReceived();
             });
-            MessagingCenter.Subscribe(this, "PasswordChanged", (EditSettingViewModel EditSettingViewModel) =>
+            MessagingCenter.Subscribe(this, "PasswordChanged", (EditSettingViewModel sender) =>
             {
                 OnPasswordChangedReceived();
             });
