@@ -220,13 +220,12 @@ namespace BeltaFen.Core.ViewModels
             IsBusy = false;
         }
 
-        private async Task<Address> FillInAddressDetails(Address a)
+        private async Task<Address> FillInAddressDetails(Address address)
         {
             // A reverse geocode runs only when the result has no street address. Results that
             // already have one are returned unchanged.
-            if (string.IsNullOrWhiteSpace(a.StreetAddress))
+            if (string.IsNullOrWhiteSpace(address.StreetAddress))
             {
-                var address = a;
                 var placemarks = await Geocoding.GetPlacemarksAsync(address.Latitude, address.Longitude);
 
                 // With no placemarks, the address keeps the coordinates set by the forward
@@ -237,7 +236,7 @@ namespace BeltaFen.Core.ViewModels
 
                     // When the feature name equals the street number, the placemark has no
                     // distinct place name, so the earlier friendly name is kept.
-                    address.FriendlyName = placemark.FeatureName != placemark.SubThoroughfare ? placemark.FeatureName : a.FriendlyName;
+                    address.FriendlyName = placemark.FeatureName != placemark.SubThoroughfare ? placemark.FeatureName : address.FriendlyName;
                     address.FullAddress = placemark.FeatureName;
                     // The coordinates are replaced by the placemark's location, cast to float.
                     address.Latitude = (float)placemark.Location.Latitude;
@@ -263,7 +262,7 @@ namespace BeltaFen.Core.ViewModels
             }
             else
             {
-                return a;
+                return address;
             }
         }
 
