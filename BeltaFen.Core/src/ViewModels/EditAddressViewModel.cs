@@ -37,7 +37,7 @@ namespace BeltaFen.Core.ViewModels
         private ObservableCollection<Address> _addresses;
         private string _pageTitle = "Address";
         private string apiKey;
-        private CancellationTokenSource cancellationToken;
+        private CancellationTokenSource cancellationTokenSource;
 
         public EditAddressViewModel(IConnectionService connectionService,
             INavigationService navigationService,
@@ -142,12 +142,12 @@ namespace BeltaFen.Core.ViewModels
 
             // Cancelling the previous token source means a search still running for older text is
             // cancelled before the new one starts.
-            if (cancellationToken != null)
+            if (cancellationTokenSource != null)
             {
-                cancellationToken.Cancel();
+                cancellationTokenSource.Cancel();
             }
 
-            cancellationToken = new CancellationTokenSource();
+            cancellationTokenSource = new CancellationTokenSource();
 
             _findLocations.UpdatedResults += FindLocations_UpdatedResults;
 
@@ -155,7 +155,7 @@ namespace BeltaFen.Core.ViewModels
             // list stays as it is.
             if (location != null)
             {
-                _findLocations.FindAddress(FullAddress.Value, location.Latitude, location.Longitude, radius, AddressSearchType.Pickup, cancellationToken);
+                _findLocations.FindAddress(FullAddress.Value, location.Latitude, location.Longitude, radius, AddressSearchType.Pickup, cancellationTokenSource);
             }
         }
 
