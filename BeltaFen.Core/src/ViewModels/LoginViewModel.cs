@@ -168,10 +168,10 @@ namespace BeltaFen.Core.ViewModels
                             _settingsService.UserIdSetting = authenticationResult.userName;
                             _settingsService.UserNameSetting = authenticationResult.userName;
 
-                            var res = await AppContainer.Resolve<ISystemSettingsDataService>().GetServerSettingsAsync();
+                            var serverSettings = await AppContainer.Resolve<ISystemSettingsDataService>().GetServerSettingsAsync();
                             // Dependencies are registered again using the server settings returned
                             // after login.
-                            AppContainer.RegisterDependencies(res);
+                            AppContainer.RegisterDependencies(serverSettings);
 
                             var newpushDeviceToken = _settingsService.GetItem("NewPushDeviceToken");
                             var pushDeviceToken = _settingsService.GetItem("PushDeviceToken");
