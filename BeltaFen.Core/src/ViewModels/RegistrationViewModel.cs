@@ -207,8 +207,7 @@ namespace BeltaFen.Core.ViewModels
                             _eventTracker.SendEvent("sign_up", eventList);
                             // Decides whether the user confirms by SMS code or by the email link
                             // before logging in.
-                            var callSetting = await _systemSettingsDataService.GetSettingValueAsync<bool>("SMSConfirmationEnabled");
-                            if (callSetting)
+                            if (await _systemSettingsDataService.GetSettingValueAsync<bool>("SMSConfirmationEnabled"))
                             {
                                 await NavigationService.NavigateToAsync<ConfirmViewModel>( this._email.Value);
                             }
@@ -222,7 +221,6 @@ namespace BeltaFen.Core.ViewModels
                     catch (ResponseStatusException ex)
                     {
                         string supportPhone = await _systemSettingsDataService.GetSettingValueAsync<string>("DefaultPhoneNumberDisplay");
-                        string phoneNumber = supportPhone;
                         string appName = await _systemSettingsDataService.GetSettingValueAsync<string>("BeltaFen.ApplicationName");
 
                         DependencyService.Get<ILoadingPageService>().HideLoadingPage();
@@ -256,7 +254,7 @@ namespace BeltaFen.Core.ViewModels
 
                         // Messages may contain {0} for the application name and {1} for the
                         // support phone, filled in here.
-                        await DialogService.ShowDialog(string.Format(message, appName, phoneNumber), AppResources.Error,
+                        await DialogService.ShowDialog(string.Format(message, appName, supportPhone), AppResources.Error,
                                 AppResources.OkButtonText);
                     }
                 }
