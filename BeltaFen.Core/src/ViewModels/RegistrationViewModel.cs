@@ -170,12 +170,12 @@ namespace BeltaFen.Core.ViewModels
             // validation now passes.
             this.IsValid = true;
 
-            var nameVal = Validate();
+            var fieldsValid = Validate();
             // Run separately from Validate so the password mismatch message shows even when other
             // fields fail.
             var confirmMatches = ValidateConfirmPassword();
 
-            if (nameVal && confirmMatches)
+            if (fieldsValid && confirmMatches)
             {
                 // When offline, nothing is shown and the flow falls through to hide the loading
                 // page.
