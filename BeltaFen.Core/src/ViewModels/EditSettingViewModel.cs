@@ -308,14 +308,14 @@ namespace BeltaFen.Core.ViewModels
                 if (Setting.SettingType == SettingType.VehicleType)
                 {
                     _vehicleTypes = await _vehicleDataService.GetVehicleTypesAsync();
-                    int passengers = 0;
-                    // If the value does not parse, passengers stays 0 and the lookup below compares
-                    // against id 0. With no match, SettingValue becomes null and no vehicle is
-                    // preselected.
-                    int.TryParse(Setting.Value.ToString(), out passengers);
+                    int vehicleTypeId = 0;
+                    // If the value does not parse, vehicleTypeId stays 0 and the lookup below
+                    // compares against id 0. With no match, SettingValue becomes null and no vehicle
+                    // is preselected.
+                    int.TryParse(Setting.Value.ToString(), out vehicleTypeId);
                     // The stored setting value is matched against ReferenceDataVehicleId, not against
-                    // a passenger count, despite the local name.
-                    var vehicleType = _vehicleTypes.Where(vt => vt.ReferenceDataVehicleId == passengers)
+                    // a passenger count.
+                    var vehicleType = _vehicleTypes.Where(vt => vt.ReferenceDataVehicleId == vehicleTypeId)
                         .FirstOrDefault();
 
                     ShowPicker = true;
