@@ -280,7 +280,7 @@ namespace BeltaFen.Core.ViewModels
                 // Only the digits of the stored phone are sent. For example, "(514) 555-0100"
                 // becomes "5145550100".
                 char[] phoneArray = settings.Phone.Where(char.IsDigit).ToArray();
-                var userSettings = new SaveBookingSettingsRequest
+                var request = new SaveBookingSettingsRequest
                 {
                     Email = settings.Email,
                     Name = settings.Settings.Name,
@@ -305,20 +305,20 @@ namespace BeltaFen.Core.ViewModels
                     // The setting's name is used as the request property to set, through
                     // reflection. If the name does not match an int-typed property of
                     // SaveBookingSettingsRequest, this throws.
-                    userSettings.GetType().GetProperty(_setting.SettingName).SetValue(userSettings, chargeTypeId);
+                    request.GetType().GetProperty(_setting.SettingName).SetValue(request, chargeTypeId);
 
                     if (chargeTypeId == ChargeTypes.Account.Id)
                     {
-                        userSettings.AccountNumber = AccountNumber.Value;
+                        request.AccountNumber = AccountNumber.Value;
                         if (ShowCustomerNumber)
                         {
-                            userSettings.CustomerNumber = CustomerNumber.Value;
+                            request.CustomerNumber = CustomerNumber.Value;
                         }
                         else
                         {
                             // When customer numbers are hidden, "0" is sent in place of a customer
                             // number.
-                            userSettings.CustomerNumber = "0";
+                            request.CustomerNumber = "0";
                         }
 
                     }
@@ -326,12 +326,12 @@ namespace BeltaFen.Core.ViewModels
                 else
                 {
                     var chargeTypeId = ChargeTypes.PaymentInCar.Id;
-                    userSettings.GetType().GetProperty(_setting.SettingName).SetValue(userSettings, chargeTypeId);
+                    request.GetType().GetProperty(_setting.SettingName).SetValue(request, chargeTypeId);
                 }
 
                 try
                 {
-                    await _userSettingsDataService.UpdateUserSettings(userSettings);
+                    await _userSettingsDataService.UpdateUserSettings(request);
 
                     // Other screens listen for these message names, so the strings must stay in
                     // step with their subscribers.
