@@ -20,10 +20,6 @@ namespace BeltaFen.Core.ViewModels
 	{
 		protected Application CurrentApplication => Application.Current;
 
-		private readonly IConnectionService _connectionService;
-		private readonly INavigationService _navigationService;
-		private readonly IDialogService _dialogService;
-		
 		private readonly ICreditCardDataService _creditCardDataService;
 		private readonly ICMTPaymentService _cmtPaymentService;
 		private readonly IPaymentSettingsService _paymentSettingsService;
@@ -79,10 +75,6 @@ namespace BeltaFen.Core.ViewModels
 			IUserSettingsDataService userSettingsDataService)
 		: base(connectionService, navigationService, dialogService)
 		{
-			_connectionService = connectionService;
-			_navigationService = navigationService;
-			_dialogService = dialogService;
-			
 			_creditCardDataService = creditCardDataService;
 			_cmtPaymentService = cmtPaymentService;
 			_paymentSettingsService = paymentSettingsService;
