@@ -282,7 +282,7 @@ namespace BeltaFen.Core.ViewModels
             // Uses the id of the card passed in at initialization, so a null CreditCard here
             // throws before any message is sent.
             await _creditCardDataService.SetAsDefaultCreditCard(CreditCard.CreditCardId);
-            MessagingCenter.Send(this, Constants.StringConstants.CreditCardListUpdated);
+            MessagingCenter.Send(this, Constants.MessagingConstants.CreditCardListUpdated);
             await NavigationService.NavigateBackAsync();
         }
 
@@ -325,7 +325,7 @@ namespace BeltaFen.Core.ViewModels
             DependencyService.Get<ILoadingPageService>().HideLoadingPage();
             // The list is told to refresh before leaving the page, so it reloads after the save
             // has been awaited.
-            MessagingCenter.Send(this, Constants.StringConstants.CreditCardListUpdated);
+            MessagingCenter.Send(this, Constants.MessagingConstants.CreditCardListUpdated);
             await NavigationService.NavigateBackAsync();
         }
 
@@ -340,10 +340,10 @@ namespace BeltaFen.Core.ViewModels
             if (await _creditCardDataService.DeleteCreditCard(CreditCard.CreditCardId))
             {
                 DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                MessagingCenter.Send(this, Constants.StringConstants.CreditCardListUpdated);
+                MessagingCenter.Send(this, Constants.MessagingConstants.CreditCardListUpdated);
                 // Two messages go out: one for list refresh and one for deletion-specific
                 // listeners. Both are sent before the page is popped.
-                MessagingCenter.Send(this, Constants.StringConstants.DeleteCreditCard);
+                MessagingCenter.Send(this, Constants.MessagingConstants.DeleteCreditCard);
                 await NavigationService.NavigateBackAsync();
             }
             else
