@@ -80,9 +80,9 @@ namespace BeltaFen.Core.ViewModels
         }
         private async void OnEdit(object obj)
         {
-            var a = obj as Address;
+            var address = obj as Address;
             
-            await NavigationService.NavigateToAsync<EditAddressViewModel>(a);
+            await NavigationService.NavigateToAsync<EditAddressViewModel>(address);
         }
         /// <summary>
         /// The loading page is hidden after the delete, the account update and the reload all
@@ -102,7 +102,7 @@ namespace BeltaFen.Core.ViewModels
                 // only after both calls finish, so the shown list reflects both changes.
                 await _addressService.DeleteAddress(address.Id);
 
-                await _addressService.UpdateAccountAddresses(userSettings.Id, address.Id, "2");
+                await _addressService.UpdateAccountAddresses(userSettings.Id, address.Id, ((int)AddressTypes.Address).ToString());
 
                 await OnUserSettingsChangedReceived();
 

@@ -98,7 +98,7 @@ namespace BeltaFen.Core.ViewModels
         {
             // Subscribes on every initialization; repeated calls can register the handler more
             // than once and reload several times.
-            MessagingCenter.Subscribe<ScheduledRideDetailViewModel>(this, "ScheduledRideCancelled", (ScheduledRideDetailViewModel) =>
+            MessagingCenter.Subscribe<ScheduledRideDetailViewModel>(this, "ScheduledRideCancelled", (sender) =>
             {
                 OnScheduledRideCancelled();
             });
@@ -152,8 +152,7 @@ namespace BeltaFen.Core.ViewModels
                 DependencyService.Get<ILoadingPageService>().ShowLoadingPage();
                 try
                 {
-                    var result = await _orderService.CancelOrder(orderStatusDetail.OrderId);
-                    if (!result)
+                    if (!await _orderService.CancelOrder(orderStatusDetail.OrderId))
                     {
                         await DialogService.ShowDialog(AppResources.StatusConfirmCancelRideError, AppResources.StatusConfirmCancelRideErrorTitle, AppResources.OkButtonText);
                     }
