@@ -313,8 +313,7 @@ namespace BeltaFen.Core.ViewModels
                     // compares against id 0. With no match, SettingValue becomes null and no vehicle
                     // is preselected.
                     int.TryParse(Setting.Value.ToString(), out vehicleTypeId);
-                    // The stored setting value is matched against ReferenceDataVehicleId, not against
-                    // a passenger count.
+                    // The stored setting value is matched against ReferenceDataVehicleId.
                     var vehicleType = _vehicleTypes.Where(vt => vt.ReferenceDataVehicleId == vehicleTypeId)
                         .FirstOrDefault();
 
