@@ -20,7 +20,7 @@ namespace BeltaFen.Core.Controls
                                     declaringType: typeof(StatusView),
                                     defaultValue: null,
                                     defaultBindingMode: BindingMode.TwoWay,
-                                    propertyChanged: OnEventNameChanged);
+                                    propertyChanged: OnOrderStatusChanged);
 
         /// <summary>
         /// These are positions on the slider's 0 to 100 scale. "wosunload" and "wosdone" share 100.
@@ -58,7 +58,7 @@ namespace BeltaFen.Core.Controls
             StatusLabel5.FadeTo(1, 250);
         }
 
-        static void OnEventNameChanged(BindableObject bindable, object oldValue, object newValue)
+        static void OnOrderStatusChanged(BindableObject bindable, object oldValue, object newValue)
         {
             ((StatusView)bindable).OrderStatus = (string)newValue;
         }
