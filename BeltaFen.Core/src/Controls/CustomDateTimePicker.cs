@@ -5,14 +5,14 @@ namespace BeltaFen.Core.Controls
 {
     public class CustomDateTimePicker : DatePicker
     {
-        private DateTime cdt;
+        private DateTime _dateTimeValue;
 
         public CustomDateTimePicker()
         {
             // A day the user picks becomes the value, as one set in code does.
             DateSelected += (sender, e) =>
             {
-                if (e.NewDate != cdt.Date)
+                if (e.NewDate != _dateTimeValue.Date)
                 {
                     DateTimeValue = e.NewDate;
                 }
@@ -23,15 +23,15 @@ namespace BeltaFen.Core.Controls
 
         public DateTime DateTimeValue
         {
-            get { return cdt; }
+            get { return _dateTimeValue; }
             set
             {
                 // Fires on every set, even for an unchanged value.
-                cdt = Date = value;
+                _dateTimeValue = Date = value;
 
                 if (DTChanged != null)
                 {
-                    DTChanged(this, new DateTimePickerArgs(cdt));
+                    DTChanged(this, new DateTimePickerArgs(_dateTimeValue));
                 }
             }
         }
