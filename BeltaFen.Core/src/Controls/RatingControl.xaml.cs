@@ -95,15 +95,6 @@ namespace BeltaFen.Core.Controls
         }
 
         /// <summary>
-        /// Same value as RatingScore under a second name; both read and write the same store.
-        /// </summary>
-        public int Rating
-        {
-            get { return RatingScore; }
-            set { this.RatingScore = value; }
-        }
-
-        /// <summary>
         /// Handlers are attached after InitializeComponent because the star behaviors exist only
         /// once the XAML is loaded.
         /// </summary>
