@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using BeltaFen.Core.Enumerations;
 using Xamarin.Forms;
 
 namespace BeltaFen.Core.Converters
@@ -14,14 +15,14 @@ namespace BeltaFen.Core.Converters
         {
             switch (value as int?)
             {
-                case 0:
-                case 3:
+                case (int)CreditCardCompaniesType.Visa:
+                case (int)CreditCardCompaniesType.VisaElectron:
                     return ImageSource.FromFile("Visa.png");
-                case 1:
+                case (int)CreditCardCompaniesType.MasterCard:
                     return ImageSource.FromFile("MasterCard.png");
-                case 2:
+                case (int)CreditCardCompaniesType.Amex:
                     return ImageSource.FromFile("Amex.png");
-                case 4:
+                case (int)CreditCardCompaniesType.Discover:
                     return ImageSource.FromFile("Discover.png");
                 default:
                     return null;
