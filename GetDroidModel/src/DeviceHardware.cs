@@ -25,13 +25,13 @@ namespace GetDroidModel
 		static Droid ParseLine(string line) {
 			// Plain comma split without quote handling; fewer than four fields throws, and a comma
 			// inside a name shifts columns.
-			string[] s = line.Split ('\x002C');
+			string[] fields = line.Split ('\x002C');
 
 			return new Droid {
-				Manufacturer = s [0],
-				MarketingName = s [1],
-				Device = s [2],
-				Model = s [3]
+				Manufacturer = fields [0],
+				MarketingName = fields [1],
+				Device = fields [2],
+				Model = fields [3]
 			};
 		}
 
