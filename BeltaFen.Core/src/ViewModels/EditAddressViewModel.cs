@@ -286,7 +286,7 @@ namespace BeltaFen.Core.ViewModels
             // home or work address.
             MessagingCenter.Send(this, "UserSettingsChanged");
             DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-            await _navigationService.NavigateBackAsync();
+            await NavigationService.NavigateBackAsync();
         }
 
         private async void OnSaveAddress()
@@ -353,7 +353,7 @@ namespace BeltaFen.Core.ViewModels
 
                 MessagingCenter.Send(this, "UserSettingsChanged");
                 DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                await _navigationService.NavigateBackAsync();
+                await NavigationService.NavigateBackAsync();
             }
             else
             {

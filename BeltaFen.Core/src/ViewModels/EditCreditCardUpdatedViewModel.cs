@@ -516,13 +516,13 @@ namespace BeltaFen.Core.ViewModels
 						// Announces the change before going back, so subscribers to
 						// "CreditCardListUpdated" can refresh the card list.
 						MessagingCenter.Send(this, "CreditCardListUpdated");
-						await _navigationService.NavigateBackAsync();
+						await NavigationService.NavigateBackAsync();
 					}
 				}
 				else
 				{
 					// Shown only when the tokenize call returns no response at all.
-					await _dialogService.ShowDialog("Error adding credit card. Please verify the card fields to ensure they are correct.", "Credit Card Error", "OK");
+					await DialogService.ShowDialog("Error adding credit card. Please verify the card fields to ensure they are correct.", "Credit Card Error", "OK");
 				}
 				
 			}
@@ -531,7 +531,7 @@ namespace BeltaFen.Core.ViewModels
 				// Any exception from reading the account, tokenizing or saving ends here with a
 				// message to the rider; the screen stays open.
 				DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-				await _dialogService.ShowDialog("Error adding credit card. Please try again later.", "Credit Card Error", "OK");
+				await DialogService.ShowDialog("Error adding credit card. Please try again later.", "Credit Card Error", "OK");
 			}
 			
 			DependencyService.Get<ILoadingPageService>().HideLoadingPage();

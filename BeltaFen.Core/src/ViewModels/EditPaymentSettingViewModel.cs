@@ -152,7 +152,7 @@ namespace BeltaFen.Core.ViewModels
             {
                 if (result.HasError)
                 {
-                    await _dialogService.ShowDialog("Code: " + result.Error.Code.ToString(), "Error adding card", "OK");
+                    await DialogService.ShowDialog("Code: " + result.Error.Code.ToString(), "Error adding card", "OK");
                 }
                 else
                 {
@@ -197,17 +197,17 @@ namespace BeltaFen.Core.ViewModels
                     }
                     else if ("Declined".Equals(result.Response.Result))
                     {
-                        await _dialogService.ShowDialog("Receipt ID: " + result.Response.ReceiptId.ToString(), "Card declined", "OK");
+                        await DialogService.ShowDialog("Receipt ID: " + result.Response.ReceiptId.ToString(), "Card declined", "OK");
                     }
                     else if ("Error".Equals(result.Response.Result))
                     {
-                        await _dialogService.ShowDialog("Message: " + result.Response.Message, "Card error", "OK");
+                        await DialogService.ShowDialog("Message: " + result.Response.Message, "Card error", "OK");
                     }
                 }
             }
             catch
             {
-                await _dialogService.ShowDialog("Error occured while adding credit card. Please try again later.", "Error adding card", "OK");
+                await DialogService.ShowDialog("Error occured while adding credit card. Please try again later.", "Error adding card", "OK");
             }
             DependencyService.Get<ILoadingPageService>()?.HideLoadingPage();
         }
@@ -218,7 +218,7 @@ namespace BeltaFen.Core.ViewModels
             // to the edit page.
             CreditCard cc = (obj as ItemTappedEventArgs)?.Item as CreditCard;
 
-            await _navigationService.NavigateToAsync<EditCreditCardViewModel>(cc);
+            await NavigationService.NavigateToAsync<EditCreditCardViewModel>(cc);
         }
 
         // UPDATES CREDIT CARD LIST LOCALLY.
@@ -252,7 +252,7 @@ namespace BeltaFen.Core.ViewModels
             else
             {
                 DependencyService.Get<ILoadingPageService>()?.HideLoadingPage();
-                await _dialogService.ShowDialog("Error occured while deleting credit card. Please try again later.", "Error", "OK");
+                await DialogService.ShowDialog("Error occured while deleting credit card. Please try again later.", "Error", "OK");
             }
 
             DependencyService.Get<ILoadingPageService>()?.HideLoadingPage();
@@ -340,13 +340,13 @@ namespace BeltaFen.Core.ViewModels
 
                     if (!deleteCard)
                     {
-                        await _navigationService.NavigateBackAsync();
+                        await NavigationService.NavigateBackAsync();
                     }
                 }
                 catch (ServiceAuthenticationException _ex)
                 {
 
-                    await _dialogService.ShowDialog("Invalid Charge Account/Customer Number combo.", AppResources.Error, AppResources.OkButtonText);
+                    await DialogService.ShowDialog("Invalid Charge Account/Customer Number combo.", AppResources.Error, AppResources.OkButtonText);
                 }
 
                 IsBusy = false;
@@ -434,7 +434,7 @@ namespace BeltaFen.Core.ViewModels
                 // recomputes the state from the rules. The shown dialog is not awaited.
                 _customerNumber.Errors.Add("Invalid Charge Account and Customer Number combination.");
                 _customerNumber.IsValid = false;
-                _dialogService.ShowDialog("Invalid Charge Account/Customer Number combo.", AppResources.Error, AppResources.OkButtonText);
+                DialogService.ShowDialog("Invalid Charge Account/Customer Number combo.", AppResources.Error, AppResources.OkButtonText);
             }
 
 

@@ -45,7 +45,7 @@ namespace BeltaFen.Core.ViewModels
             // Both error paths show their dialog before asking the platform to close the app.
             if (noData)
             {
-                await _dialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
+                await DialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
                 CloseApp();
             }
 
@@ -60,7 +60,7 @@ namespace BeltaFen.Core.ViewModels
             if(!isLocationAllowed)
             {
                 string indicateLocAllowText = "Sorry you need to allow location to use this application.";
-                await _dialogService.ShowDialog(indicateLocAllowText, "Connection Issue", "OK");
+                await DialogService.ShowDialog(indicateLocAllowText, "Connection Issue", "OK");
                 CloseApp();
             }
             CheckMinimumAppVersionEnforcement();
@@ -264,9 +264,9 @@ namespace BeltaFen.Core.ViewModels
             {
                 if (userSettings.Settings.ChargeTypeId.HasValue && userSettings.Settings.ChargeTypeId.Value == ChargeTypes.CardOnFile.Id && userSettings.DefaultCreditCard == null)
                 {
-                    await _dialogService.ShowDialog("Please register a credit card before proceeding.", "Payment Method", AppResources.OkButtonText);
+                    await DialogService.ShowDialog("Please register a credit card before proceeding.", "Payment Method", AppResources.OkButtonText);
 
-                    await _navigationService.NavigateToAsync<SettingsViewModel>();
+                    await NavigationService.NavigateToAsync<SettingsViewModel>();
                 }
             }
 

@@ -67,7 +67,7 @@ namespace BeltaFen.Core.ViewModels
 			        // UnpairingTimeOut is divided by 60 for the message, so 300 is shown as 5.
 			        // Integer division drops any remainder.
 			        if (_paymentSettings.PromptForCardOnFileConfirmation)
-				        await _dialogService.ShowDialog(
+				        await DialogService.ShowDialog(
 						        string.Format(AppResources.CreditCardConfirmationWarning_Message, _paymentSettings.UnpairingTimeOut / 60),
 						        AppResources.CreditCardConfirmationWarning_Title,
 						        AppResources.OkButtonText
@@ -78,14 +78,14 @@ namespace BeltaFen.Core.ViewModels
 		        // Cancelling the prompt cancels the booking.
 		        if (useCardOnFile && (_paymentSettings.AskForCVVAtBooking || _paymentSettings.PaymentMode == PaymentMethod.Judopay))
 		        {
-			        cvv = await _dialogService.ShowPrompt($"Please provide the CVV for the following credit card ending with: {userSettings.DefaultCreditCard.Last4Digits}", "Credit Card Validation", AppResources.OkButtonText, AppResources.Cancel, InputType.Number);
+			        cvv = await DialogService.ShowPrompt($"Please provide the CVV for the following credit card ending with: {userSettings.DefaultCreditCard.Last4Digits}", "Credit Card Validation", AppResources.OkButtonText, AppResources.Cancel, InputType.Number);
 			        if (cvv == null)
 				        return;
 		        }
 
 		        if (useCardOnFile && _paymentSettings.PaymentMode == PaymentMethod.Judopay && userSettings.DefaultCreditCard.ZipCode.IsNullOrEmpty())
 		        {
-			        zipCode = await _dialogService.ShowPrompt($"Please provide the credit card billing address zip code", "Zip Code Validation", AppResources.OkButtonText, AppResources.Cancel, InputType.Default);
+			        zipCode = await DialogService.ShowPrompt($"Please provide the credit card billing address zip code", "Zip Code Validation", AppResources.OkButtonText, AppResources.Cancel, InputType.Default);
 			        // A blank or cancelled zip prompt leaves the stored card unchanged, and
 			        // booking continues.
 			        if (!zipCode.IsNullOrEmpty())
@@ -215,7 +215,7 @@ namespace BeltaFen.Core.ViewModels
 		        {
 			        IsBusy = false;
 			        DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-			        await _dialogService.ShowDialog(newOrderValidation.Message, "Order Create Error", AppResources.OkButtonText);
+			        await DialogService.ShowDialog(newOrderValidation.Message, "Order Create Error", AppResources.OkButtonText);
 			        // Broadcasts "RideComplete" with 1, the same message sent when CreateOrder
 			        // throws, so listeners see both failures alike.
 			        MessagingCenter.Send(this, "RideComplete", 1);
@@ -249,12 +249,12 @@ namespace BeltaFen.Core.ViewModels
 			        // message.
 			        if (wse.ResponseStatus.ErrorCode == "CreateOrder_RuleDisable")
 			        {
-				        await _dialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
+				        await DialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 			        }
 
 			        if (wse.ResponseStatus.ErrorCode == "Create error")
 			        {
-				        await _dialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
+				        await DialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 			        }
 
 			        MessagingCenter.Send(this, "RideComplete", 1);
@@ -274,14 +274,14 @@ namespace BeltaFen.Core.ViewModels
 	        {
 		        // A refused payment settings or validation call resets the order and says so.
 		        ResetOrderInfo();
-		        await _dialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
+		        await DialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 	        }
 	        catch (Exception e)
 	        {
 		        // Every other failure, including the "Order invalid" thrown above, ends here. It
 		        // resets the order and reports "OrderError" to listeners.
 		        ResetOrderInfo();
-		        await _dialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
+		        await DialogService.ShowDialog(string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage, _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")), AppResources.Error, AppResources.OkButtonText);
 		        System.Console.WriteLine(e.Message);
 		        MessagingCenter.Send(this, "OrderError");
 	        }

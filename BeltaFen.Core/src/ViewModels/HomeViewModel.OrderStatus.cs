@@ -58,14 +58,14 @@ namespace BeltaFen.Core.ViewModels
                 // per call; IsValid only ever moves from true to false after the reset above.
                 if (distance <= 250)
                 {
-                    await _dialogService.ShowDialog("Pickup and Destination address must be greater that 250 meters apart.", AppResources.ErrorCreatingOrderTitle, "Ok");
+                    await DialogService.ShowDialog("Pickup and Destination address must be greater that 250 meters apart.", AppResources.ErrorCreatingOrderTitle, "Ok");
                     IsValid = false;
                 }
 
                 if (!await ValidatePickupDate())
                 {
                     int futureBookingDelay = await _systemSettingsDataService.GetSettingValueAsync<int>("BeltaFen.FutureBookingDelay");
-                    await _dialogService.ShowDialog(string.Format("Future booking time must be {0} min greater than now.", futureBookingDelay), AppResources.ErrorCreatingOrderTitle, "Ok");
+                    await DialogService.ShowDialog(string.Format("Future booking time must be {0} min greater than now.", futureBookingDelay), AppResources.ErrorCreatingOrderTitle, "Ok");
                     IsValid = false;
                 }
             }
@@ -413,16 +413,16 @@ namespace BeltaFen.Core.ViewModels
 
                         if (!string.IsNullOrEmpty(orderId)
                         && _systemSettingsDataService.GetSettingValue<bool>("RatingEnabled")
-                        && this._navigationService.GetTopViewType() != typeof(Views.RatingView))
+                        && NavigationService.GetTopViewType() != typeof(Views.RatingView))
                         {
                             CrossLocalNotifications.Current.Show("Notice", "Please rate your ride");
-                            await this._navigationService.NavigateToAsync<RatingViewModel>(orderId);
+                            await NavigationService.NavigateToAsync<RatingViewModel>(orderId);
                         }
                     }
                     else if (OrderStatus != null && OrderStatus.ToLower() == "woscancelled_done")
                     {
                         ResetOrderInfo();
-                        await _dialogService.ShowDialog
+                        await DialogService.ShowDialog
                             (
                                 string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage,
                                 _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay")),
@@ -452,7 +452,7 @@ namespace BeltaFen.Core.ViewModels
                     else if (OrderStatus != null && OrderStatus.ToLower() == "wosnoshow")
                     {
                         ResetOrderInfo();
-                        await _dialogService.ShowDialog(
+                        await DialogService.ShowDialog(
                             _orderStatusDetail.IBSStatusDescription + " " +
                             string.Format(AppResources.ServiceError_ErrorCreatingOrderMessage,
                                 _systemSettingsDataService.GetSettingValue<string>("BeltaFen.ApplicationName"), _systemSettingsDataService.GetSettingValue<string>("DefaultPhoneNumberDisplay"))
@@ -659,7 +659,7 @@ namespace BeltaFen.Core.ViewModels
                     return;
                 }
 
-                await _dialogService.ShowDialog(AppResources.StatusConfirmCancelRideError,
+                await DialogService.ShowDialog(AppResources.StatusConfirmCancelRideError,
                 AppResources.StatusConfirmCancelRideErrorTitle,
                  AppResources.OkButtonText);
 
@@ -671,7 +671,7 @@ namespace BeltaFen.Core.ViewModels
                 // The exception content is expected to be a JSON ResponseStatus; its ErrorCode is
                 // shown as the dialog message.
                 var responseStatus = JsonConvert.DeserializeObject<ResponseStatus>(exception.Content);
-                await _dialogService.ShowDialog(
+                await DialogService.ShowDialog(
                                         responseStatus.ErrorCode, 
                                         "Cancel Order Error", 
                                         AppResources.OkButtonText);
@@ -827,13 +827,13 @@ namespace BeltaFen.Core.ViewModels
         {
             if (!ChangeFromText.HasValue())
             {
-                _dialogService.ShowDialog("Could not resolve the pickup location.", "Cannot Provide Booking", AppResources.OkButtonText);
+                DialogService.ShowDialog("Could not resolve the pickup location.", "Cannot Provide Booking", AppResources.OkButtonText);
                 return;
             }
 
              if (!ChangeToText.HasValue())
              {
-                 _dialogService.ShowDialog("Could not resolve the destionation location.", "Cannot Provide Booking", AppResources.OkButtonText);
+                 DialogService.ShowDialog("Could not resolve the destionation location.", "Cannot Provide Booking", AppResources.OkButtonText);
                  return;
              }
              UpdateAddresses();

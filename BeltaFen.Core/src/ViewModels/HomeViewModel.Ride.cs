@@ -854,7 +854,7 @@ namespace BeltaFen.Core.ViewModels
             var okButton = LocalIzation.AppResources.ResourceManager.GetString("UnpairWarningOkButton");
             var cancelButton = LocalIzation.AppResources.ResourceManager.GetString("UnpairWarningCancelButton");
             // Unpairing happens only if the user presses the OK button in the dialog.
-            if (await _dialogService.ShowDialog(message, title, okButton, cancelButton))
+            if (await DialogService.ShowDialog(message, title, okButton, cancelButton))
             {
                 await UnpairWorkflow();
             }
@@ -883,13 +883,13 @@ namespace BeltaFen.Core.ViewModels
                     }
                     else
                     {
-                        await _dialogService.ShowDialog(LocalIzation.AppResources.StatusConfirmCancelRideError, LocalIzation.AppResources.StatusConfirmCancelRideErrorTitle, LocalIzation.AppResources.OkButtonText);
+                        await DialogService.ShowDialog(LocalIzation.AppResources.StatusConfirmCancelRideError, LocalIzation.AppResources.StatusConfirmCancelRideErrorTitle, LocalIzation.AppResources.OkButtonText);
                     }
                 }
             }
             else
             {
-                await _dialogService.ShowDialog(LocalIzation.AppResources.UnpairErrorMessage, LocalIzation.AppResources.CmtRideLinqErrorTitle, LocalIzation.AppResources.OkButtonText);
+                await DialogService.ShowDialog(LocalIzation.AppResources.UnpairErrorMessage, LocalIzation.AppResources.CmtRideLinqErrorTitle, LocalIzation.AppResources.OkButtonText);
             }
         }
 
@@ -989,14 +989,14 @@ namespace BeltaFen.Core.ViewModels
             if (!PickupAddressText.HasValue())
             {
                 DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                _dialogService.ShowToast("A pickup address is required. Please provide one before continuing.");
+                DialogService.ShowToast("A pickup address is required. Please provide one before continuing.");
                 return;
             }
 
             if (destinationRequired && !DropoffAddressText.HasValue())
             {
                 DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                _dialogService.ShowToast("A destination address is required. Please provide one before continuing.");
+                DialogService.ShowToast("A destination address is required. Please provide one before continuing.");
                 return;
             }
 
@@ -1109,7 +1109,7 @@ namespace BeltaFen.Core.ViewModels
             var result = await _orderService.ValidateOrder(orderRequest, false);
             if (result.HasWarning)
             {
-                await _dialogService.ShowDialog(result.Message, "Order Create Notification", LocalIzation.AppResources.OkButtonText);
+                await DialogService.ShowDialog(result.Message, "Order Create Notification", LocalIzation.AppResources.OkButtonText);
             }
         }
 
@@ -1166,10 +1166,10 @@ namespace BeltaFen.Core.ViewModels
             var preValidationResult = await _orderService.ValidateOrder(orderRequest, false);
             if (preValidationResult.HasWarning)
             {
-                await _dialogService.ShowDialog(preValidationResult.Message, LocalIzation.AppResources.OrderCreateNotificationTitle, LocalIzation.AppResources.OrderCreateNotificationButton);
+                await DialogService.ShowDialog(preValidationResult.Message, LocalIzation.AppResources.OrderCreateNotificationTitle, LocalIzation.AppResources.OrderCreateNotificationButton);
             }
 
-            _dialogService.ShowLoading(LocalIzation.AppResources.CreatingOrder);
+            DialogService.ShowLoading(LocalIzation.AppResources.CreatingOrder);
 
             // Only a soft-validated result that carried a warning is passed again with the warning
             // accepted. Hard warnings and clean results are validated again normally, so a hard
@@ -1233,7 +1233,7 @@ namespace BeltaFen.Core.ViewModels
                 else
                 {
                     DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                    await _dialogService.ShowDialog( LocalIzation.AppResources.ResourceManager.GetString("CreatingOrderFail"), "Order Creation Failed", LocalIzation.AppResources.OkButtonText);
+                    await DialogService.ShowDialog( LocalIzation.AppResources.ResourceManager.GetString("CreatingOrderFail"), "Order Creation Failed", LocalIzation.AppResources.OkButtonText);
                 }
             }
             else
@@ -1243,7 +1243,7 @@ namespace BeltaFen.Core.ViewModels
                     ? LocalIzation.AppResources.OrderCreateNotificationTitle
                     : LocalIzation.AppResources.OrderCreateErrorTitle;
 
-                await _dialogService.ShowDialog(result.Message, title, LocalIzation.AppResources.OrderCreateNotificationButton);
+                await DialogService.ShowDialog(result.Message, title, LocalIzation.AppResources.OrderCreateNotificationButton);
             }
         }
 
@@ -1273,7 +1273,7 @@ namespace BeltaFen.Core.ViewModels
 
                 foreach (var q in chargeAccount.Questions.Where(q => !string.IsNullOrEmpty(q.Question)))
                 {
-                    var ans = await _dialogService.ShowPrompt(q.Question, $"Account Question {q.Id}", LocalIzation.AppResources.OkButtonText, LocalIzation.AppResources.Cancel);
+                    var ans = await DialogService.ShowPrompt(q.Question, $"Account Question {q.Id}", LocalIzation.AppResources.OkButtonText, LocalIzation.AppResources.Cancel);
                     // The Ids come from the same question list copied above, so a match is always
                     // present there.
                     orderRequest.QuestionsAndAnswers.Where(o => o.Id == q.Id).First().Answer = ans;

@@ -129,13 +129,13 @@ namespace BeltaFen.Core.ViewModels
         private async void ForgotPassword()
         {
             IsBusy = true;
-            if (_connectionService.IsConnected)
+            if (ConnectionService.IsConnected)
             {
-                await _navigationService.NavigateToAsync<ForgotPasswordViewModel>();
+                await NavigationService.NavigateToAsync<ForgotPasswordViewModel>();
             }
             else
             {
-                await _dialogService.ShowDialog("Sorry your device is not connected to the internet at this time please try again later.", "Connection Issue", "OK");
+                await DialogService.ShowDialog("Sorry your device is not connected to the internet at this time please try again later.", "Connection Issue", "OK");
             }
         }
 
@@ -156,7 +156,7 @@ namespace BeltaFen.Core.ViewModels
 
                 if (Validate())
                 {
-                    if (_connectionService.IsConnected)
+                    if (ConnectionService.IsConnected)
                     {
                         var authenticationResult = await _authenticationService.Authenticate(Email.Value, Password.Value);
 
@@ -207,11 +207,11 @@ namespace BeltaFen.Core.ViewModels
                             DependencyService.Get<ILoadingPageService>().HideLoadingPage();
                             if (showTermsAndConditions)
                             {
-                                await _navigationService.NavigateToAsync<TermsAndConditionsViewModel>();
+                                await NavigationService.NavigateToAsync<TermsAndConditionsViewModel>();
                             }
                             else
                             {
-                                await _navigationService.NavigateToAsync<MainViewModel>();
+                                await NavigationService.NavigateToAsync<MainViewModel>();
                             }
 
                             try
@@ -239,25 +239,25 @@ namespace BeltaFen.Core.ViewModels
                                 _settingsService.UserIdSetting = Email.Value;
                                 if (await _systemSettingsDataService.GetSettingValueAsync<bool>("SMSConfirmationEnabled"))
                                 {
-                                    await _dialogService.ShowDialog("Your account is not confirmed. Please confirm your account.", "Error logging you in", "OK");
-                                    await _navigationService.NavigateToAsync<ConfirmViewModel>(Email.Value);
+                                    await DialogService.ShowDialog("Your account is not confirmed. Please confirm your account.", "Error logging you in", "OK");
+                                    await NavigationService.NavigateToAsync<ConfirmViewModel>(Email.Value);
                                 }
                                 else if (await _systemSettingsDataService.GetSettingValueAsync<bool>("EmailConfirmationEnabled"))
-                                    await _dialogService.ShowDialog("Your account is not confirmed. Please check your email for an activation link and then try again.", "Error logging you in", "OK");
+                                    await DialogService.ShowDialog("Your account is not confirmed. Please check your email for an activation link and then try again.", "Error logging you in", "OK");
                                 else
-                                    await _dialogService.ShowDialog("Your account is not confirmed. Please contact us @ " + (await _systemSettingsDataService.GetSettingValueAsync<string>("DefaultPhoneNumberDisplay")) + "", "Error logging you in", "OK");
+                                    await DialogService.ShowDialog("Your account is not confirmed. Please contact us @ " + (await _systemSettingsDataService.GetSettingValueAsync<string>("DefaultPhoneNumberDisplay")) + "", "Error logging you in", "OK");
                             }
                             else if (authenticationResult.InvalidUserNamePassword)
                             {
                                 DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                                await _dialogService.ShowDialog("This username/password combination isn't known", "Error logging you in", "OK");
+                                await DialogService.ShowDialog("This username/password combination isn't known", "Error logging you in", "OK");
                             }
                         }
                     }
                     else
                     {
                         DependencyService.Get<ILoadingPageService>().HideLoadingPage();
-                        await _dialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
+                        await DialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
                     }
                 }
                 else
@@ -272,11 +272,11 @@ namespace BeltaFen.Core.ViewModels
                 // exception gets the generic message.
                 if (ex is HttpRequestExceptionEx httpException)
                 {
-                    await _dialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
+                    await DialogService.ShowDialog("Sorry it looks like there is a problem connecting to our service. Please try again later.", "Connection Error.", "OK");
                 }
                 else
                 {
-                    await _dialogService.ShowDialog("Unknown error occured. Please Try again.", "ERROR!", "OK");
+                    await DialogService.ShowDialog("Unknown error occured. Please Try again.", "ERROR!", "OK");
                 }
             }
             finally
@@ -289,13 +289,13 @@ namespace BeltaFen.Core.ViewModels
         private async void OnRegister()
         {
             IsBusy = true;
-            if (_connectionService.IsConnected)
+            if (ConnectionService.IsConnected)
             {
-                await _navigationService.NavigateToAsync<RegistrationViewModel>();
+                await NavigationService.NavigateToAsync<RegistrationViewModel>();
             }
             else
             {
-                await _dialogService.ShowDialog("Sorry your device is not connected to the internet at this time please try again later.", "Connection Issue", "OK");
+                await DialogService.ShowDialog("Sorry your device is not connected to the internet at this time please try again later.", "Connection Issue", "OK");
             }
         }
 

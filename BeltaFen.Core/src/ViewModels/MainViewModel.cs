@@ -48,7 +48,7 @@ namespace BeltaFen.Core.ViewModels
         {
             // The menu and home navigation start together, and this method finishes only when both
             // complete. A failure in either one faults the returned task.
-            await Task.WhenAll(_menuViewModel.InitializeAsync(data), _navigationService.NavigateToAsync<HomeViewModel>());
+            await Task.WhenAll(_menuViewModel.InitializeAsync(data), NavigationService.NavigateToAsync<HomeViewModel>());
         }
     }
 }

@@ -108,7 +108,7 @@ namespace BeltaFen.Core.ViewModels
 
             if (viewModelToLoad != null)
             {
-                await _navigationService.NavigateToAsync(viewModelToLoad, setting);
+                await NavigationService.NavigateToAsync(viewModelToLoad, setting);
 
             }
 
@@ -451,7 +451,7 @@ KeyBoard = Keyboard.Text,
             _settingsService.UserIdSetting = null;
             _settingsService.UserNameSetting = null;
 
-            _navigationService.NavigateToAsync<LoginViewModel>();
+            NavigationService.NavigateToAsync<LoginViewModel>();
         }
 
         /// <summary>

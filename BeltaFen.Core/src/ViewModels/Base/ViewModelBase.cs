@@ -12,26 +12,22 @@ namespace BeltaFen.Core.ViewModels.Base
     /// </summary>
     public class ViewModelBase : INotifyPropertyChanged
     {
-        protected IConnectionService _connectionService;
-        protected INavigationService _navigationService;
-        protected IDialogService _dialogService;
-
         bool _isBusy;
 
         public ViewModelBase(IConnectionService connectionService, INavigationService navigationService, IDialogService dialogService)
         {
-            _connectionService = connectionService;
-            _navigationService = navigationService;
-            _dialogService = dialogService;
+            ConnectionService = connectionService;
+            NavigationService = navigationService;
+            DialogService = dialogService;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public IConnectionService ConnectionService => _connectionService;
+        public IConnectionService ConnectionService { get; }
 
-        public INavigationService NavigationService => _navigationService;
+        public INavigationService NavigationService { get; }
 
-        public IDialogService DialogService => _dialogService;
+        public IDialogService DialogService { get; }
 
         public bool IsBusy
         {
