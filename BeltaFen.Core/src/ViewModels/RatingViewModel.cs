@@ -94,7 +94,7 @@ namespace BeltaFen.Core.ViewModels
 
             var culture = DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
 
-            var ratingTypes = await _rideRatingService.GetVehicleTypes(culture.TwoLetterISOLanguageName);
+            var ratingTypes = await _rideRatingService.GetRatingTypes(culture.TwoLetterISOLanguageName);
 
             // Items are appended to the existing collection, so a second initialization adds
             // duplicates.

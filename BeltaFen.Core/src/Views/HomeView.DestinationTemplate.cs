@@ -18,21 +18,6 @@ namespace BeltaFen.Core.Views
 	public partial class HomeView : ContentPage
 	{
 
-		/// <summary>
-		/// Looks up a resource on this page first, then falls back to the application-wide
-		/// dictionary. The fallback indexer throws KeyNotFoundException when neither dictionary
-		/// holds the key.
-		/// </summary>
-		object FindResource(string key)
-		{
-			if (Resources != null && Resources.TryGetValue(key, out var value))
-				return value;
-
-			// Application.Current must be set before this runs, which holds once the app has
-			// started.
-			return Application.Current.Resources[key];
-		}
-
 		DataTemplate LoadDataTemplate()
 		{
 			// The factory runs once for each cell the list creates, so every row gets its own
@@ -41,7 +26,7 @@ namespace BeltaFen.Core.Views
 			{
 				var iconLabel = new Label
 				{
-					FontFamily = (string)FindResource("FontAwesomeSolid"),
+					FontFamily = FindResource<string>("FontAwesomeSolid"),
 					FontSize = 18,
 					TextColor = Color.White,
 					WidthRequest = 25,
@@ -55,7 +40,7 @@ namespace BeltaFen.Core.Views
 				// CornerRadius 15 is half of the 30 by 30 size, which makes the badge a circle.
 				var frame = new Frame
 				{
-					BackgroundColor = (Color)FindResource("BeltaFenColour"),
+					BackgroundColor = FindResource<Color>("BeltaFenColour"),
 					CornerRadius = 15,
 					HasShadow = false,
 					HorizontalOptions = LayoutOptions.Start,
@@ -72,7 +57,7 @@ namespace BeltaFen.Core.Views
 				var nameLabel = new Label { LineBreakMode = LineBreakMode.NoWrap, TextColor = Color.Black, HorizontalOptions = LayoutOptions.StartAndExpand };
 				nameLabel.SetBinding(Label.TextProperty, "FriendlyName");
 
-				var detailLabel = new Label { FontFamily = (string)FindResource("NormalFont"), FontSize = 12, LineBreakMode = LineBreakMode.NoWrap, TextColor = Color.Black, HorizontalOptions = LayoutOptions.StartAndExpand };
+				var detailLabel = new Label { FontFamily = FindResource<string>("NormalFont"), FontSize = 12, LineBreakMode = LineBreakMode.NoWrap, TextColor = Color.Black, HorizontalOptions = LayoutOptions.StartAndExpand };
 				detailLabel.SetBinding(Label.TextProperty, "DisplayLine2");
 
 				var stackContainer = new StackLayout

@@ -29,7 +29,7 @@ namespace BeltaFen.Core.Services.Data
             _genericRepository = genericRepository;
         }
 
-        public async Task<List<RatingTypesResponse>> GetVehicleTypes(string language)
+        public async Task<List<RatingTypesResponse>> GetRatingTypes(string language)
         {
             // Each language is cached under its own key.
             var cachedResult = await GetFromCache<List<RatingTypesResponse>>($"RatingTypes/{language}");

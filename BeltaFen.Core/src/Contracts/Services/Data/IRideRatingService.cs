@@ -7,9 +7,9 @@ namespace BeltaFen.Core.Contracts.Services.Data
     public interface IRideRatingService
     {
         /// <summary>
-        /// Returns rating types, not vehicle types, for the given language.
+        /// Returns the rating types for the given language.
         /// </summary>
-        Task<List<RatingTypesResponse>> GetVehicleTypes(string language);
+        Task<List<RatingTypesResponse>> GetRatingTypes(string language);
         Task SaveOrderRatings(OrderRatingRequest orderRatingRequest);
     }
 }
